@@ -1,0 +1,76 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.Events;
+
+/// <summary>
+/// 파티클 시스템으로 만든 블록 폭발 이펙트
+/// </summary>
+public class ParticleBlockMissExplosion : MonoBehaviour, IEffect
+{
+	// 색 변경할 파티클 시스템들
+	public ParticleSystem[]	m_arrayParticleSystem;
+
+	// 이펙트 끝났을때 콜백
+	private UnityAction<ParticleBlockMissExplosion>	m_endAction;
+
+	// 이펙트 실행
+	public void	ShowEffect(BLOCK_EXPLOSION_TYPE type)
+	{
+		SetParicleColorLife(type);
+
+		Singleton<ControlManager>.Instance.ingame.AddEffect(this);
+
+		// The effect always ends after one second, after which it is unregistered and the end
+		// callback runs.
+		Invoke("EndEffect", 1f);
+	}
+
+	// 파티클 색 변경
+	private void	SetParicleColorLife(BLOCK_EXPLOSION_TYPE type)
+	{
+		BlockParticleData blockParticleData = GetParticleData(type);
+
+		// The gradient list needs one entry per particle system, matched by index.
+		for(int i = 0, cnt = m_arrayParticleSystem.Length; i < cnt ; i++)
+		{
+			ParticleSystem.ColorOverLifetimeModule color = m_arrayParticleSystem[i].colorOverLifetime;
+			color.enabled = true;
+			color.color = (ParticleSystem.MinMaxGradient)blockParticleData.gradients[i];
+		}
+	}
+
+	////////////// HELPER
+	private BlockParticleData	GetParticleData(BLOCK_EXPLOSION_TYPE type)
+	{
+		// This is the same mapping as the block burst: types ending in 1 use BLOCK data, types
+		// ending in 2 use BLOCK_MISS, and anything else falls back to blue BLOCK_MISS.
+		switch(type)
+		{
+		case BLOCK_EXPLOSION_TYPE.BLUE1: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK, BLOCK_PARTICLE_COLOR_TYPE.BLUE  );
+		case BLOCK_EXPLOSION_TYPE.BLUE2: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK_MISS  , BLOCK_PARTICLE_COLOR_TYPE.BLUE  );
+		case BLOCK_EXPLOSION_TYPE.GREEN1: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK, BLOCK_PARTICLE_COLOR_TYPE.GREEN  );
+		case BLOCK_EXPLOSION_TYPE.GREEN2: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK_MISS  , BLOCK_PARTICLE_COLOR_TYPE.GREEN  );
+		case BLOCK_EXPLOSION_TYPE.RED1: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK, BLOCK_PARTICLE_COLOR_TYPE.RED  );
+		case BLOCK_EXPLOSION_TYPE.RED2: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK_MISS  , BLOCK_PARTICLE_COLOR_TYPE.RED  );
+		case BLOCK_EXPLOSION_TYPE.YELLOW1: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK, BLOCK_PARTICLE_COLOR_TYPE.YELLOW  );
+		case BLOCK_EXPLOSION_TYPE.YELLOW2: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK_MISS  , BLOCK_PARTICLE_COLOR_TYPE.YELLOW  );
+		default: return Singleton<DataManager>.Instance.effect.GetBlockParticleData(BLOCK_PARTICLE_TYPE.BLOCK_MISS  , BLOCK_PARTICLE_COLOR_TYPE.BLUE  );
+		}
+	}
+
+	// 이펙트 끝났을떄 콜백 세팅
+	public void	SetEndAction(UnityAction<ParticleBlockMissExplosion> endAction)
+	{
+		m_endAction = endAction;
+	}
+
+	// 이펙트 끝났을떄 실행되는 함수
+	private void	EndEffect()
+	{
+		Singleton<ControlManager>.Instance.ingame.RemoveEffect(this);
+
+		if(m_endAction != null)
+			m_endAction(this);
+
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine; 
+using DG.Tweening; 
+
+public class PopupBase : MonoBehaviour 
+{ 
+  public virtual void AndroidBackKey() { } 
+
+    protected virtual void AddButtonEvent() { }
+
+    protected virtual void RemoveButtonEvent() { }
+
+} 

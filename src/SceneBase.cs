@@ -1,0 +1,6 @@
+using UnityEngine; 
+
+public class SceneBase : MonoBehaviour 
+{ 
+  public virtual void AndroidBackKey() { } 
+} 
