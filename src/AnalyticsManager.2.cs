@@ -202,6 +202,7 @@ public enum PVE_GAME_STATE {
     GAME_END_OPEN_POPUP,      //게임 끝(글루기)
     END_COMPLETE,   //클리어 완료
     OUT_GAME,       //끄고 나가기
+    NONE,
 }
 public enum PVP_GAME_STATE {
     SET_GAME_DATA,  //게임 데이터 설정
@@ -219,6 +220,7 @@ public enum PVP_GAME_STATE {
     CLEAR_EFFECT,   //클리어 이펙트
     END_COMPLETE,   //클리어 완료
     OUT_GAME,       //끄고 나가기
+    NONE,
 }
 
 public enum SHOP_ITEM_TYPE {

@@ -134,13 +134,13 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetUICoin(int coin) {
             commonData.uiCoin = coin;
 
-            commonData.eventChangeUICoin();
+            commonData.eventChangeUICoin.Invoke();
         }
 
         public void AddUICoin(int coin) {
             commonData.uiCoin += coin;
 
-            commonData.eventChangeUICoin();
+            commonData.eventChangeUICoin.Invoke();
         }
 
         #endregion
@@ -150,7 +150,7 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetCoin(int coin) {
             commonData.coin = coin;
 
-            commonData.eventChangeCoin();
+            commonData.eventChangeCoin.Invoke();
         }
 
         public void AddCoin(int coin) {
@@ -164,7 +164,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
             commonData.coin += coin;
 
-            commonData.eventChangeCoin();
+            commonData.eventChangeCoin.Invoke();
         }
         #endregion
 
@@ -173,13 +173,13 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetMineral(int mineral) {
             commonData.mineral = mineral;
 
-            commonData.eventChangeMineral();
+            commonData.eventChangeMineral.Invoke();
         }
 
         public void AddMineral(int mineral) {
             commonData.mineral += mineral;
 
-            commonData.eventChangeMineral();
+            commonData.eventChangeMineral.Invoke();
         }
 
         #endregion
@@ -205,7 +205,7 @@ public class ControlManager : Singleton<ControlManager> {
             commonData.language = language;
             Singleton<TranslateManager>.Instance.SetLanguageData(language);
             PlayerPrefs.SetInt("KEY_GET_LANGUAGE", (int)language);
-            commonData.eventChangeLanguage();
+            commonData.eventChangeLanguage.Invoke();
         }
 
         #endregion
@@ -214,19 +214,19 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetSFX(bool isOn) {
             commonData.SFXOn = isOn;
-            commonData.eventChangeSFX();
+            commonData.eventChangeSFX.Invoke();
             PlayerPrefs.SetInt("KEY_SFX", commonData.SFXOn ? 1 : 0);
         }
 
         public void SetBGM(bool isOn) {
             commonData.BGMOn = isOn;
-            commonData.eventChangeBGM();
+            commonData.eventChangeBGM.Invoke();
             PlayerPrefs.SetInt("KEY_BGM", commonData.BGMOn ? 1 : 0);
         }
 
         public void SetAutoOn(bool isOn) {
             commonData.AutoOn = isOn;
-            commonData.eventChangeAuto();
+            commonData.eventChangeAuto.Invoke();
             PlayerPrefs.SetInt("KEY_AUTO", commonData.AutoOn ? 1 : 0);
         }
         #endregion
@@ -234,13 +234,13 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetGoogleLogin(bool isLogin) {
             commonData.isGoogleLogin = isLogin;
-            commonData.eventChangeGoogleLogin();
+            commonData.eventChangeGoogleLogin.Invoke();
             PlayerPrefs.SetInt("GOOGLE_LOGIN", System.Convert.ToInt32(isLogin));
         }
 
         public void SetGoogleSaveFile(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata saveMetaData) {
             commonData.googleSaveMetaData = saveMetaData;
-            commonData.eventChangeGoogleSaveFile();
+            commonData.eventChangeGoogleSaveFile.Invoke();
         }
         #endregion
 
@@ -455,7 +455,7 @@ public class ControlManager : Singleton<ControlManager> {
             for(int i = 0, iMax = Singleton<TableDataManager>.Instance.effect.m_arrayBlockParticle.Length; i<iMax;i++) {
                 var tableData = Singleton<TableDataManager>.Instance.effect.m_arrayBlockParticle[i];
                 var particleData = GetOrCreateParticleData(tableData.particleType, tableData.colorType);
-                if (tableData.valueType == VALUE_TYPE.COLOR) {
+                if (tableData.valueType == BLOCK_PARTICLE_VALUE_TYPE.COLOR) {
                     Color color;
                     GradientColorKey[] keys = new GradientColorKey[tableData.count];
                     if (tableData.locate1 != -1) {
@@ -563,7 +563,7 @@ public class ControlManager : Singleton<ControlManager> {
                 }
             }
             equipmentData.selectEquipmentData = selectItem;
-            equipmentData.eventChangeEquipmentData();
+            equipmentData.eventChangeEquipmentData.Invoke();
         }
 
         public void UseSelectLifeItem() {
@@ -598,13 +598,13 @@ public class ControlManager : Singleton<ControlManager> {
             Singleton<ControlManager>.Instance.common.AddUICoin(-equipData.price);
             equipData.saveData.itemCount++;
             Singleton<AnalyticsManager>.Instance.BuyItem(equipData.itemType);
-            equipmentData.eventChangeEquipmentData();
+            equipmentData.eventChangeEquipmentData.Invoke();
         }
 
         public void ShowADEquipmentItem(EquipmentData equipData) {
             equipData.saveData.itemCount++;
             Singleton<AnalyticsManager>.Instance.ShowADItem(equipData.itemType);
-            equipmentData.eventChangeEquipmentData();
+            equipmentData.eventChangeEquipmentData.Invoke();
         }
 
         public void CheckOpenEquipItem() {
@@ -678,7 +678,7 @@ public class ControlManager : Singleton<ControlManager> {
 
             Singleton<ControlManager>.Instance.common.AddCoin(700);
             PlayerPrefs.SetInt("KEY_GET_GUIDE_REWARD", 1);
-            guideData.eventChangeReward();
+            guideData.eventChangeReward.Invoke();
         }
     }
 
@@ -966,12 +966,12 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetPlayTime(float time) {
             ingameData.playTime = time;
-            ingameData.eventChangePlayTime();
+            ingameData.eventChangePlayTime.Invoke();
         }
 
         public void AddPlayTime(float deltaTime) {
             ingameData.playTime += deltaTime;
-            ingameData.eventChangePlayTime();
+            ingameData.eventChangePlayTime.Invoke();
         }
 
         public void SetNoTouchTime(float time) {
@@ -984,38 +984,38 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetMineral(int mineral) {
             ingameData.mineral = mineral;
-            ingameData.eventChangeMineral();
+            ingameData.eventChangeMineral.Invoke();
         }
 
         public void AddMineral(int mineralDelta) {
             ingameData.mineral += mineralDelta;
-            ingameData.eventChangeMineral();
+            ingameData.eventChangeMineral.Invoke();
         }
 
         public void SetCoin(int coin) {
             ingameData.coin = coin;
-            ingameData.eventChangeCoin();
+            ingameData.eventChangeCoin.Invoke();
         }
         public void AddOriginCoin(int coin) {
             ingameData.coin += coin;
             Singleton<ControlManager>.Instance.common.AddCoin(coin);
-            ingameData.eventChangeCoin();
+            ingameData.eventChangeCoin.Invoke();
         }
         public void AddCoin(int coin) {
             ingameData.coin += coin;
             Singleton<ControlManager>.Instance.common.AddCoin(coin);
             Singleton<ControlManager>.Instance.common.AddUICoin(coin);
-            ingameData.eventChangeCoin();
+            ingameData.eventChangeCoin.Invoke();
         }
 
         public void SetScore(int score) {
             ingameData.score = score;
-            ingameData.eventChangeScore();
+            ingameData.eventChangeScore.Invoke();
         }
 
         public void AddScore(int scoreDelta) {
             ingameData.score += scoreDelta;
-            ingameData.eventChangeScore();
+            ingameData.eventChangeScore.Invoke();
         }
 
         public void SetClearStar(int star) {
@@ -1029,17 +1029,17 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetLife(int life) {
             ingameData.life = life;
-            ingameData.eventChangeLife();
+            ingameData.eventChangeLife.Invoke();
         }
 
         public void SetUILife(int life) {
             ingameData.uilife = life;
-            ingameData.eventChangeUILife();
+            ingameData.eventChangeUILife.Invoke();
         }
 
         public void AddLife(int lifeDelta) {
             ingameData.life += lifeDelta;
-            ingameData.eventChangeLife();
+            ingameData.eventChangeLife.Invoke();
         }
 
         public void AddUILife(int lifeDelta) {
@@ -1047,17 +1047,17 @@ public class ControlManager : Singleton<ControlManager> {
                 return;
             }
             ingameData.uilife += lifeDelta;
-            ingameData.eventChangeUILife();
+            ingameData.eventChangeUILife.Invoke();
         }
 
         public void SetBreakBlock(int block) {
             ingameData.breakBlock = block;
-            ingameData.eventChangeBreakBlockCount();
+            ingameData.eventChangeBreakBlockCount.Invoke();
         }
 
         public void AddBreakBlock(int blockDelta) {
             ingameData.breakBlock += blockDelta;
-            ingameData.eventChangeBreakBlockCount();
+            ingameData.eventChangeBreakBlockCount.Invoke();
         }
 
         public void SetMaxBreakBlock(int maxBlock) {
@@ -1066,7 +1066,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetMeteor(int meteor) {
             ingameData.meteor = meteor;
-            ingameData.eventChangeMeteor();
+            ingameData.eventChangeMeteor.Invoke();
         }
 
         public void AddMeteor(int meteorDelta) {
@@ -1075,12 +1075,12 @@ public class ControlManager : Singleton<ControlManager> {
             }
             ingameData.meteor += meteorDelta;
             ingameData.meteor = Mathf.Min(ingameData.meteor, ingameData.maxMeteor);
-            ingameData.eventChangeMeteor();
+            ingameData.eventChangeMeteor.Invoke();
         }
 
         public void SetUIMeteor(int meteor) {
             ingameData.uimeteor = meteor;
-            ingameData.eventChangeUIMeteor();
+            ingameData.eventChangeUIMeteor.Invoke();
         }
 
         public void AddUIMeteor(int meteorDelta) {
@@ -1089,7 +1089,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
             ingameData.uimeteor += meteorDelta;
             ingameData.uimeteor = Mathf.Min(ingameData.uimeteor, ingameData.maxMeteor);
-            ingameData.eventChangeUIMeteor();
+            ingameData.eventChangeUIMeteor.Invoke();
         }
 
         public void SetMaxMeteor(int maxMeteor) {
@@ -1098,7 +1098,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetBreakMonster(int monster) {
             ingameData.breakMonster = monster;
-            ingameData.eventChangeMonster();
+            ingameData.eventChangeMonster.Invoke();
         }
 
         public void AddBreakMonster(int monsterDelta) {
@@ -1107,7 +1107,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
             ingameData.breakMonster += monsterDelta;
             ingameData.breakMonster = Mathf.Min(ingameData.breakMonster, ingameData.maxMonster);
-            ingameData.eventChangeMonster();
+            ingameData.eventChangeMonster.Invoke();
         }
 
         public void SetMaxMonster(int monster) {
@@ -1116,12 +1116,12 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void SetUIRescue(int count) {
             ingameData.uirescuePerson = count;
-            ingameData.eventChangeUIRescueCount();
+            ingameData.eventChangeUIRescueCount.Invoke();
         }
 
         public void AddUIRescue(int count) {
             ingameData.uirescuePerson += count;
-            ingameData.eventChangeUIRescueCount();
+            ingameData.eventChangeUIRescueCount.Invoke();
         }
 
         public void SetRescuePerson(int count) {
@@ -1369,7 +1369,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         void SetBlockData(TableMapData mapData) {
             for (int i = 0; i < mapData.blocks.Length; i++) {
-                if (mapData.blocks[i].moveType == TABLE_MOVE_TYPE.DONT_MOVE) {
+                if (mapData.blocks[i].moveType == TABLE_MOVE_TYPE.NONE) {
                     SetBlockDontMoveData(mapData.blocks[i]);
                 }
                 else {
@@ -1628,26 +1628,26 @@ public class ControlManager : Singleton<ControlManager> {
                 }
             }
 
-            ingameItemData.eventChangeBarSize();
+            ingameItemData.eventChangeBarSize.Invoke();
         }
 
         void AddShotBulletItem(ApplyItemData itemData) {
             AddItem(itemData);
 
             ingameItemData.isShotBullet = true;
-            ingameItemData.eventChangeShotBullet();
+            ingameItemData.eventChangeShotBullet.Invoke();
         }
 
         void AddMagnetItem(ApplyItemData itemData) {
             AddItem(itemData);
             ingameItemData.isMagnet = true;
-            ingameItemData.eventChangeMagnet();
+            ingameItemData.eventChangeMagnet.Invoke();
         }
 
         void AddTransparent(ApplyItemData itemData) {
             AddItem(itemData);
             ingameItemData.isTransparent = true;
-            ingameItemData.eventChangeTransparent();
+            ingameItemData.eventChangeTransparent.Invoke();
         }
 
         void AddBallSpeedUpItem(ApplyItemData itemData) {
@@ -1688,7 +1688,7 @@ public class ControlManager : Singleton<ControlManager> {
 
             ingameItemData.ballSpeed = type;
 
-            ingameItemData.eventChangeBallSpeed();
+            ingameItemData.eventChangeBallSpeed.Invoke();
         }
 
         void AddBigBall(ApplyItemData itemData) {
@@ -1697,7 +1697,7 @@ public class ControlManager : Singleton<ControlManager> {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.BALL_SIZE_UP);
 
                 ingameItemData.isBigBall = true;
-                ingameItemData.eventChangeBigBall();
+                ingameItemData.eventChangeBigBall.Invoke();
             }
         }
 
@@ -1707,20 +1707,20 @@ public class ControlManager : Singleton<ControlManager> {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.BALL_POWER_UP);
 
                 ingameItemData.isPowerBall = true;
-                ingameItemData.eventChangePowerBall();
+                ingameItemData.eventChangePowerBall.Invoke();
             }
         }
 
         void AddLightningBall(ApplyItemData itemData) {
             AddItem(itemData);
             ingameItemData.isLightining = true;
-            ingameItemData.eventChangeLigtning();
+            ingameItemData.eventChangeLigtning.Invoke();
         }
 
         void AddGuadiannet(ApplyItemData itemData) {
             AddItem(itemData);
             ingameItemData.isGuadiannet = true;
-            ingameItemData.eventChangeGuadiannet();
+            ingameItemData.eventChangeGuadiannet.Invoke();
         }
 
         void AddReverseItem(ApplyItemData itemData) {
@@ -1729,7 +1729,7 @@ public class ControlManager : Singleton<ControlManager> {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.BAR_REVERSE);
 
                 ingameItemData.isReverse = true;
-                ingameItemData.eventChangeReverse();
+                ingameItemData.eventChangeReverse.Invoke();
             }
         }
 
@@ -1746,24 +1746,24 @@ public class ControlManager : Singleton<ControlManager> {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.AUTO_ON);
 
                 ingameItemData.isAuto = true;
-                ingameItemData.eventChangeAuto();
+                ingameItemData.eventChangeAuto.Invoke();
             }
         }
 
         public void SetActiveLaser(bool isActive) {
             ingameItemData.isLaser = isActive;
-            ingameItemData.eventShotLaser();
+            ingameItemData.eventShotLaser.Invoke();
         }
 
         void AddBall(int ballCount) {
             SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.BALL_ADD);
-            ingameItemData.eventAddBall(ballCount);
+            ingameItemData.eventAddBall.Invoke(ballCount);
         }
 
         void AddLife(Vector3 lifePosition) {
             if (Singleton<DataManager>.Instance.ingame.life < 2) {
                 Singleton<ControlManager>.Instance.ingame.AddLife(1);
-                ingameItemData.eventAddLife(lifePosition);
+                ingameItemData.eventAddLife.Invoke(lifePosition);
             }
         }
 
@@ -1852,7 +1852,7 @@ public class ControlManager : Singleton<ControlManager> {
                     break;
             }
 
-            ingameItemData.eventChangeApplyItem();
+            ingameItemData.eventChangeApplyItem.Invoke();
         }
 
         ApplyItemData GetApplyItemDataByType(ITEM_TYPE type) {
@@ -1910,11 +1910,11 @@ public class ControlManager : Singleton<ControlManager> {
                     break;
                 case ITEM_TYPE.BAR_GUN:
                     ingameItemData.isShotBullet = false;
-                    ingameItemData.eventChangeShotBullet();
+                    ingameItemData.eventChangeShotBullet.Invoke();
                     break;
                 case ITEM_TYPE.BAR_MAGNET:
                     ingameItemData.isMagnet = false;
-                    ingameItemData.eventChangeMagnet();
+                    ingameItemData.eventChangeMagnet.Invoke();
                     break;
                 #endregion
 
@@ -1926,39 +1926,39 @@ public class ControlManager : Singleton<ControlManager> {
                 case ITEM_TYPE.BALL_SIZE_UP:
                     SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.BALL_SIZE_DOWN);
                     ingameItemData.isBigBall = false;
-                    ingameItemData.eventChangeBigBall();
+                    ingameItemData.eventChangeBigBall.Invoke();
                     break;
                 case ITEM_TYPE.BALL_POWER_UP:
                     ingameItemData.isPowerBall = false;
-                    ingameItemData.eventChangePowerBall();
+                    ingameItemData.eventChangePowerBall.Invoke();
                     break;
 
                 case ITEM_TYPE.GUARDIAN_NET:
                     ingameItemData.isGuadiannet = false;
-                    ingameItemData.eventChangeGuadiannet();
+                    ingameItemData.eventChangeGuadiannet.Invoke();
                     break;
                 case ITEM_TYPE.BALL_LIGHTNING:
                     ingameItemData.isLightining = false;
-                    ingameItemData.eventChangeLigtning();
+                    ingameItemData.eventChangeLigtning.Invoke();
                     break;
                 case ITEM_TYPE.BAR_TRANSPARENT:
                     ingameItemData.isTransparent = false;
-                    ingameItemData.eventChangeTransparent();
+                    ingameItemData.eventChangeTransparent.Invoke();
                     break;
                 case ITEM_TYPE.REVERSE:
                     ingameItemData.isReverse = false;
-                    ingameItemData.eventChangeReverse();
+                    ingameItemData.eventChangeReverse.Invoke();
                     break;
                 case ITEM_TYPE.AUTO:
                     if (isPlaySound) {
                         SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.AUTO_OFF);
                     }
                     ingameItemData.isAuto = false;
-                    ingameItemData.eventChangeAuto();
+                    ingameItemData.eventChangeAuto.Invoke();
                     break;
                     #endregion
             }
-            ingameItemData.eventChangeApplyItem();
+            ingameItemData.eventChangeApplyItem.Invoke();
         }
 
         public void Update() {
@@ -1973,7 +1973,7 @@ public class ControlManager : Singleton<ControlManager> {
                 if (ingameItemData.listTotalItemData[i].type == ITEM_TYPE.BAR_GUN) {
                     if (ingameItemData.listTotalItemData[i].passTime >= 0.25f) {
                         ingameItemData.listTotalItemData[i].passTime -= 0.25f;
-                        ingameItemData.eventShotBullet();
+                        ingameItemData.eventShotBullet.Invoke();
                     }
                 }
                 else if (ingameItemData.listTotalItemData[i].type == ITEM_TYPE.BALL_LIGHTNING) {
@@ -2213,13 +2213,13 @@ public class ControlManager : Singleton<ControlManager> {
 
         void SetObjectData(TableMapData mapData) {
             for (int i = 0, iMax = mapData.objects.Length; i < iMax; i++) {
-                if (mapData.objects[i].type <= OBJECT_TYPE.BARRICADE_2) {
+                if (mapData.objects[i].type <= OBJECT_TYPE.FIRE) {
                     SetObjectData(mapData.objects[i]);
                 }
                 else if (mapData.objects[i].type == OBJECT_TYPE.BLACKHALL) {
                     SetBlackholeData(mapData.objects[i]);
                 }
-                else if (mapData.objects[i].type <= OBJECT_TYPE.PASSWORD_4) {
+                else if (mapData.objects[i].type <= OBJECT_TYPE.PASSWORD9) {
                     SetPasswordData(mapData.objects[i]);
                 }
                 else if(mapData.objects[i].type == OBJECT_TYPE.METEOR) {
@@ -2395,7 +2395,7 @@ public class ControlManager : Singleton<ControlManager> {
                 ingamePVPData.listOtherBlock.Add(ingamePVPData.arrayMinimapData[mapData.blocks[i].x, mapData.blocks[i].y]);
             }
 
-            ingamePVPData.eventChangeMinimap();
+            ingamePVPData.eventChangeMinimap.Invoke();
 
         }
 
@@ -2461,7 +2461,7 @@ public class ControlManager : Singleton<ControlManager> {
                 case GPGS_RTM_STATE.LEFT_OTHER:
                     break;
             }
-            ingamePVPData.eventChangeState();
+            ingamePVPData.eventChangeState.Invoke();
         }
 
         #region Message
@@ -2559,14 +2559,14 @@ public class ControlManager : Singleton<ControlManager> {
                 ingamePVPData.listOtherBlock.Remove(data);
             }
 
-            ingamePVPData.eventChangeMinimap();
+            ingamePVPData.eventChangeMinimap.Invoke();
         }
 
         void ChangeLife(string[] message) {
             if(message.Length == 2) {
                 int life = int.Parse(message[1]);
                 ingamePVPData.otherLife = life;
-                ingamePVPData.eventChangeOtherLife();
+                ingamePVPData.eventChangeOtherLife.Invoke();
             }
         }
 
@@ -2660,7 +2660,7 @@ public class ControlManager : Singleton<ControlManager> {
             
             ingamePVPData.result = result;
 
-            ingamePVPData.eventChangeResult();
+            ingamePVPData.eventChangeResult.Invoke();
         }
 
         void SetReward(GAME_RESULT result) {
@@ -2735,11 +2735,11 @@ public class ControlManager : Singleton<ControlManager> {
             else if (arrayMessage[0] == GPGS_RTM_MESSAGE_TYPE.RETRY.ToString()) {
                 OtherRetry(arrayMessage);
             }
-            ingamePVPData.eventRecieveMessage(message);
+            ingamePVPData.eventRecieveMessage.Invoke(message);
         }
 
         void CallbackLeaveRoom() {
-            if (ingamePVPData.state == GPGS_RTM_STATE.NONE) {
+            if (ingamePVPData.state == GPGS_RTM_STATE.LEAVE_ROOM) {
                 return;
             }
             if (CommonData.m_pvpState < PVP_GAME_STATE.CLEAR) {
@@ -2757,7 +2757,7 @@ public class ControlManager : Singleton<ControlManager> {
             if (CommonData.m_pvpState < PVP_GAME_STATE.CLEAR) {
                 SetResult(GAME_RESULT.CLEAR);
             }
-            ingamePVPData.eventChangeDisConnect();
+            ingamePVPData.eventChangeDisConnect.Invoke();
         }
         #endregion
     }
@@ -2852,7 +2852,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void FirstPurchase() {
             var tableData = missionData.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.FIRST_PURCHASE);
-            if(tableData.saveData.state == MISSION_REWARD_STATE.FAIL || tableData.saveData.state == MISSION_REWARD_STATE.READY) {
+            if(tableData.saveData.state == MISSION_REWARD_STATE.NONE || tableData.saveData.state == MISSION_REWARD_STATE.READY) {
                 tableData.saveData.count = 1;
                 CheckRewardState(tableData);
                 CheckEnableReward();
@@ -2886,7 +2886,7 @@ public class ControlManager : Singleton<ControlManager> {
                     break;
                 }
             }
-            missionData.m_eventChangeRewardEnable();
+            missionData.m_eventChangeRewardEnable.Invoke();
         }
 
         void CheckRewardState(MissionData missionData) {
@@ -3016,7 +3016,7 @@ public class ControlManager : Singleton<ControlManager> {
                 int coins = shopItemData.coins + (shopItemData.coins * shopItemData.bonusPercent / 100);
                 if (shopItemData.shopType == SHOP_TYPE.SPECIAL) {
                     shopItemData.saveData.buyCount++;
-                    shopData.m_eventChangeSpecialShop();
+                    shopData.m_eventChangeSpecialShop.Invoke();
                 }
 
                 Singleton<ControlManager>.Instance.common.AddUICoin(coins);
@@ -3080,13 +3080,13 @@ public class ControlManager : Singleton<ControlManager> {
             ChapterData chapterData = stageData.GetChapterDataByIndex(CommonData.m_selectChapter);
 
             if (nextLevelData != null) {
-                if (nextLevelData.saveData.state == STAGE_STATE.LOCK) {
+                if (nextLevelData.saveData.state == STAGE_STATE.CLOSE) {
                     SetLevelState(CommonData.m_selectChapter, CommonData.m_selectLevel + 1, STAGE_STATE.OPEN);
                 }
             }
             else if (nextChapterData != null) {
                 ClearChapter();
-                if (nextChapterData.saveData.state == STAGE_STATE.LOCK) {
+                if (nextChapterData.saveData.state == STAGE_STATE.CLOSE) {
                     SetChapterState(CommonData.m_selectChapter + 1, STAGE_STATE.OPEN);
                     SetLevelState(CommonData.m_selectChapter + 1, 1, STAGE_STATE.OPEN);
                 }
@@ -3119,14 +3119,14 @@ public class ControlManager : Singleton<ControlManager> {
             LevelData levelData = null;
 
             for (int i = 0, iMax = stageData.arrayChapter.Length; i < iMax; i++) {
-                if (stageData.arrayChapter[i].saveData.state == STAGE_STATE.LOCK) {
+                if (stageData.arrayChapter[i].saveData.state == STAGE_STATE.CLOSE) {
                     break;
                 }
                 chapterData = stageData.arrayChapter[i];
             }
 
             for (int i = 0, iMax = chapterData.arrayLevel.Length; i < iMax; i++) {
-                if (chapterData.arrayLevel[i].saveData.state == STAGE_STATE.LOCK) {
+                if (chapterData.arrayLevel[i].saveData.state == STAGE_STATE.CLOSE) {
                     break;
                 }
                 levelData = chapterData.arrayLevel[i];

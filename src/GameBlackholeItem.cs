@@ -1,4 +1,3 @@
-using Ingame;
 using UnityEngine;
 
 /// <summary>
@@ -29,7 +28,7 @@ public class GameBlackholeItem : MonoBehaviour
     {
         if (o.gameObject.layer == LayerMask.NameToLayer("ball"))
         {
-            Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.COLLISION_BLACKHALL);
+            SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_BLACKHALL);
 
             // A tagged ball has just arrived from another hole, so it only gets a random new
             // direction.

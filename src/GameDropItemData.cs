@@ -25,8 +25,8 @@ public class GameDropItemData
 		// The table index is cast directly to ITEM_TYPE, so table indices have to match the enum
 		// order.
 		type = (ITEM_TYPE)tableData.index;
-		// Every type except MINERAL drops as a coin.
-		dropType = (type == ITEM_TYPE.MINERAL) ? DROP_ITEM_TYPE.MINERAL : DROP_ITEM_TYPE.COIN;
+		// Every type except MINERAL drops as an item.
+		dropType = (type == ITEM_TYPE.MINERAL) ? DROP_ITEM_TYPE.MINERAL : DROP_ITEM_TYPE.ITEM;
 	}
 
 	/// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
-using Sirenix.OdinInspector;
 
 // 코인, 미션, 라이프, 폭발 이펙트 날리는 클래스
 

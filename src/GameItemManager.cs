@@ -1,5 +1,4 @@
 using UnityEngine;
-using Firebase.Analytics;
 
 public class GameItemManager : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Ingame;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +23,7 @@ public class GameMeteorItem : MonoBehaviour
     {
         if (o.gameObject.layer == LayerMask.NameToLayer("ball") || o.gameObject.layer == LayerMask.NameToLayer("bullet"))
         {
-            Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.COLLISION_METEOR);
+            SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_METEOR);
             MonoSingleton<BrickGameManager>.Instance.GetGameManager().CollisionMeteor(m_meteorData);
         }
     }

@@ -1,4 +1,3 @@
-using Ingame;
 using System.Collections;
 using UnityEngine;
 
@@ -149,12 +148,12 @@ public class GameMonsterItem : MonoBehaviour
 
             if (m_monsterData.hp <= 0)
             {
-                Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
+                SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
                 MonoSingleton<BrickGameManager>.Instance.GetGameManager().BreakMonster(m_monsterData);
             }
             else
             {
-                Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.COLLISION_MONSTER);
+                SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_MONSTER);
                 CollisionEffect(o.transform);
             }
         }
@@ -172,7 +171,7 @@ public class GameMonsterItem : MonoBehaviour
             // The bar destroys the monster only while either game mode is in the PLAY state.
             if (CommonData.m_pveState == PVE_GAME_STATE.PLAY || CommonData.m_pvpState == PVP_GAME_STATE.PLAY)
             {
-                Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
+                SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
                 MonoSingleton<BrickGameManager>.Instance.GetGameManager().BreakMonster(m_monsterData);
             }
         }

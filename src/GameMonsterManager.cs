@@ -1,4 +1,3 @@
-using Ingame;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -55,7 +54,7 @@ public class GameMonsterManager : MonoBehaviour
             // monsterItem.
             RemoveMonster(Singleton<DataManager>.Instance.ingame.listMonsterData[0]);
             Singleton<ControlManager>.Instance.ingameMonster.RemoveMonster(Singleton<DataManager>.Instance.ingame.listMonsterData[0]);
-            Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
+            SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.EXPLOSION_MONSTER);
             // 0.2 s between explosions so they play one after another.
             yield return new WaitForSeconds(0.2f);
         }

@@ -52,7 +52,7 @@ public class GameMoveBlockItem : BaseGameBlockItem
 		// on the frame rate.
 		Vector2 position = (Vector2)transform.localPosition + GetMovePosition () * m_moveData.moveSpeed * Time.fixedDeltaTime;
 
-		if (m_moveData.axis == MOVE_AXIS.HORIZONTAL) {
+		if (m_moveData.axis == AXIS_TYPE.HORIZONTAL) {
 			if (m_moveData.currentDirection == DIRECTION.RIGHT) {
 				// Clamps the block to the bound and reverses it in the same step, so it never goes
 				// past its range.
@@ -114,7 +114,7 @@ public class GameMoveBlockItem : BaseGameBlockItem
 		} else if (o.gameObject.layer == LayerMask.NameToLayer("moveBlock")) {
 			//움직이는 블럭끼리 충돌했을 경우
 			//움직이는 방향의 반대방향으로 변경
-			if (m_moveData.axis == MOVE_AXIS.HORIZONTAL) {
+			if (m_moveData.axis == AXIS_TYPE.HORIZONTAL) {
 				if (m_moveData.currentDirection == DIRECTION.RIGHT) {
 					// Reverses only when the other block is ahead in the direction of travel. This
 					// stops two blocks from turning each other around forever while they overlap.

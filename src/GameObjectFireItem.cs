@@ -1,4 +1,3 @@
-using Ingame;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +16,7 @@ public class GameObjectFireItem : MonoBehaviour
     {
         if (o.gameObject.layer == LayerMask.NameToLayer("ball"))
         {
-            Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.COLLISION_OBJECT);
+            SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_OBJECT);
 
             // Guard against a collision reported with no contact points.
             if (o.contacts.Length > 0)

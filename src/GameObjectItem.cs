@@ -1,4 +1,3 @@
-using Ingame;
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +20,7 @@ public class GameObjectItem : MonoBehaviour
     {
         if (o.gameObject.layer == LayerMask.NameToLayer("ball"))
         {
-            Ingame.SoundManager.Instance.PlayEffectSound(Ingame.SoundManager.SOUND_EFFECT_TYPE.COLLISION_OBJECT);
+            SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_OBJECT);
 
             if (o.contacts.Length > 0)
             {

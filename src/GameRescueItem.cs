@@ -105,7 +105,7 @@ public class GameRescueItem : MonoBehaviour
     {
         Vector2 position = (Vector2)transform.localPosition + GetMovePosition() * m_rescueData.moveSpeed * Time.fixedDeltaTime;
 
-        if (m_rescueData.axis == AXIS.X)
+        if (m_rescueData.axis == AXIS_TYPE.HORIZONTAL)
         {
             if (m_rescueData.currentDirection == DIRECTION.RIGHT)
             {

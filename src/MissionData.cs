@@ -16,8 +16,8 @@ public class MissionData
 	{
 		index = tableData.index;
 		type = tableData.type;
-		// Indices above 100 all share detail type A; lower indices are cast directly to the enum.
-		detailType = (tableData.index > 100) ? MISSION_DETAIL_TYPE.A : (MISSION_DETAIL_TYPE)tableData.index;
+		// Indices above 100 all share detail type CLEAR_CHAPTER; lower indices are cast directly to the enum.
+		detailType = (tableData.index > 100) ? MISSION_DETAIL_TYPE.CLEAR_CHAPTER : (MISSION_DETAIL_TYPE)tableData.index;
 		name = tableData.name;
 		maxCount = tableData.count;
 		reward = tableData.reward_coins;

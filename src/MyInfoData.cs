@@ -15,7 +15,7 @@ public class MyInfoData
 		chapter = tableData.chapter;
 		this.saveData = saveData;
 
-		// Indices of 100 and above are base upgrades; lower ones are cast directly to MYINFO_TYPE.
-		type = tableData.index < 100 ? (MYINFO_TYPE)tableData.index : MYINFO_TYPE.BASE_UPGRADE;
+		// Indices of 100 and above are chapter clears; lower ones are cast directly to MYINFO_TYPE.
+		type = tableData.index < 100 ? (MYINFO_TYPE)tableData.index : MYINFO_TYPE.CLEAR_CHAPTER;
 	}
 }

@@ -143,6 +143,7 @@ public enum GAME_RESULT
     FAIL,
     FAIL_TIME_OUT,
     CLEAR,
+    CLEAR_COIN,
 }
 
 public enum DROP_ITEM_TYPE

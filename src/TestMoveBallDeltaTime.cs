@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Moves the ball up and down between y = 5 and y = -5 at 5 units per second, scaled by frame time.

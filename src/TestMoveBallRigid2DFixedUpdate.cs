@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Moves the ball between y = 5 and y = -5 through the physics body on the fixed step.

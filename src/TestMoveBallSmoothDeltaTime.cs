@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Same bounce as the delta-time test, but stepped with smoothed frame time to even out frame

@@ -43,7 +43,7 @@ public class TextCrypt{
        CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read); 
        
        byte[] ResutlArray = new byte[InputArray.Length]; 
-       int decryptedCount = cryptoStream.Read(ResutlArray, 0, ResutlArray.Length); 
+       int decryptedCount = cryptoStream.ReadAtLeast(ResutlArray, ResutlArray.Length, false); 
        
        memoryStream.Close(); 
        cryptoStream.Close(); 

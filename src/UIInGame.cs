@@ -43,7 +43,7 @@ public class UIInGame : MonoBehaviour
         Singleton<DataManager>.Instance.ingame.eventChangePlayTime.AddListener(SetCoinTime);
         Singleton<DataManager>.Instance.common.eventChangeLanguage.AddListener(SetTranslate);
 		
-        CommonData.m_eventChangeGameState.AddListener(SetData);
+        CommonData.m_eventChangePveState.AddListener(SetData);
           
         MonoSingleton<UITopPanel>.Instance.SetActiveButton(UITopPanel.TOP_PANEL_BUTTON_TYPE.NONE);
         
@@ -79,7 +79,7 @@ public class UIInGame : MonoBehaviour
         Singleton<DataManager>.Instance.ingame.eventChangePlayTime.RemoveListener(SetCoinTime);
         Singleton<DataManager>.Instance.common.eventChangeLanguage.RemoveListener(SetTranslate);
 
-        CommonData.m_eventChangeGameState.RemoveListener(SetData);
+        CommonData.m_eventChangePveState.RemoveListener(SetData);
     }
 
     void ChangeState()

@@ -101,7 +101,7 @@ public class UIPopupTutorialEquipNewItem : PopupBase {
                 equipmentItem.transform.localPosition = Vector3.zero;
                 equipmentItem.transform.localEulerAngles = Vector3.zero;
                 equipmentItem.transform.localScale = Vector3.one;
-                equipmentItem.SetData(Singleton<DataManager>.Instance.equipment.arrayEquipmentData[index]);
+                equipmentItem.SetData(Singleton<DataManager>.Instance.equipment.arrayEquipmentData[index], null);
                 this.m_listEquipmentItem.Add(equipmentItem);
             }
         }

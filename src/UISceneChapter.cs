@@ -72,7 +72,7 @@ public class UISceneChapter : SceneBase {
         this.RemoveLevelItem();
     }
     private void SetTopPanel() {
-        MonoSingleton<UITopPanel>.Instance.SetActiveButton(UITopPanel.TOP_PANEL_BUTTON_TYPE.STAGE_READY);
+        MonoSingleton<UITopPanel>.Instance.SetActiveButton(UITopPanel.TOP_PANEL_BUTTON_TYPE.BACK);
         MonoSingleton<UITopPanel>.Instance.SetBackAction(this.Back);
     }
     private void Back() {

@@ -69,7 +69,7 @@ public class UISceneMission : SceneBase, ICustom_Scrollrect
     void SetTopPanale()
     {
         MonoSingleton<UITopPanel>.Instance.SetActiveButton(
-            UITopPanel.TOP_PANEL_BUTTON_TYPE.MISSION_AND_BACK);
+            UITopPanel.TOP_PANEL_BUTTON_TYPE.BACK);
 
         MonoSingleton<UITopPanel>.Instance.SetBackAction(
             Close);

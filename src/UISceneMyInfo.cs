@@ -43,7 +43,7 @@ public class UISceneMyInfo : SceneBase
 	void SetTopPanale()
 	{
 		MonoSingleton<UITopPanel>.Instance.SetActiveButton(
-			UITopPanel.TOP_PANEL_BUTTON_TYPE.MISSION_AND_BACK);
+			UITopPanel.TOP_PANEL_BUTTON_TYPE.BACK);
 
 		MonoSingleton<UITopPanel>.Instance.SetBackAction(
 			Close);

@@ -1,0 +1,84 @@
+// Stand-in for Unity's 2D physics: bodies keep their type and velocity and a simulated dynamic body moves by its
+// velocity each fixed step. No contacts are detected and queries find nothing; contacts are delivered by calling
+// OnCollisionEnter2D / OnTriggerEnter2D with a Collision2D or Collider2D, as the engine would.
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+
+    public class Rigidbody2D : Component
+    {
+        public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
+        public bool simulated = true;
+        public Vector2 velocity;
+        public float mass = 1f;
+        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
+
+        public void MovePosition(Vector2 target) { transform.position = new Vector3(target.x, target.y, transform.position.z); }
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+        }
+        public void AddRelativeForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            AddForce((Vector2)(transform.rotation * (Vector3)force), mode);
+        }
+
+        internal void Step(float dt)
+        {
+            if (simulated && bodyType != RigidbodyType2D.Static)
+                transform.position += (Vector3)(velocity * dt);
+        }
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
+    }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class PolygonCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point;
+        public Vector2 normal;
+    }
+
+    /// <summary>A contact as the engine hands it to OnCollisionEnter2D; built by whoever delivers the contact.</summary>
+    public class Collision2D
+    {
+        public Collider2D collider;
+        public Collider2D otherCollider;
+        public ContactPoint2D[] contacts = new ContactPoint2D[0];
+        public Collision2D(Collider2D collider, Collider2D otherCollider, params ContactPoint2D[] contacts)
+        {
+            this.collider = collider;
+            this.otherCollider = otherCollider;
+            this.contacts = contacts;
+        }
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public Vector2 point;
+        public Vector2 normal;
+        public float distance;
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public static class Physics2D
+    {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) { return new RaycastHit2D(); }
+        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask) { return new RaycastHit2D[0]; }
+        public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask) { return new RaycastHit2D[0]; }
+    }
+}

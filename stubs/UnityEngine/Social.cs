@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Social: forwards to the active platform (Unity's Local until Play Games
+// activates itself).
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+    public static class Social
+    {
+        public static ISocialPlatform Active { get; set; } = new Local();
+
+        public static ILocalUser localUser { get { return Active.localUser; } }
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            Active.ReportProgress(achievementID, progress, callback);
+        }
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            Active.ReportScore(score, board, callback);
+        }
+
+        public static void ShowAchievementsUI()
+        {
+            Active.ShowAchievementsUI();
+        }
+
+        public static void ShowLeaderboardUI()
+        {
+            Active.ShowLeaderboardUI();
+        }
+    }
+}
