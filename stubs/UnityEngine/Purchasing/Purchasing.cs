@@ -40,11 +40,9 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule
     {
-        private static StandardPurchasingModule instance = new StandardPurchasingModule();
-
         public static StandardPurchasingModule Instance()
         {
-            return instance;
+            return new StandardPurchasingModule();
         }
     }
 

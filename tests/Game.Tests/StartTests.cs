@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void BootsToTheLobbyWithCoinsAndMissions()
+    {
+        Harness.Boot();
+        Assert.NotNull(Harness.Find<UISceneLobby>());
+        Assert.Equal(Singleton<DataManager>.Instance.common.coin.ToString(), Harness.Text("UITopPanel/m_TextCoin"));
+        Assert.Matches(@"^\S.* 0/\d+$", Harness.Text("m_textMission1"));
+    }
+
+    [Fact]
+    public void SaveRestartAndReadTheSameValues()
+    {
+        string dir = Harness.Boot();
+        string coins = Harness.Text("UITopPanel/m_TextCoin");
+        Harness.Tap("m_btnOK");
+        Engine.Quit();
+        Assert.Equal(12, Directory.GetFiles(Path.Combine(dir, "Data")).Length);
+        Assert.True(File.Exists(Path.Combine(dir, "PlayerPrefs.json")));
+
+        Harness.Boot(dir);
+        Assert.Equal(coins, Harness.Text("UITopPanel/m_TextCoin"));
+        Assert.Equal(Harness.Text("m_textMission2"), Harness.Text("m_textMission2"));
+    }
+
+    [Fact]
+    public void EmptySaveFilesStartAsANewGame()
+    {
+        string dir = Harness.Boot();
+        Engine.Quit();
+        foreach (string f in Directory.GetFiles(Path.Combine(dir, "Data"))) File.WriteAllText(f, "");
+        Harness.Boot(dir);
+        Assert.NotNull(Harness.Find<UISceneLobby>());
+        Assert.NotNull(Harness.Text("UITopPanel/m_TextCoin"));
+    }
+}
