@@ -16,6 +16,7 @@ namespace UnityEngine
         private List<KeyValuePair<string, int>> pending = new List<KeyValuePair<string, int>>();
 
         private void OnEnable() { Begin(""); }
+        private void OnDisable() { pending.Clear(); normalizedTime = 1f; }
         public void SetTrigger(string name) { Begin(name); }
         public void Play(string stateName) { Begin(stateName); }
         public void Play(string stateName, int layer, float normalizedTime) { Begin(stateName); }

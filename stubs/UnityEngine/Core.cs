@@ -217,9 +217,8 @@ namespace UnityEngine
     public sealed class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        public float waitTime;
         private float until;
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
     public sealed class WaitUntil : CustomYieldInstruction

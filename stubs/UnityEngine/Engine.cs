@@ -484,7 +484,6 @@ namespace UnityEngine
                 co.wait = current;
                 co.waitFrame = Time.frameCount;
                 if (current is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
-                else if (current is WaitForSecondsRealtime r) co.waitUntil = Time.realtimeSinceStartup + r.waitTime;
                 return;
             }
             co.done = true;
@@ -502,8 +501,6 @@ namespace UnityEngine
                 else if (w is WaitForEndOfFrame || w is WaitForFixedUpdate) ready = false;
                 else if (co.waitFrame >= Time.frameCount) ready = false;
                 else if (w is WaitForSeconds) ready = Time.time >= co.waitUntil;
-                else if (w is WaitForSecondsRealtime) ready = Time.realtimeSinceStartup >= co.waitUntil;
-                else if (w is CustomYieldInstruction cy) ready = !cy.keepWaiting;
                 else if (w is Coroutine other) ready = other.done;
                 else ready = true;
                 if (ready) Step(co);
