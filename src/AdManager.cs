@@ -13,7 +13,7 @@ public class AdManager
     private ApplovinManager applovin = null;
     private UnityAdsManager unityAds = null;
 
-    private bool isRemoveAD = false;
+    private bool isRemoveAD { get { return Singleton<DataManager>.Instance.common.isRemoveAds; } }
 
     private UnityAction<bool> isRewardSuccess;
 

@@ -160,7 +160,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
             else {
                 Singleton<ControlManager>.Instance.myInfo.AddMyInfo(MYINFO_TYPE.USE_COIN, -coin);
-                Singleton<AnalyticsManager>.Instance.UseCoin(coin);
+                Singleton<AnalyticsManager>.Instance.UseCoin(-coin);
             }
             commonData.coin += coin;
 
@@ -374,8 +374,8 @@ public class ControlManager : Singleton<ControlManager> {
                 constellationData.openConstellationData = constellationData.lastConstellationData;
                 constellationData.lastConstellationData.saveData.isOpen = true;
                 constellationData.lastConstellationData = constellationData.GetDataByIndex(constellationData.lastConstellationData.index + 1) ?? constellationData.openConstellationData;
-                Singleton<ControlManager>.Instance.common.AddCoin(constellationData.lastConstellationData.reward);
-                Singleton<ControlManager>.Instance.common.AddUICoin(constellationData.lastConstellationData.reward);
+                Singleton<ControlManager>.Instance.common.AddCoin(constellationData.openConstellationData.reward);
+                Singleton<ControlManager>.Instance.common.AddUICoin(constellationData.openConstellationData.reward);
             }
         }
     }
@@ -2358,6 +2358,9 @@ public class ControlManager : Singleton<ControlManager> {
         public void Init() {
             ingamePVPData = Singleton<DataManager>.Instance.ingamePVP;
             ingamePVPData.m_saveData = Singleton<SaveDataManager>.Instance.pvp.m_pvpInfoData;
+            GPGSManager.Instance.eventOtherLeave -= CallBackLeaveOther;
+            GPGSManager.Instance.eventGetMessage -= CallballGetMessage;
+            GPGSManager.Instance.eventConnectResult -= CallBackConnectResult;
             GPGSManager.Instance.eventOtherLeave += CallBackLeaveOther;
             GPGSManager.Instance.eventGetMessage += CallballGetMessage;
             GPGSManager.Instance.eventLeaveRoom += CallbackLeaveRoom;

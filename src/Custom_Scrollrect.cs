@@ -58,6 +58,8 @@ public class Custom_Scrollrect : MonoBehaviour
         }
         else
         {
+            // The template is the prefab's hidden row; only its copies are shown.
+            template.gameObject.SetActive(false);
             item = Instantiate(template);
             item.transform.SetParent(transform);
         }

@@ -463,7 +463,7 @@ public class GPGSManager : RealTimeMultiplayerListener
             MonoSingleton<UIManager>.Instance.ClosePopup<UIPopupLoading>();
         }
 
-        if (status == SavedGameRequestStatus.Success)
+        if (status == SavedGameRequestStatus.Success && data.Length > 0)
         {
             Singleton<SaveDataManager>.Instance.googleSave.googleCloudData = GetSavedDataToBytes<SaveGoogleCloudData>(data);
             Singleton<SaveDataManager>.Instance.googleSave.Load();

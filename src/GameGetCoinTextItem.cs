@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 
+[RequireComponent(typeof(Animator))] // the clip whose end event calls OnCompleteAnimation
 public class GameGetCoinTextItem : MonoBehaviour, IEffect
 { 
 	#region public 파라미터

@@ -19,6 +19,9 @@ public class GamePVEManager : BaseGameManager
     /// </summary>
     protected override void Awake()
     {
+        // The HUD and its item icons are scene objects under m_objUI; nothing else places them.
+        m_objUI.AddComponent<UIPveGame>();
+        m_objUI.AddComponent<UIApplyItemList>();
         Init();
         gameObject.SetActive(false);
 

@@ -13,6 +13,9 @@ public class GamePVPManager : BaseGameManager
     /// </summary>
     protected override void Awake()
     {
+        // The HUD and the mini-map are scene objects under m_objUI; nothing else places them.
+        m_objUI.AddComponent<UIPvpGame>();
+        m_objUI.AddComponent<UIPvpMiniMap>();
         Init();
         gameObject.SetActive(false);
     }

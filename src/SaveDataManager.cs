@@ -334,6 +334,7 @@ public class SaveDataManager : Singleton<SaveDataManager>
 			// values; nothing is written to disk here.
 			Singleton<DataManager>.Instance.Init();
 			Singleton<ControlManager>.Instance.Init();
+			InAppManager.Instance.Init();
 		}
 	}
 

@@ -70,7 +70,7 @@ public class UIPopupBuyItem : PopupBaseAnimation
 	{
 		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
 
-		if(Singleton<DataManager>.Instance.equipment.selectEquipmentData.price < Singleton<DataManager>.Instance.common.coin)
+		if(Singleton<DataManager>.Instance.equipment.selectEquipmentData.price <= Singleton<DataManager>.Instance.common.coin)
 		{
 			Singleton<ControlManager>.Instance.equipment.BuyEquipmentItem(Singleton<DataManager>.Instance.equipment.selectEquipmentData);
 			m_animBuyEffect.Play("BuyItemCoinAnimation", -1, 0f);

@@ -380,7 +380,13 @@ namespace UnityEngine
         private static void Wire(Component c)
         {
             Type type = c.GetType();
-            if (type.Namespace != null && type.Namespace.StartsWith("UnityEngine")) return;
+            if (type.Namespace != null && type.Namespace.StartsWith("UnityEngine"))
+            {
+                // Engine components get only their art (an Image's sprite): a blank asset, as the game's fields do.
+                foreach (FieldInfo f in SerializedFields(type))
+                    if (f.GetValue(c) == null && AssetTypes.Contains(f.FieldType)) f.SetValue(c, Placeholder(c, f.FieldType, f.Name, null));
+                return;
+            }
             GameObject go = c.gameObject;
             ApplyObjectData(go, type);
             JToken children = ClassData(type, "children");

@@ -38,6 +38,7 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         public string text = "";
