@@ -41,10 +41,11 @@ public class MenuTests
             Assert.True(Shown("UISceneLobby"), scene);
         }
 
+        TextWriter console = System.Console.Out;
         var output = new StringWriter();
         System.Console.SetOut(output);
         foreach (string button in new[] { "m_btnLink", "m_btnRating", "m_btnAchievement", "m_btnMoreGame" }) Harness.Tap(button);
-        System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        System.Console.SetOut(console);
         Assert.Contains("OpenURL market://", output.ToString());
         Assert.Contains("ShowAchievementsUI", output.ToString());
         Assert.Equal(1, Singleton<DataManager>.Instance.mission.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.VISIT_LINK).saveData.count);
