@@ -289,4 +289,53 @@ public class ServiceTests
         Assert.Equal(4, rewarded);
         Assert.Equal(1, failed);
     }
+
+    [Fact]
+    public void ContinueAdButtonRevivesOnlyWhenAnAdRewards()
+    {
+        Harness.Boot();
+        Harness.Tap("m_btnOK");
+        Harness.Tap("m_btnStart");
+        Harness.Tap("m_btnPlay");
+        Harness.Tap("m_btnClose");
+        Harness.Tap("UISceneReady(Clone)/m_btnStart");
+        Engine.Run(4f);
+        Harness.Tap("UIPopupTutorial(Clone)/m_btnClose");
+        DataManager.Ingame game = Singleton<DataManager>.Instance.ingame;
+        Collider2D deadline = new GameObject("deadline") { layer = LayerMask.NameToLayer("deadline") }.AddComponent<BoxCollider2D>();
+        for (int life = 0; life < 2; life++)
+        {
+            for (int s = 0; s <= 10; s++) { Engine.SetMouse(new Vector3(540, 1500 - 50 * s, 0f), s < 10); Engine.Frame(); }
+            Engine.Call(game.listBallData[0].ballItem, "OnTriggerEnter2D", deadline);
+            Engine.Run(3f);
+        }
+        Assert.Equal(0, game.life);
+        string said = Said(() => Harness.Tap("m_btnRevivalAD"));
+        Assert.Contains("[UnityAds] IsReady rewardedVideo = False", said);
+        Assert.NotNull(Harness.Find<UIPopupContinue>());
+        Assert.Equal(0, game.revivalAdCount);
+
+        AppLovin.TestLoad();
+        Harness.Tap("m_btnRevivalAD");
+        Assert.Null(Harness.Find<UIPopupContinue>());
+        Assert.Equal(1, game.revivalAdCount);
+        Assert.Equal(PVE_GAME_STATE.READY_SHOT, CommonData.m_pveState);
+        Assert.Single(game.listBallData);
+    }
+
+    [Fact]
+    public void ReadyEquipmentAdButtonAddsTheItemWhateverTheAdResult()
+    {
+        Harness.Boot();
+        Harness.Tap("m_btnOK");
+        Harness.Tap("m_btnStart");
+        Harness.Tap("m_btnPlay");
+        Harness.Tap("m_btnClose");
+        EquipmentData item = Array.Find(Singleton<DataManager>.Instance.equipment.arrayEquipmentData, e => e.isOpen);
+        int count = item.saveData.itemCount;
+        string said = Said(() => Harness.Tap("UIReadyEquipItem(Clone)/m_btnAD"));
+        Assert.Contains("[UnityAds] IsReady rewardedVideo = False", said);
+        Assert.Equal(count + 1, item.saveData.itemCount);
+        Assert.Equal("x" + (count + 1), Harness.Text("UIReadyEquipItem(Clone)/m_textCount"));
+    }
 }
