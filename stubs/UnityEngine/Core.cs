@@ -1,5 +1,5 @@
 // Stand-in for Unity's runtime services: Time (simulated, 1/60 s a frame), Input (set by the host), Application,
-// Screen (1080 x 1920), Debug, PlayerPrefs (one JSON file in persistentDataPath, written at every set), Resources
+// Screen (1080 x 1920), Debug, PlayerPrefs (ints in one JSON file in persistentDataPath, written at every set), Resources
 // (Resources/<path>.json text assets and ScriptableObjects, prefabs of a class's name, blank art), Camera,
 // LayerMask, SceneManager, the yield instructions and the attributes the scripts carry.
 using System;
@@ -15,20 +15,18 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return frameCount * Engine.FrameTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
 
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { deltaTime = unscaledDeltaTime = time = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
         internal static void Advance()
         {
             frameCount++;
             unscaledDeltaTime = Engine.FrameTime;
             deltaTime = Engine.FrameTime * timeScale;
             time += deltaTime;
-            unscaledTime += unscaledDeltaTime;
         }
     }
 
@@ -55,10 +53,8 @@ namespace UnityEngine
         internal static void EndFrame() { keysThisFrame.Clear(); mouseDown = mouseUp = false; }
 
         public static bool GetKeyDown(KeyCode key) { return keysThisFrame.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysThisFrame.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && pressed; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
     }
 
     public enum SystemLanguage
@@ -93,7 +89,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -102,27 +97,22 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        private static Dictionary<string, object> values = new Dictionary<string, object>();
+        private static Dictionary<string, int> values = new Dictionary<string, int>();
         private static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
         internal static void Load()
         {
             values = System.IO.File.Exists(File)
-                ? JsonConvert.DeserializeObject<Dictionary<string, object>>(System.IO.File.ReadAllText(File)) ?? new Dictionary<string, object>()
-                : new Dictionary<string, object>();
+                ? JsonConvert.DeserializeObject<Dictionary<string, int>>(System.IO.File.ReadAllText(File)) ?? new Dictionary<string, int>()
+                : new Dictionary<string, int>();
         }
-        private static void Set(string key, object value) { values[key] = value; Save(); }
-        public static void Save() { System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(values)); }
 
-        public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && !(v is string) ? Convert.ToInt32(v) : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && !(v is string) ? Convert.ToSingle(v) : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
+        public static void SetInt(string key, int value)
+        {
+            values[key] = value;
+            System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(values));
+        }
+        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out int v) ? v : defaultValue; }
     }
 
     public class TextAsset : Object
@@ -160,7 +150,6 @@ namespace UnityEngine
     public static class LayerMask
     {
         public static int NameToLayer(string layerName) { return Engine.LayerIndex(layerName); }
-        public static string LayerToName(int layer) { return Engine.LayerName(layer); }
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;
@@ -172,7 +161,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private static Camera s_main;
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public static Camera main
         {
@@ -194,13 +182,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect,
                                c.y + (p.y / Screen.height - 0.5f) * 2f * orthographicSize, c.z + p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            float aspect = (float)Screen.width / Screen.height;
-            Vector3 c = transform.position;
-            return new Vector3(((w.x - c.x) / (2f * orthographicSize * aspect) + 0.5f) * Screen.width,
-                               ((w.y - c.y) / (2f * orthographicSize) + 0.5f) * Screen.height, w.z - c.z);
         }
     }
 
@@ -238,7 +219,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 }
 
 namespace UnityEngine.SceneManagement

@@ -30,7 +30,7 @@ namespace UnityEngine
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static bool QuitRequested { get; internal set; }
 
-        private class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
+        private class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 
         /// <summary>Clears every object and all time, and sets the save folder; the host and tests start here.</summary>
         public static void Setup(string dataPath)
@@ -105,12 +105,12 @@ namespace UnityEngine
             }
         }
 
-        public static List<T> AllComponents<T>(bool activeOnly = true) where T : class
+        public static List<T> AllComponents<T>() where T : class
         {
             var list = new List<T>();
             foreach (GameObject go in AllObjects().ToList())
             {
-                if (activeOnly && !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             }
             return list;
@@ -353,11 +353,6 @@ namespace UnityEngine
             var layers = PrefabData["layers"] as JArray;
             return layers == null ? -1 : layers.Select(l => (string)l).ToList().IndexOf(layerName);
         }
-        internal static string LayerName(int layer)
-        {
-            var layers = PrefabData["layers"] as JArray;
-            return layers != null && layer >= 0 && layer < layers.Count ? (string)layers[layer] : "";
-        }
 
         private static void ApplyObjectData(GameObject go, Type type)
         {
@@ -457,7 +452,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
@@ -465,14 +460,6 @@ namespace UnityEngine
         }
 
         internal static void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.routine == routine).ToList()) StopCoroutine(co);
-        }
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToList()) StopCoroutine(co);
-        }
 
         private static void Step(Coroutine co)
         {
@@ -513,22 +500,17 @@ namespace UnityEngine
             }
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
 
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToList())
             {
                 if (e.time > Time.time || !invokes.Contains(e)) continue;
-                if (e.repeat > 0f) e.time += e.repeat; else invokes.Remove(e);
+                invokes.Remove(e);
                 if (e.owner != null) Call(e.owner, e.method);
             }
         }

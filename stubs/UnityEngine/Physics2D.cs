@@ -4,25 +4,16 @@
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
 
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool simulated = true;
         public Vector2 velocity;
-        public float mass = 1f;
-        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
 
         public void MovePosition(Vector2 target) { transform.position = new Vector3(target.x, target.y, transform.position.z); }
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
-        }
-        public void AddRelativeForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            AddForce((Vector2)(transform.rotation * (Vector3)force), mode);
-        }
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
+        public void AddRelativeForce(Vector2 force) { AddForce((Vector2)(transform.rotation * (Vector3)force)); }
 
         internal void Step(float dt)
         {
@@ -36,7 +27,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
     }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
@@ -62,7 +52,6 @@ namespace UnityEngine
         }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit2D

@@ -22,6 +22,17 @@ public class ServiceTests
         return said.ToString();
     }
 
+    /// <summary>A new game, from the Lobby through Chapter and Ready to the first level.</summary>
+    static void StartFirstLevel()
+    {
+        Harness.Boot();
+        Harness.Tap("m_btnOK");
+        Harness.Tap("m_btnStart");
+        Harness.Tap("m_btnPlay");
+        Harness.Tap("m_btnClose");
+        Harness.Tap("UISceneReady(Clone)/m_btnStart");
+    }
+
     static int Coins() { return Singleton<DataManager>.Instance.common.coin; }
 
     static double Reported(int chapter) { return ((Local)Social.Active).reported["YOUR_ACHIEVEMENT_ID_CHAPTER_" + chapter]; }
@@ -138,12 +149,7 @@ public class ServiceTests
     [Fact]
     public void ResultPopupWithoutAnAdGoesHome()
     {
-        Harness.Boot();
-        Harness.Tap("m_btnOK");
-        Harness.Tap("m_btnStart");
-        Harness.Tap("m_btnPlay");
-        Harness.Tap("m_btnClose");
-        Harness.Tap("UISceneReady(Clone)/m_btnStart");
+        StartFirstLevel();
         string opened = Said(() => { MonoSingleton<UIManager>.Instance.OpenPopup<UIPopupStageFail>(0.7f); Engine.Run(1f); });
         Assert.Contains("[AdMob] Show banner test-banner-bottom", opened);
         string closed = Said(() => Harness.Tap("m_btnHome"));
@@ -293,12 +299,7 @@ public class ServiceTests
     [Fact]
     public void ContinueAdButtonRevivesOnlyWhenAnAdRewards()
     {
-        Harness.Boot();
-        Harness.Tap("m_btnOK");
-        Harness.Tap("m_btnStart");
-        Harness.Tap("m_btnPlay");
-        Harness.Tap("m_btnClose");
-        Harness.Tap("UISceneReady(Clone)/m_btnStart");
+        StartFirstLevel();
         Engine.Run(4f);
         Harness.Tap("UIPopupTutorial(Clone)/m_btnClose");
         DataManager.Ingame game = Singleton<DataManager>.Instance.ingame;
