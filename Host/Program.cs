@@ -25,6 +25,7 @@ public static class Program
                 case "tap": Tap(line.Substring(line.IndexOf(' ') + 1).Trim()); break;
                 case "back": Engine.SetKeyDown(KeyCode.Escape); Engine.Run(1f); break;
                 case "drag": Drag(w.Skip(1).Select(float.Parse).ToArray()); break;
+                case "touch": Touch(w[1], w[2], w.Length > 3 && w[3] == "trigger"); break;
                 case "pause": Engine.Pause(true); break;
                 case "resume": Engine.Pause(false); break;
                 case "quit": Engine.Quit(); break;
@@ -52,6 +53,43 @@ public static class Program
         if (button == null) Console.WriteLine("no button " + name);
         else button.onClick.Invoke();
         Engine.Run(1f);
+    }
+
+    private static void Touch(string nameA, string nameB, bool trigger)
+    {
+        Component a = Named(nameA), b = Named(nameB);
+        if (a == null || b == null) Console.WriteLine("no object " + (a == null ? nameA : nameB));
+        else Touch(a, b, trigger);
+    }
+
+    /// <summary>A game class's N-th active object in screen order (Name#N, from 1), or the scene's collider on a
+    /// layer: a bare object, since scenes are not written.</summary>
+    public static Component Named(string name)
+    {
+        string[] p = name.Split('#');
+        Type type = Engine.FindType(p[0]);
+        if (type != null) return Engine.AllComponents<Component>().Where(type.IsInstanceOfType).Skip(p.Length > 1 ? int.Parse(p[1]) - 1 : 0).FirstOrDefault();
+        int layer = LayerMask.NameToLayer(name);
+        if (layer < 0) return null;
+        return Engine.AllComponents<Collider2D>().FirstOrDefault(c => c.gameObject.layer == layer)
+            ?? new GameObject(name) { layer = layer }.AddComponent<BoxCollider2D>();
+    }
+
+    /// <summary>A contact as the engine delivers it to both objects: a trigger when asked or when either collider is
+    /// one, else a collision. An object without a collider gets a box, as its prefab has one. Then one frame.</summary>
+    public static void Touch(Component a, Component b, bool trigger)
+    {
+        Collider2D ca = a.GetComponent<Collider2D>() ?? a.gameObject.AddComponent<BoxCollider2D>();
+        Collider2D cb = b.GetComponent<Collider2D>() ?? b.gameObject.AddComponent<BoxCollider2D>();
+        bool isTrigger = trigger || ca.isTrigger || cb.isTrigger;
+        Send(a, isTrigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", isTrigger ? (object)cb : new Collision2D(cb, ca));
+        Send(b, isTrigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", isTrigger ? (object)ca : new Collision2D(ca, cb));
+        Engine.Frame();
+    }
+
+    private static void Send(Component target, string message, object contact)
+    {
+        foreach (MonoBehaviour m in target.gameObject.GetComponents<MonoBehaviour>()) Engine.Call(m, message, contact);
     }
 
     private static void Drag(float[] p)

@@ -498,7 +498,7 @@ public class GameBallItem : MonoBehaviour {
     /// several balls striking at once do not pick the same target.
     /// </summary>
     private void ShotLightning() {
-        RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 2, Vector2.one, 0, LayerMask.GetMask("block", "coinBlock", "moveBLock", "monster"));
+        RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 2, Vector2.one, 0, LayerMask.GetMask("block", "coinBlock", "moveBlock", "monster"));
         if (hits.Length > 0) {
             List<RaycastHit2D> listHits = new List<RaycastHit2D>(hits);
             for (int i = listHits.Count - 1; i >= 0; i--) {

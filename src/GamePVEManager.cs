@@ -19,9 +19,12 @@ public class GamePVEManager : BaseGameManager
     /// </summary>
     protected override void Awake()
     {
-        // The HUD and its item icons are scene objects under m_objUI; nothing else places them.
+        // The HUD, its item icons and the auto item's icon are scene objects under m_objUI, and the auto
+        // item's bar control sits beside this manager; nothing else places them.
         m_objUI.AddComponent<UIPveGame>();
         m_objUI.AddComponent<UIApplyItemList>();
+        m_objUI.AddComponent<UIAutoIcon>();
+        gameObject.AddComponent<GameAIManager>();
         Init();
         gameObject.SetActive(false);
 

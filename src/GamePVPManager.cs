@@ -13,9 +13,12 @@ public class GamePVPManager : BaseGameManager
     /// </summary>
     protected override void Awake()
     {
-        // The HUD and the mini-map are scene objects under m_objUI; nothing else places them.
+        // The HUD, the mini-map and the auto item's icon are scene objects under m_objUI, and the auto
+        // item's bar control sits beside this manager; nothing else places them.
         m_objUI.AddComponent<UIPvpGame>();
         m_objUI.AddComponent<UIPvpMiniMap>();
+        m_objUI.AddComponent<UIAutoIcon>();
+        gameObject.AddComponent<GameAIManager>();
         Init();
         gameObject.SetActive(false);
     }

@@ -387,7 +387,10 @@ namespace UnityEngine
             JToken children = ClassData(type, "children");
             if (children != null)
                 foreach (string path in children.Values<string>()) ChildPath(go.transform, path);
+            JToken collider = ClassData(type, "collider");
+            if (collider != null && go.GetComponent<Collider2D>() == null) AddComponent(go, typeof(Engine).Assembly.GetType("UnityEngine." + (string)collider), false);
             var keepNull = ClassData(type, "null")?.Values<string>().ToList() ?? new List<string>();
+            var inactive = ClassData(type, "inactive")?.Values<string>().ToList() ?? new List<string>();
             var required = type.GetCustomAttributes<RequireComponent>(true).Select(r => r.m_Type0).ToList();
             foreach (FieldInfo f in SerializedFields(type))
             {
@@ -401,7 +404,11 @@ namespace UnityEngine
                     f.SetValue(c, array);
                 }
                 else if (typeof(Object).IsAssignableFrom(f.FieldType))
-                    f.SetValue(c, Placeholder(c, f.FieldType, f.Name, required));
+                {
+                    Object o = Placeholder(c, f.FieldType, f.Name, required);
+                    f.SetValue(c, o);
+                    if (inactive.Contains(f.Name)) (o as GameObject ?? (o as Component)?.gameObject)?.SetActive(false);
+                }
             }
         }
 

@@ -53,7 +53,7 @@ public class PveTests
     /// <summary>Every ball reaches the deadline, then the dead state's effects run out.</summary>
     private static void LoseTheBalls()
     {
-        Collider2D deadline = Deadline();
+        Component deadline = Deadline();
         while (Game.listBallData.Count > 0) Touch(Game.listBallData[0].ballItem, deadline);
         Engine.Run(3f);
     }
@@ -68,29 +68,10 @@ public class PveTests
 
     private static GameDropItemData Item(ITEM_TYPE type) { return Singleton<DataManager>.Instance.item.GetDropItemByType(type); }
 
-    /// <summary>A contact as the engine delivers it to both objects: a trigger when asked or when either collider is one,
-    /// else a collision. A view whose class holds no collider gets the one its prefab has.</summary>
-    private static void Touch(Component a, Component b, bool trigger = false)
-    {
-        Collider2D ca = a.GetComponent<Collider2D>() ?? a.gameObject.AddComponent<BoxCollider2D>();
-        Collider2D cb = b.GetComponent<Collider2D>() ?? b.gameObject.AddComponent<BoxCollider2D>();
-        if (trigger || ca.isTrigger || cb.isTrigger)
-        {
-            Engine.Call(a, "OnTriggerEnter2D", cb);
-            Engine.Call(b, "OnTriggerEnter2D", ca);
-        }
-        else
-        {
-            Engine.Call(a, "OnCollisionEnter2D", new Collision2D(cb, ca));
-            Engine.Call(b, "OnCollisionEnter2D", new Collision2D(ca, cb));
-        }
-    }
+    private static void Touch(Component a, Component b, bool trigger = false) { Program.Touch(a, b, trigger); }
 
     /// <summary>The scene's deadline under the bar.</summary>
-    private static Collider2D Deadline()
-    {
-        return new GameObject("deadline") { layer = LayerMask.NameToLayer("deadline") }.AddComponent<BoxCollider2D>();
-    }
+    private static Component Deadline() { return Program.Named("deadline"); }
 
     private static GameBlockItem Block(int x, int y) { return (GameBlockItem)((GameBlockData)Game.arrayTileData[x, y]).blockItem; }
     private static int HP(int x, int y) { return ((GameBlockData)Game.arrayTileData[x, y]).currentHP; }
@@ -163,6 +144,56 @@ public class PveTests
         Assert.Null(Game.arrayTileData[data.x, data.y]);
         Assert.Equal(data.point, Game.score);
         Assert.Equal("1/" + missions, Harness.Text("m_objUI/m_textNumMission1"));
+    }
+
+    [Fact]
+    public void TheBarAimsTheBallByWhereItHitsAndAMagnetHoldsItUntilRelease()
+    {
+        Start(1);
+        Launch();
+        Ball.transform.position = Bar.transform.position + new Vector3(Bar.m_boxCollider2D.bounds.size.x / 4f, 0.3f, 0f);
+        Touch(Ball, Bar, true);
+        Vector2 aim = new Vector2(0.25f * 3f, 1f).normalized;
+        Assert.Equal(aim.x, Ball.rigi2d.velocity.normalized.x, 3);
+        Assert.Equal(aim.y, Ball.rigi2d.velocity.normalized.y, 3);
+
+        Pve.m_itemMananger.ApplyDropItem(Item(ITEM_TYPE.BAR_MAGNET));
+        Touch(Ball, Bar, true);
+        Assert.Same(Bar.transform, Ball.transform.parent);
+        Drag(540, 1500, 540, 1400);
+        Assert.Equal(aim.x * Game.listBallData[0].speed, Ball.rigi2d.velocity.x, 3);
+        Assert.Equal(aim.y * Game.listBallData[0].speed, Ball.rigi2d.velocity.y, 3);
+    }
+
+    [Fact]
+    public void TheAutoItemMovesTheBarUnderTheLowestBallAndShowsItsTime()
+    {
+        Start(1);
+        Launch();
+        Catch(ITEM_TYPE.AUTO);
+        Assert.True(Harness.Find<UIAutoIcon>().m_objRoot.activeSelf);
+        Ball.rigi2d.velocity = Vector2.zero;
+        Ball.transform.position = new Vector3(2.5f, -3f, 0f);
+        Engine.Run(0.5f);
+        Assert.True(Bar.transform.position.x > 1f, Bar.transform.position.x.ToString());
+        Assert.Equal("9", Harness.Find<UIAutoIcon>().m_textTime.text);
+    }
+
+    [Fact]
+    public void TheLightningBallStrikesABlockWithinTwo()
+    {
+        Start(1);
+        Launch();
+        Ball.rigi2d.velocity = Vector2.zero;
+        Ball.transform.position = Block(4, 3).transform.position + new Vector3(0f, -1.9f, 0f);
+        Pve.m_itemMananger.ApplyDropItem(Item(ITEM_TYPE.BALL_LIGHTNING));
+        Engine.Run(0.5f);
+        LightningPoint strike = Harness.Find<LightningPoint>();
+        GameBlockData target = Game.listBlockData.Single(b => b.blockItem.tag == "lightningattack");
+        Assert.Equal((Vector2)target.blockItem.transform.position, (Vector2)strike.transform.position);
+        Assert.True(Vector2.Distance(Ball.transform.position, target.blockItem.transform.position) < 3f);
+        Touch(strike.m_checkCollision, target.blockItem);
+        Assert.Null(Game.arrayTileData[target.x, target.y]);
     }
 
     [Fact]
@@ -439,6 +470,8 @@ public class PveTests
         foreach (GameBlockData block in Game.listBlockData.ToList()) Touch(Ball, block.blockItem);
         Engine.Run(3f);
         Assert.NotNull(Harness.Find<UIPopupCompleteTarget>());
+        Engine.Run(6f);
+        Assert.Equal(2, Engine.AllComponents<UIStarItem>().Count(star => star.m_objEnableEffect.activeSelf));
 
         Harness.Boot(dir);
         Assert.Equal(STAGE_STATE.CLEAR, Singleton<DataManager>.Instance.stage.GetLevelData(1, 1).saveData.state);

@@ -78,16 +78,13 @@ public class PvpTests : IDisposable
     /// <summary>The first shown block takes one ball contact.</summary>
     private static void HitBlock()
     {
-        GameBlockItem block = Harness.Find<GameBlockItem>();
-        Engine.Call(block, "OnCollisionEnter2D", new Collision2D(Harness.Find<GameBallItem>().GetComponent<Collider2D>(), block.GetComponent<Collider2D>()));
-        Engine.Frame();
+        Program.Touch(Harness.Find<GameBallItem>(), Harness.Find<GameBlockItem>(), false);
     }
 
     /// <summary>The ball touches the deadline, a wall of the scene (here a bare collider on that layer).</summary>
     private static void LoseBall()
     {
-        var deadline = new GameObject("deadline") { layer = LayerMask.NameToLayer("deadline") };
-        Engine.Call(Harness.Find<GameBallItem>(), "OnCollisionEnter2D", new Collision2D(deadline.AddComponent<BoxCollider2D>(), null));
+        Program.Touch(Harness.Find<GameBallItem>(), Program.Named("deadline"), false);
         RunUntil(() => CommonData.m_pvpState != PVP_GAME_STATE.DEAD_EFFECT);
     }
 

@@ -303,11 +303,10 @@ public class ServiceTests
         Engine.Run(4f);
         Harness.Tap("UIPopupTutorial(Clone)/m_btnClose");
         DataManager.Ingame game = Singleton<DataManager>.Instance.ingame;
-        Collider2D deadline = new GameObject("deadline") { layer = LayerMask.NameToLayer("deadline") }.AddComponent<BoxCollider2D>();
         for (int life = 0; life < 2; life++)
         {
             for (int s = 0; s <= 10; s++) { Engine.SetMouse(new Vector3(540, 1500 - 50 * s, 0f), s < 10); Engine.Frame(); }
-            Engine.Call(game.listBallData[0].ballItem, "OnTriggerEnter2D", deadline);
+            Program.Touch(game.listBallData[0].ballItem, Program.Named("deadline"), true);
             Engine.Run(3f);
         }
         Assert.Equal(0, game.life);
