@@ -24,7 +24,7 @@ public static class Program
                 case "screen": foreach (string s in ScreenLines()) Console.WriteLine(s); break;
                 case "tap": Tap(line.Substring(line.IndexOf(' ') + 1).Trim()); break;
                 case "back": Engine.SetKeyDown(KeyCode.Escape); Engine.Run(1f); break;
-                case "drag": Drag(w.Skip(1).Select(float.Parse).ToArray()); break;
+                case "drag": Drag(w.Skip(1).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray()); break;
                 case "touch": Touch(w[1], w[2], w.Length > 3 && w[3] == "trigger"); break;
                 case "pause": Engine.Pause(true); break;
                 case "resume": Engine.Pause(false); break;

@@ -45,16 +45,16 @@ public class Custom_Scrollrect : MonoBehaviour
     }
 
     /// <summary>
-    /// Gives an active row under this list: a free one from an earlier reload, else a copy of
-    /// template.
+    /// Gives an active row under this list: the first freed one from an earlier reload, so the rows
+    /// keep their order, else a copy of template.
     /// </summary>
     public Custom_Scrollrect_Item Add_Item(Custom_Scrollrect_Item template)
     {
         Custom_Scrollrect_Item item;
         if (m_listFreeItem.Count > 0)
         {
-            item = m_listFreeItem[m_listFreeItem.Count - 1];
-            m_listFreeItem.RemoveAt(m_listFreeItem.Count - 1);
+            item = m_listFreeItem[0];
+            m_listFreeItem.RemoveAt(0);
         }
         else
         {

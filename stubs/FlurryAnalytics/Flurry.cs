@@ -28,11 +28,9 @@ namespace FlurryAnalytics
             sessionOpen = false;
         }
 
-        public static EventRecordStatus LogEvent(string eventName, Dictionary<string, string> parameters)
+        public static void LogEvent(string eventName, Dictionary<string, string> parameters)
         {
-            EventRecordStatus status = sessionOpen ? EventRecordStatus.Recorded : EventRecordStatus.Failed;
-            Console.WriteLine("[Flurry] LogEvent " + eventName + " {" + string.Join(", ", parameters.Select(p => p.Key + ": " + p.Value)) + "}: " + status);
-            return status;
+            Console.WriteLine("[Flurry] LogEvent " + eventName + " {" + string.Join(", ", parameters.Select(p => p.Key + ": " + p.Value)) + "}: " + (sessionOpen ? EventRecordStatus.Recorded : EventRecordStatus.Failed));
         }
     }
 }

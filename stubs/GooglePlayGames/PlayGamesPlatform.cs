@@ -39,8 +39,6 @@ namespace GooglePlayGames
             }
         }
 
-        public PlayGamesClientConfiguration Configuration { get; private set; }
-
         public ISavedGameClient SavedGame { get; private set; }
 
         public RealTimeMultiplayerClient RealTime { get; private set; }
@@ -54,7 +52,6 @@ namespace GooglePlayGames
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             Console.WriteLine("[GPGS] InitializeInstance saved games " + (configuration.EnableSavedGames ? "on" : "off"));
-            Instance.Configuration = configuration;
         }
 
         public static PlayGamesPlatform Activate()

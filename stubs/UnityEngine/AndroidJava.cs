@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected string className;
 
@@ -55,11 +55,6 @@ namespace UnityEngine
         {
             Console.WriteLine("[Android] " + className + "." + fieldName);
             return Result<T>(fieldName);
-        }
-
-        public void Dispose()
-        {
-            Console.WriteLine("[Android] Dispose " + className);
         }
 
         public override string ToString() { return className; }

@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, A = 97, D = 100, S = 115, Escape = 27 }
+    public enum KeyCode { A = 97, D = 100, S = 115, Escape = 27 }
 
     public static class Input
     {
@@ -194,8 +194,6 @@ namespace UnityEngine
         public void Reset() { }
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         private float until;

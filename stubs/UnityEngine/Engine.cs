@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static List<Transform> roots = new List<Transform>();
         private static List<Coroutine> coroutines = new List<Coroutine>();
         private static List<InvokeEntry> invokes = new List<InvokeEntry>();
-        private static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        private static List<Object> destroyQueue = new List<Object>();
         private static List<Animator> animators = new List<Animator>();
         private static string pendingScene;
         private static int building;
@@ -64,17 +64,15 @@ namespace UnityEngine
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 foreach (Rigidbody2D body in AllComponents<Rigidbody2D>()) body.Step(Time.fixedDeltaTime);
-                ResumeCoroutines(typeof(WaitForFixedUpdate));
             }
             if (Input.mouseDown) Broadcast("OnMouseDown");
             else if (Input.GetMouseButton(0)) Broadcast("OnMouseDrag");
             if (Input.mouseUp) Broadcast("OnMouseUp");
             Broadcast("Update");
             RunInvokes();
-            ResumeCoroutines(null);
+            ResumeCoroutines();
             RunAnimators();
             Broadcast("LateUpdate");
-            ResumeCoroutines(typeof(WaitForEndOfFrame));
             Input.EndFrame();
             EndOfFrame();
         }
@@ -211,16 +209,16 @@ namespace UnityEngine
         }
 
         // ---- destroy ----
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
-            if ((object)obj != null) destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            if ((object)obj != null) destroyQueue.Add(obj);
         }
 
         private static void EndOfFrame()
         {
-            var due = destroyQueue.Where(p => p.Value <= Time.time).ToList();
-            destroyQueue.RemoveAll(p => p.Value <= Time.time);
-            foreach (var p in due) DestroyNow(p.Key);
+            var due = destroyQueue.ToList();
+            destroyQueue.Clear();
+            foreach (Object obj in due) DestroyNow(obj);
             if (pendingScene != null) LoadPendingScene();
         }
 
@@ -490,16 +488,14 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        private static void ResumeCoroutines(Type phase)
+        private static void ResumeCoroutines()
         {
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.done || !coroutines.Contains(co)) continue;
                 object w = co.wait;
                 bool ready;
-                if (phase != null) ready = w != null && w.GetType() == phase;
-                else if (w is WaitForEndOfFrame || w is WaitForFixedUpdate) ready = false;
-                else if (co.waitFrame >= Time.frameCount) ready = false;
+                if (co.waitFrame >= Time.frameCount) ready = false;
                 else if (w is WaitForSeconds) ready = Time.time >= co.waitUntil;
                 else if (w is Coroutine other) ready = other.done;
                 else ready = true;

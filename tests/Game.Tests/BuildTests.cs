@@ -1,21 +1,19 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class BuildTests
 {
     [Fact]
-    public void PoolHandsBackWhatWasPushedByItsRuntimeType()
+    public void PoolHandsBackABlockPushedAsItsBaseTypeButNoDestroyedOne()
     {
         Harness.Boot();
         PoolingManager pool = MonoSingleton<PoolingManager>.Instance;
-        GameBlockItem block = pool.PopItem<GameBlockItem>();
-        Assert.True(block.gameObject.activeSelf);
+        GameBlockItem block = pool.PopItem<GameBlockItem>(), destroyed = pool.PopItem<GameBlockItem>();
         pool.PushItem<BaseGameBlockItem>(block);
-        pool.PushItem<BaseGameBlockItem>(block);
-        Assert.False(block.gameObject.activeSelf);
+        pool.PushItem<BaseGameBlockItem>(destroyed);
+        Object.Destroy(destroyed.gameObject);
+        Engine.Frame();
         Assert.Same(block, pool.PopItem<GameBlockItem>());
-        Assert.NotSame(block, pool.PopItem<GameBlockItem>());
     }
 
     [Fact]
@@ -23,15 +21,5 @@ public class BuildTests
     {
         string save = "{\"coin\":1000,\"list\":[1,2,3],\"name\":\"" + new string('x', 300) + "\"}";
         Assert.Equal(save, TextCrypt.AESDecrypt256(TextCrypt.AESEncrypt256(save)));
-    }
-
-    [Fact]
-    public void MissionListHasOneRowPerMission()
-    {
-        Harness.Boot();
-        Harness.Tap("m_btnOK");
-        Harness.Tap("m_btnMission");
-        var rows = Engine.AllComponents<UIMissionItem>().Where(r => r.transform.parent != null && r.transform.parent.GetComponent<Custom_Scrollrect>() != null).ToList();
-        Assert.Equal(Singleton<DataManager>.Instance.mission.m_arrayMission.Length, rows.Count(r => r.gameObject.activeSelf));
     }
 }

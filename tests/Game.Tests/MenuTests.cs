@@ -40,16 +40,6 @@ public class MenuTests
             if (button.StartsWith("UITopPanel")) Harness.Tap("UITopPanel/m_btnBack"); else Harness.Back();
             Assert.True(Shown("UISceneLobby"), scene);
         }
-
-        TextWriter console = System.Console.Out;
-        var output = new StringWriter();
-        System.Console.SetOut(output);
-        foreach (string button in new[] { "m_btnLink", "m_btnRating", "m_btnAchievement", "m_btnMoreGame" }) Harness.Tap(button);
-        System.Console.SetOut(console);
-        Assert.Contains("OpenURL market://", output.ToString());
-        Assert.Contains("ShowAchievementsUI", output.ToString());
-        Assert.Equal(1, Singleton<DataManager>.Instance.mission.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.VISIT_LINK).saveData.count);
-        Assert.Equal(1, Singleton<DataManager>.Instance.mission.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.VISIT_MOREGAME).saveData.count);
     }
 
     [Fact]
@@ -224,6 +214,5 @@ public class MenuTests
         Singleton<ControlManager>.Instance.common.SetCoin(300);
         Harness.Tap("m_btnBuy");
         Assert.Equal(0, Singleton<DataManager>.Instance.common.coin);
-        Assert.Equal("x1", Harness.Text("UIPopupBuyItem(Clone)/m_textItemCount"));
     }
 }

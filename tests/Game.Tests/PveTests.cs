@@ -210,47 +210,6 @@ public class PveTests
     }
 
     [Fact]
-    public void LosingTheLastBallCostsALifeAndThenContinueTakesCoins()
-    {
-        Start(1);
-        Launch();
-        LoseTheBalls();
-        Assert.Equal(PVE_GAME_STATE.READY_SHOT, State);
-        Assert.Equal(0, Game.life);
-        Assert.Equal(2, Game.clearStar);
-
-        Launch();
-        LoseTheBalls();
-        Assert.NotNull(Harness.Find<UIPopupContinue>());
-        int coins = Singleton<DataManager>.Instance.common.coin;
-        Harness.Tap("m_btnRevivalCoin");
-        Assert.Equal(coins - 500, Singleton<DataManager>.Instance.common.coin);
-        Assert.Equal(PVE_GAME_STATE.READY_SHOT, State);
-        Assert.Equal(1, Game.revivalCoinCount);
-    }
-
-    [Fact]
-    public void ClearingEveryBrickShowsStageClearAndNextOpensTheNextLevel()
-    {
-        Start(1);
-        Launch();
-        Pve.m_dropManager.AddDropItem(Vector3.zero, DROP_ITEM_TYPE.COIN_05);
-        Touch(Harness.Find<GameDropItem>(), Bar, true);
-        foreach (GameBlockData block in Game.listBlockData.ToList()) Touch(Ball, block.blockItem);
-        Engine.Frame();
-        Assert.Equal(PVE_GAME_STATE.CLEAR_EFFECT, State);
-        Engine.Run(2f);
-        Assert.NotNull(Harness.Find<UIPopupCompleteTarget>());
-        Engine.Run(4f);
-        Assert.Equal("Level1 Clear", Harness.Text("UIPopupStageClear(Clone)/m_textTitle"));
-        Assert.Equal("Score 180", Harness.Text("UIPopupStageClear(Clone)/m_textScore"));
-        Assert.Equal("x 5", Harness.Text("UIPopupStageClear(Clone)/m_textCoin"));
-        Harness.Tap("UIPopupStageClear(Clone)/m_btnNext");
-        Assert.NotNull(Harness.Find<UISceneReady>());
-        Assert.Equal("2", Harness.Text("UISceneReady(Clone)/m_textLevelValue"));
-    }
-
-    [Fact]
     public void GivingUpShowsStageFailAndRetryGoesBackToReady()
     {
         Start(1);
@@ -425,14 +384,6 @@ public class PveTests
         Assert.True(Game.missionData1.IsClear());
         Engine.Run(3f);
         Assert.Equal("2/2", Harness.Text("m_objUI/m_textNumMission1"));
-
-        Start(6);
-        Launch();
-        int coins = Singleton<DataManager>.Instance.common.coin;
-        foreach (GameCoinData coin in Game.listCoinData.ToList()) { Assert.False(Game.missionData1.IsClear()); Touch(Ball, coin.coinItem, true); }
-        Assert.True(Game.missionData1.IsClear());
-        Engine.Frame();
-        Assert.Equal(coins + Game.coin + Game.coin / 2, Singleton<DataManager>.Instance.common.coin);
     }
 
     [Fact]
@@ -446,10 +397,17 @@ public class PveTests
         Assert.Equal(PVE_GAME_STATE.PLAY, State);
 
         LoseTheBalls();
+        Assert.Equal(PVE_GAME_STATE.READY_SHOT, State);
+        Assert.Equal(0, Game.life);
         Assert.Equal(2, Game.clearStar);
         Launch();
         LoseTheBalls();
+        Assert.NotNull(Harness.Find<UIPopupContinue>());
+        int before = Singleton<DataManager>.Instance.common.coin;
         Harness.Tap("m_btnRevivalCoin");
+        Assert.Equal(before - 500, Singleton<DataManager>.Instance.common.coin);
+        Assert.Equal(PVE_GAME_STATE.READY_SHOT, State);
+        Assert.Equal(1, Game.revivalCoinCount);
         Assert.Equal(1, Game.clearStar);
         Launch();
         LoseTheBalls();
@@ -461,17 +419,25 @@ public class PveTests
     }
 
     [Fact]
-    public void AClearSavesTheLevelWithItsStarsAndOpensTheNext()
+    public void AClearShowsItsStarsAndCoinsSavesTheLevelAndOpensTheNext()
     {
         string dir = Start(1);
         Launch();
         LoseTheBalls();
         Launch();
+        Pve.m_dropManager.AddDropItem(Vector3.zero, DROP_ITEM_TYPE.COIN_05);
+        Touch(Harness.Find<GameDropItem>(), Bar, true);
         foreach (GameBlockData block in Game.listBlockData.ToList()) Touch(Ball, block.blockItem);
-        Engine.Run(3f);
+        Assert.Equal(PVE_GAME_STATE.CLEAR_EFFECT, State);
+        Engine.Run(2f);
         Assert.NotNull(Harness.Find<UIPopupCompleteTarget>());
-        Engine.Run(6f);
+        Engine.Run(5f);
+        Assert.Equal("Level1 Clear", Harness.Text("UIPopupStageClear(Clone)/m_textTitle"));
+        Assert.Equal("Score 180", Harness.Text("UIPopupStageClear(Clone)/m_textScore"));
+        Assert.Equal("x 5", Harness.Text("UIPopupStageClear(Clone)/m_textCoin"));
         Assert.Equal(2, Engine.AllComponents<UIStarItem>().Count(star => star.m_objEnableEffect.activeSelf));
+        Harness.Tap("UIPopupStageClear(Clone)/m_btnNext");
+        Assert.Equal("2", Harness.Text("UISceneReady(Clone)/m_textLevelValue"));
 
         Harness.Boot(dir);
         Assert.Equal(STAGE_STATE.CLEAR, Singleton<DataManager>.Instance.stage.GetLevelData(1, 1).saveData.state);

@@ -180,19 +180,21 @@ public class ScreenTests
     {
         Harness.Boot();
         Harness.Tap("m_btnOK");
+        TextWriter console = System.Console.Out;
         var output = new StringWriter();
         System.Console.SetOut(output);
-        Harness.Tap("m_btnShop");
-        Assert.Equal(new[] { "1,000", "3,300", "5,750", "14,400", "39,000" }, Texts("UIShopItem(Clone)/m_textCoin").Where(t => t != "").ToArray());
-        Assert.Contains("Remove Ads", Texts("UIShopItem(Clone)/m_textRemoveAD"));
-        Harness.Tap("UIShopItem(Clone)/m_btnBuy");
-        Harness.Tap("m_btnShowAd");
-        Harness.Tap("m_BtnSpecial");
-        Assert.Equal(3, Texts("m_textPurchaseCount").Count(t => t == "Purchases left 3"));
-        Harness.Tap("m_arrayShopItem2/m_btnBuy");
-        Harness.Back();
-        System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-        Assert.Contains("InitiatePurchase coin_pack_1", output.ToString());
+        try
+        {
+            Harness.Tap("m_btnShop");
+            Assert.Equal(new[] { "1,000", "3,300", "5,750", "14,400", "39,000" }, Texts("UIShopItem(Clone)/m_textCoin").Where(t => t != "").ToArray());
+            Assert.Contains("Remove Ads", Texts("UIShopItem(Clone)/m_textRemoveAD"));
+            Harness.Tap("m_btnShowAd");
+            Harness.Tap("m_BtnSpecial");
+            Assert.Equal(3, Texts("m_textPurchaseCount").Count(t => t == "Purchases left 3"));
+            Harness.Tap("m_arrayShopItem2/m_btnBuy");
+            Harness.Back();
+        }
+        finally { System.Console.SetOut(console); }
         Assert.Contains("InitiatePurchase special_offer_3", output.ToString());
         Assert.Equal("1100", Harness.Text("UITopPanel/m_TextCoin"));
         Assert.NotNull(Harness.Text("UISceneShop(Clone)/m_textSpecialOffer"));

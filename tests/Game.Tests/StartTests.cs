@@ -18,15 +18,16 @@ public class StartTests
     public void SaveRestartAndReadTheSameValues()
     {
         string dir = Harness.Boot();
-        string coins = Harness.Text("UITopPanel/m_TextCoin");
         Harness.Tap("m_btnOK");
+        Singleton<ControlManager>.Instance.common.AddCoin(-100);
+        string mission = Harness.Text("m_textMission2");
         Engine.Quit();
         Assert.Equal(12, Directory.GetFiles(Path.Combine(dir, "Data")).Length);
         Assert.True(File.Exists(Path.Combine(dir, "PlayerPrefs.json")));
 
         Harness.Boot(dir);
-        Assert.Equal(coins, Harness.Text("UITopPanel/m_TextCoin"));
-        Assert.Equal(Harness.Text("m_textMission2"), Harness.Text("m_textMission2"));
+        Assert.Equal("1000", Harness.Text("UITopPanel/m_TextCoin"));
+        Assert.Equal(mission, Harness.Text("m_textMission2"));
     }
 
     [Fact]
@@ -37,6 +38,7 @@ public class StartTests
         foreach (string f in Directory.GetFiles(Path.Combine(dir, "Data"))) File.WriteAllText(f, "");
         Harness.Boot(dir);
         Assert.NotNull(Harness.Find<UISceneLobby>());
-        Assert.NotNull(Harness.Text("UITopPanel/m_TextCoin"));
+        Assert.Equal("1100", Harness.Text("UITopPanel/m_TextCoin"));
+        Assert.Equal("Clear stages 0/5", Harness.Text("m_textMission1"));
     }
 }

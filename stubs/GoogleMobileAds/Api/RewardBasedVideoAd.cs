@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             if (OnAdRewarded != null)
-                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdRewarded(this, new Reward());
             if (OnAdClosed != null)
                 OnAdClosed(this, EventArgs.Empty);
         }

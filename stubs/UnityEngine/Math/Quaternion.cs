@@ -1,5 +1,5 @@
 // Stand-in for Unity's Quaternion: unit rotations; Euler applies z, then x, then y, in degrees, as Unity
-// documents, and eulerAngles gives them back in [0, 360).
+// documents. Rotations are only set (the game sets them about z), never read back as angles.
 using System;
 
 namespace UnityEngine
@@ -38,37 +38,6 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 euler)
         {
             return Axis(euler.y, 0f, 1f, 0f) * Axis(euler.x, 1f, 0f, 0f) * Axis(euler.z, 0f, 0f, 1f);
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation matrix entries of R = Ry * Rx * Rz.
-                double m00 = 1 - 2 * (y * y + z * z), m02 = 2 * (x * z + y * w);
-                double m10 = 2 * (x * y + z * w), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - x * w);
-                double m20 = 2 * (x * z - y * w), m22 = 1 - 2 * (x * x + y * y);
-                double cx = Math.Sqrt(m10 * m10 + m11 * m11), ax = Math.Atan2(-m12, cx), ay, az;
-                if (cx > 1e-6)
-                {
-                    ay = Math.Atan2(m02, m22);
-                    az = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ay = Math.Atan2(-m20, m00);
-                    az = 0.0;
-                }
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-            }
-        }
-
-        private static float Degrees(double radians)
-        {
-            float d = (float)(radians * 180.0 / Math.PI);
-            d %= 360f;
-            if (d < 0f) d += 360f;
-            return d >= 360f ? 0f : d + 0f;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Graphic, MaskableGraphic, Text and Image: they hold their values and draw nothing;
+// Stand-in for Unity UI's Graphic, Text and Image: they hold their values and draw nothing;
 // measured sizes (preferredWidth, preferredHeight) are 0.
 using UnityEngine.EventSystems;
 
@@ -10,11 +10,7 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
@@ -22,7 +18,7 @@ namespace UnityEngine.UI
         public float preferredHeight { get { return 0f; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
 

@@ -1,19 +1,10 @@
-// Stand-in for Unity UI's layout groups (LayoutGroup, HorizontalOrVerticalLayoutGroup, VerticalLayoutGroup):
-// they hold their settings and lay nothing out.
+// Stand-in for Unity UI's VerticalLayoutGroup: it holds its spacing and lays nothing out.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class LayoutGroup : UIBehaviour
-    {
-    }
-
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    public class VerticalLayoutGroup : UIBehaviour
     {
         public float spacing;
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
     }
 }

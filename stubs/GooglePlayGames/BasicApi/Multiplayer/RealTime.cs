@@ -14,15 +14,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
     public class Participant
     {
         public string DisplayName { get; private set; }
-        public string ParticipantId { get; private set; }
 
-        public Participant(string displayName, string participantId)
+        public Participant(string displayName)
         {
             DisplayName = displayName;
-            ParticipantId = participantId;
         }
-
-        public override string ToString() { return DisplayName + " (" + ParticipantId + ")"; }
     }
 
     public interface RealTimeMultiplayerListener
@@ -34,8 +30,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
     public class RealTimeMultiplayerClient
     {
-        private Participant self = new Participant("Player", "p_1");
-        private Participant other = new Participant("Opponent", "p_2");
+        private Participant self = new Participant("Player");
+        private Participant other = new Participant("Opponent");
         private RealTimeMultiplayerListener listener;
         private bool connected;
         private int room;
@@ -65,7 +61,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             if (thisRoom != room)
                 yield break;
             connected = true;
-            Console.WriteLine("[GPGS] Room connected: " + self + ", " + other);
+            Console.WriteLine("[GPGS] Room connected: " + self.DisplayName + ", " + other.DisplayName);
             listener.OnRoomConnected(true);
         }
 
