@@ -107,6 +107,7 @@ public class MenuTests
         Harness.Tap("m_btnLangauge");
         Assert.Equal(SystemLanguage.Japanese, Singleton<DataManager>.Instance.common.language);
         string japanese = Singleton<TranslateManager>.Instance.m_arrayLanguageData.First(d => d.item == "Settings(1)").JP;
+        Assert.NotEmpty(japanese);
         Assert.Equal(japanese, Harness.Text("m_textSound"));
 
         Harness.Tap("m_btnGameguide");
