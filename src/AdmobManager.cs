@@ -103,10 +103,12 @@ public class AdmobManager
     public void Release()
     {
         topBanner.Destroy();
+        bottomBanner.Destroy();
         bigBanner.Destroy();
         interstitial.Destroy();
 
         topBanner = null;
+        bottomBanner = null;
         bigBanner = null;
         interstitial = null;
     }
@@ -175,9 +177,15 @@ public class AdmobManager
         interstitial.LoadAd(adRequest);
     }
 
+    /// <summary>
+    /// A failed load is not retried on its own, so a check that finds nothing loaded requests the next one.
+    /// </summary>
     public bool IsInterstitialLoaded()
     {
-        return interstitial.IsLoaded();
+        bool isLoaded = interstitial.IsLoaded();
+        if (!isLoaded)
+            LoadInterstitial();
+        return isLoaded;
     }
 
     /// <summary>
@@ -212,9 +220,15 @@ public class AdmobManager
 
         RequestRewardBasedVideo();
     }
+    /// <summary>
+    /// As for the interstitial, a check that finds nothing loaded requests the next video.
+    /// </summary>
     public bool IsRewardLoaded()
     {
-        return rewardBasedVideo.IsLoaded();
+        bool isLoaded = rewardBasedVideo.IsLoaded();
+        if (!isLoaded)
+            RequestRewardBasedVideo();
+        return isLoaded;
     }
 
     public void ShowRewardAd()

@@ -40,9 +40,15 @@ public class ApplovinManager : MonoBehaviour
         AppLovin.ShowInterstitial();
     }
 
+    /// <summary>
+    /// A failed load is not retried on its own, so a check that finds no rewarded ad ready requests the next one.
+    /// </summary>
     public bool isReadyShow()
     {
-        return AppLovin.IsIncentInterstitialReady(null);
+        bool isReady = AppLovin.IsIncentInterstitialReady(null);
+        if (!isReady)
+            AppLovin.LoadRewardedInterstitial();
+        return isReady;
     }
 
     public void ShowAd()

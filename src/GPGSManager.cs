@@ -271,10 +271,10 @@ public class GPGSManager : RealTimeMultiplayerListener
             return;
         }
 
+        m_isSaveData = true;
         if (m_isCallInitSaveCloud)
             return;
 
-        m_isSaveData = true;
         OpenSavedGame(true);
     }
 
@@ -297,10 +297,10 @@ public class GPGSManager : RealTimeMultiplayerListener
                 return;
             }
 
+            m_isLoadData = true;
             if (m_isCallInitSaveCloud)
                 return;
 
-            m_isLoadData = true;
             OpenSavedGame(true);
         }
     }

@@ -10,7 +10,13 @@ public class ShareManager
 
     public ShareManager()
     {
+#if UNITY_ANDROID && !UNITY_EDITOR
         shareClass = new ShareAndroidClass();
+#elif UNITY_IOS && !UNITY_EDITOR
+        shareClass = new ShareIOSClass();
+#else
+        shareClass = new ShareClass();
+#endif
     }
 
     public static ShareManager Instance

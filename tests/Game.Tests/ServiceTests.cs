@@ -12,13 +12,14 @@ public class ServiceTests
 {
     const string Coin = "UITopPanel/m_TextCoin";
 
-    /// <summary>What the stand-ins print while the action runs.</summary>
+    /// <summary>What the stand-ins print, and the game logs, while the action runs.</summary>
     static string Said(Action action)
     {
-        TextWriter old = Console.Out;
+        TextWriter old = Console.Out, oldError = Console.Error;
         StringWriter said = new StringWriter();
         Console.SetOut(said);
-        try { action(); } finally { Console.SetOut(old); }
+        Console.SetError(said);
+        try { action(); } finally { Console.SetOut(old); Console.SetError(oldError); }
         return said.ToString();
     }
 
@@ -178,8 +179,8 @@ public class ServiceTests
         Harness.Boot();
         Harness.Tap("m_btnOK");
         string said = Said(() => { Harness.Tap("m_btnLink"); Harness.Tap("m_btnRating"); Harness.Tap("m_btnMoreGame"); });
-        Assert.Contains("[Android] android.content.Intent.putExtra(android.content.Intent.EXTRA_TEXT, https://play.google.com/store/apps/details?id=", said);
-        Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser)", said);
+        Assert.Contains("Share Title :  \n Contents : https://play.google.com/store/apps/details?id=", said);
+        Assert.DoesNotContain("[Android]", said);
         Assert.Contains("[Application] OpenURL market://details?id=", said);
         Assert.Contains("[Application] OpenURL https://play.google.com/store/apps/dev?id=", said);
         Assert.Equal(1, MissionCount(MISSION_DETAIL_TYPE.VISIT_LINK));
@@ -253,11 +254,14 @@ public class ServiceTests
         Harness.Boot();
         int done = 0;
         Func<bool> shown = () => Said(() => AdManager.Instance.CheckInterstitial(() => done++)).Contains("[AdMob] Show interstitial test-interstitial\n");
+        Assert.False(shown());
+        Assert.False(shown());
+        Assert.Contains("[AdMob] LoadAd interstitial", Said(() => AdManager.Instance.CheckInterstitial(() => done++)));
         InterstitialAd.TestLoad();
         Assert.False(shown());
         Assert.False(shown());
         Assert.True(shown());
-        Assert.Equal(3, done);
+        Assert.Equal(6, done);
 
         InterstitialAd.TestLoad();
         Assert.False(shown());
@@ -280,12 +284,16 @@ public class ServiceTests
 
         AppLovin.TestLoad();
         Advertisement.TestLoad("rewardedVideo");
-        Assert.Contains("[AppLovin] ShowRewardedInterstitial\n", show());
-        Assert.Contains("[UnityAds] Show rewardedVideo: Finished", show());
+        string said = show();
+        Assert.Contains("[AdMob] LoadAd rewarded", said);
+        Assert.Contains("[AppLovin] ShowRewardedInterstitial\n", said);
+        said = show();
+        Assert.Contains("[AppLovin] LoadRewardedInterstitial", said);
+        Assert.Contains("[UnityAds] Show rewardedVideo: Finished", said);
 
         RewardBasedVideoAd.TestLoad();
         AppLovin.TestLoad();
-        string said = show();
+        said = show();
         Assert.Contains("[AdMob] Show rewarded test-rewarded\n", said);
         Assert.DoesNotContain("[AppLovin] ShowRewardedInterstitial", said);
         Assert.Equal(3, rewarded);
