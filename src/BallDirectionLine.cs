@@ -71,7 +71,7 @@ public class BallDirectionLine : MonoBehaviour {
         int dotCount = 1;
         float previousRem = 0f;
         m_arrayTransPoint[0].position = m_listPoint[0];
-        for (int i = 0, count = m_arrayTransPoint.Length; i < count; i++) {
+        for (int i = 1, count = m_arrayTransPoint.Length; i < count; i++) {
             m_arrayTransPoint[i].gameObject.SetActive(false);
         }
         for (int i = 0, count = m_listPoint.Count - 1; i < count; i++) {
@@ -87,7 +87,7 @@ public class BallDirectionLine : MonoBehaviour {
             while (rem >= gap) {
                 rem -= gap;
 
-                Vector3 v = start + direction * j * gap - direction * previousRem * gap;
+                Vector3 v = start + direction * j * gap - direction * previousRem;
                 v.z = 1f;
                 m_arrayTransPoint[dotCount].position = v;
                 m_arrayTransPoint[dotCount].gameObject.SetActive(true);
@@ -100,7 +100,7 @@ public class BallDirectionLine : MonoBehaviour {
             // one extra dot.
             if (i == m_listPoint.Count - 2 && Mathf.Round(rem * 10f) >= 2f) {
                 rem -= gap;
-                Vector3 v = start + direction * j * gap - direction * previousRem * gap;
+                Vector3 v = start + direction * j * gap - direction * previousRem;
                 v.z = 1f;
                 m_arrayTransPoint[dotCount].position = v;
                 m_arrayTransPoint[dotCount].gameObject.SetActive(true);

@@ -86,7 +86,7 @@ public class BezierManager : MonoSingleton<BezierManager>
 
     private IEnumerator BezierMoveLocalPosition(Transform target, Vector3[][] arrayMovePosition, float speed, UnityAction onComplete)
     {
-        target.position = arrayMovePosition[0][0];
+        target.localPosition = arrayMovePosition[0][0];
         float time = 0f;
         while (time <= 1f)
         {

@@ -383,7 +383,7 @@ public class GameBallItem : MonoBehaviour {
                 // when the ball is above y = 0.
                 currentDirection.y = Mathf.Abs(currentDirection.x / 10f) * ((transform.position.y > 0f) ? -1f : 1f);
             } else if (Mathf.Abs(currentDirection.x / currentDirection.y) > 100f) {
-                currentDirection.y = Mathf.Abs(currentDirection.x / 10f);
+                currentDirection.y = Mathf.Abs(currentDirection.x / 10f) * ((currentDirection.y > 0f) ? 1f : -1f);
             } else if (Mathf.Abs(currentDirection.x / currentDirection.y) > 10f) {
                 currentDirection.y *= 1.5f;
             } else {
@@ -392,9 +392,9 @@ public class GameBallItem : MonoBehaviour {
         } else {
             if (currentDirection.x == 0) {
                 currentDirection.x = Mathf.Abs(currentDirection.y / 10f) * ((transform.position.x > 0f) ? -1f : 1f);
-            } else if (currentDirection.y / currentDirection.x > 100f) {
-                currentDirection.x = Mathf.Abs(currentDirection.y / 10f);
-            } else if (currentDirection.y / currentDirection.x > 10f) {
+            } else if (Mathf.Abs(currentDirection.y / currentDirection.x) > 100f) {
+                currentDirection.x = Mathf.Abs(currentDirection.y / 10f) * ((currentDirection.x > 0f) ? 1f : -1f);
+            } else if (Mathf.Abs(currentDirection.y / currentDirection.x) > 10f) {
                 currentDirection.x *= 1.5f;
             } else {
                 currentDirection.x *= 1.1f;

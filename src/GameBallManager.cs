@@ -53,6 +53,7 @@ public class GameBallManager : MonoBehaviour {
 
     private void ResetBall() {
         Singleton<ControlManager>.Instance.ingameBall.RemoveAllBallData();
+        m_listMagnetData.Clear();
     }
 
     private void SetSize() {

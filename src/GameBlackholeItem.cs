@@ -53,7 +53,13 @@ public class GameBlackholeItem : MonoBehaviour
             if (o.transform.CompareTag("blackholeBall"))
             {
                 // The tag is cleared two FixedUpdate steps later, not at once, so the ball is
-                // clear of the trigger first.
+                // clear of the trigger first. A ball still waiting from an earlier exit is out of
+                // the trigger already and is cleared now, so this one does not take its place.
+                if ((isSetUntagged || isSetUntagged2) && m_ballUntagged != null && m_ballUntagged != o)
+                {
+                    m_ballUntagged.transform.tag = "Untagged";
+                    isSetUntagged2 = false;
+                }
                 isSetUntagged = true;
                 m_ballUntagged = o;
             }

@@ -244,9 +244,7 @@ public class GameBlockManager : MonoBehaviour
 				if (coinData.currentHP <= 0) {
 					RemoveExplosionBlock (coinData);
 				} else {
-					// This sends the coordinates and HP of the block that was hit, not of the
-					// neighbour that was damaged.
-					SendCollisionBlockMessage (blockData.x, blockData.y, blockData.currentHP);
+					SendCollisionBlockMessage (coinData.x, coinData.y, coinData.currentHP);
 				}
 			}
 		}

@@ -41,6 +41,7 @@ public class GameBossManager : MonoBehaviour
         {
             RemoveBoss( DataManager.Instance.ingame.listBossData[i] );
         }
+        m_listBossItem.Clear();
     }
 
     void SetSize()

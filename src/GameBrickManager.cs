@@ -70,9 +70,7 @@ public class GameBrickManager : MonoBehaviour {
         }
 
         while (m_listMoveBlock.Count > 0) {
-            // Moving blocks go through BreakBlock, so resetting the board also plays their
-            // explosion effect. The other kinds are removed silently.
-            BreakBlock(m_listMoveBlock[0]);
+            RemoveBlock(m_listMoveBlock[0]);
         }
 
         while (m_listMeteor.Count > 0) {

@@ -67,6 +67,7 @@ public class GameDropItem : MonoBehaviour
         if (m_coinShadow != null)
         {
             MonoSingleton<PoolingManager>.Instance.PushItem<CoinShadow>((CoinShadow)m_coinShadow);
+            m_coinShadow = null;
         }
     }
 

@@ -66,6 +66,7 @@ public class MonsterBase : MonoBehaviour
 
         while (count > 0)
         {
+            time = 0.0f;
             while (time < 1.0f)
             {
                 time += Time.deltaTime * 5.0f;

@@ -181,7 +181,7 @@ public class TestBall2 : MonoBehaviour
             }
             else if (Mathf.Abs(currentDirection.x / currentDirection.y) > 100f)
             {
-                currentDirection.y = Mathf.Abs(currentDirection.x / 10f);
+                currentDirection.y = Mathf.Abs(currentDirection.x / 10f) * (currentDirection.y > 0 ? 1 : -1);
             }
             else if (Mathf.Abs(currentDirection.x / currentDirection.y) > 10f)
             {
@@ -198,11 +198,11 @@ public class TestBall2 : MonoBehaviour
             {
                 currentDirection.x = Mathf.Abs(currentDirection.y / 10f) * (transform.position.x > 0 ? -1 : 1);
             }
-            else if (currentDirection.y / currentDirection.x > 100f)
+            else if (Mathf.Abs(currentDirection.y / currentDirection.x) > 100f)
             {
-                currentDirection.x = Mathf.Abs(currentDirection.y / 10f);
+                currentDirection.x = Mathf.Abs(currentDirection.y / 10f) * (currentDirection.x > 0 ? 1 : -1);
             }
-            else if (currentDirection.y / currentDirection.x > 10f)
+            else if (Mathf.Abs(currentDirection.y / currentDirection.x) > 10f)
             {
                 currentDirection.x = currentDirection.x * 1.5f;
             }

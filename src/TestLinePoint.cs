@@ -47,9 +47,8 @@ public class TestLinePoint : MonoBehaviour
             while (dis >= 0.2f)
             {
                 dis -= 0.2f;
-                // Step n sits at n times 0.2 along the part, pulled back by 0.2 times the carried
-                // distance.
-                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp / 5f ;
+                // Step n sits at n times 0.2 along the part, pulled back by the carried distance.
+                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp ;
                 n++;
                 j++;
             }
@@ -58,7 +57,7 @@ public class TestLinePoint : MonoBehaviour
             if(i == listPosition.Count-2 && Mathf.Round(dis*10) >= 2)
             {
                 dis -= 0.2f;
-                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp / 5f;
+                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp;
                 n++;
                 j++;
             }

@@ -17,6 +17,15 @@ public class BuildTests
     }
 
     [Fact]
+    public void MarkerPointsStayAFifthApartPastACorner()
+    {
+        TestLinePoint line = new GameObject("line").AddComponent<TestLinePoint>();
+        line.m_arrayTransPoint = new[] { new GameObject("0").transform, new GameObject("1").transform, new GameObject("2").transform };
+        line.SetPosition(new System.Collections.Generic.List<Vector3> { Vector3.zero, new Vector3(0.3f, 0f, 0f), new Vector3(0.3f, 0.2f, 0f) });
+        Assert.Equal(0.1f, line.m_arrayTransPoint[2].position.y, 4);
+    }
+
+    [Fact]
     public void SaveTextSurvivesEncryption()
     {
         string save = "{\"coin\":1000,\"list\":[1,2,3],\"name\":\"" + new string('x', 300) + "\"}";

@@ -202,7 +202,13 @@ public class PveTests
         Start(1);
         Launch();
         int exp = Singleton<DataManager>.Instance.equipment.arrayEquipmentData[1].saveData.exp;
-        Catch(ITEM_TYPE.BAR_SIZE_UP);
+        Pve.m_dropManager.AddDropItem(Vector3.zero, DROP_ITEM_TYPE.COIN_05);
+        Touch(Harness.Find<GameDropItem>(), Bar, true);
+        Pve.m_dropManager.DropItem(Vector3.zero, ITEM_TYPE.BAR_SIZE_UP);
+        Pve.m_dropManager.AddDropItem(Vector3.zero, DROP_ITEM_TYPE.COIN_05);
+        Touch(Item(ITEM_TYPE.BAR_SIZE_UP).item, Bar, true);
+        Engine.Frame();
+        Assert.NotNull(Harness.Find<CoinShadow>());
 
         Assert.Equal(BAR_SIZE_TYPE.BIG, Items.barSize);
         Assert.Equal("10", Harness.Text("ApplyItem(Clone)/m_textTime"));

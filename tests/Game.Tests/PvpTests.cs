@@ -129,7 +129,7 @@ public class PvpTests : IDisposable
         ToReady(5);
         Harness.Tap("m_btnPvp");
         RunUntil(() => Pvp.state == GPGS_RTM_STATE.START_INFO_WAIT);
-        Other("STARTINFO/KR/1");
+        Other("STARTINFO/KR/2");
         RunUntil(() => CommonData.m_pvpState == PVP_GAME_STATE.START_COUNT);
         Assert.NotNull(Harness.Find<UIPopupPvpStartCount>());
         RunUntil(() => CommonData.m_pvpState == PVP_GAME_STATE.PLAY_FIRST);
@@ -145,6 +145,9 @@ public class PvpTests : IDisposable
         Assert.Equal(PVP_GAME_STATE.PLAY, CommonData.m_pvpState);
         HitBlock();
         Assert.Matches(@"BLOCK/\d+/\d+/\d+", printed.ToString());
+        MonoSingleton<BrickGameManager>.Instance.GetGameManager().m_itemMananger.ApplyDropItem(Singleton<DataManager>.Instance.item.GetDropItemByType(ITEM_TYPE.BALL_SIZE_UP));
+        Program.Touch(Harness.Find<GameBallItem>(), ((GameBlockData)Singleton<DataManager>.Instance.ingame.arrayTileData[5, 2]).blockItem, false);
+        Assert.True(Sent("BLOCK/6/2/1") && Sent("BLOCK/5/3/1"), "a big ball's surviving neighbours are sent with their own place and HP");
 
         Other("BLOCK/0/2/0");
         Other("LIFE/0");
