@@ -112,7 +112,7 @@ public class ControlManager : Singleton<ControlManager> {
             SetMineral(Singleton<SaveDataManager>.Instance.common.m_commonData.mineral);
             SetLangueage((SystemLanguage)PlayerPrefs.GetInt("KEY_GET_LANGUAGE", (int)GetDefaultLanguage()));
             arrayLanguage = new[] { SystemLanguage.Korean, SystemLanguage.English, SystemLanguage.Japanese,
-                SystemLanguage.French, SystemLanguage.Russian, SystemLanguage.Portuguese, SystemLanguage.Dutch,
+                SystemLanguage.French, SystemLanguage.Russian, SystemLanguage.Portuguese, SystemLanguage.German,
                 SystemLanguage.Spanish, SystemLanguage.Thai, SystemLanguage.Italian, SystemLanguage.Indonesian,
                 SystemLanguage.Vietnamese,
                 SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional};
@@ -2410,7 +2410,7 @@ public class ControlManager : Singleton<ControlManager> {
                 ingamePVPData.resultHostState = HOST_RESULT_STATE.SEND_SCORE;
             }
             ingamePVPData.endTime = Time.realtimeSinceStartup;
-            SendMessage(string.Format("{0}/{1}", GPGS_RTM_MESSAGE_TYPE.CLEAR, ingamePVPData.endTime - ingamePVPData.startTime));
+            SendMessage(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}/{1}", GPGS_RTM_MESSAGE_TYPE.CLEAR, ingamePVPData.endTime - ingamePVPData.startTime));
         }
 
         public void FailMission() {
@@ -2422,7 +2422,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
             else {
                 ingamePVPData.endTime = Time.realtimeSinceStartup;
-                SendMessage(string.Format("{0}/{1}", GPGS_RTM_MESSAGE_TYPE.FAIL, (ingamePVPData.endTime - ingamePVPData.startTime)));
+                SendMessage(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}/{1}", GPGS_RTM_MESSAGE_TYPE.FAIL, (ingamePVPData.endTime - ingamePVPData.startTime)));
             }
         }
 
@@ -2575,7 +2575,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         void OtherClear(string[] message) {
             if(message.Length == 2) {
-                float time = float.Parse(message[1]);
+                float time = float.Parse(message[1], System.Globalization.CultureInfo.InvariantCulture);
                 if (ingamePVPData.isHost) {
                     CalculateResult(time);
                 }
@@ -2593,7 +2593,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         void OtherFail(string[] message) {
             if (message.Length == 2) {
-                float time = float.Parse(message[1]);
+                float time = float.Parse(message[1], System.Globalization.CultureInfo.InvariantCulture);
                 if (ingamePVPData.isHost) {
                     if (ingamePVPData.resultHostState == HOST_RESULT_STATE.SEND_RESULT) {
                         return;
@@ -3087,9 +3087,9 @@ public class ControlManager : Singleton<ControlManager> {
                     SetLevelState(CommonData.m_selectChapter, CommonData.m_selectLevel + 1, STAGE_STATE.OPEN);
                 }
             }
-            else if (nextChapterData != null) {
+            else {
                 ClearChapter();
-                if (nextChapterData.saveData.state == STAGE_STATE.CLOSE) {
+                if (nextChapterData != null && nextChapterData.saveData.state == STAGE_STATE.CLOSE) {
                     SetChapterState(CommonData.m_selectChapter + 1, STAGE_STATE.OPEN);
                     SetLevelState(CommonData.m_selectChapter + 1, 1, STAGE_STATE.OPEN);
                 }

@@ -63,12 +63,12 @@ public class CustomTextMesh : MonoBehaviour {
 
 	/// <summary>
 	/// Removes one character per pass and adds "..", so the result is the longest prefix that fits.
-	/// An empty text that still does not fit makes Remove throw.
+	/// When even ".." alone does not fit, it stops there.
 	/// </summary>
 	void SetReplaceDot() {
 		string text = m_textMesh.text;
 
-		while (m_meshRenderer.bounds.size.x > m_maxWitdh) {
+		while (m_meshRenderer.bounds.size.x > m_maxWitdh && text.Length > 0) {
 			text = text.Remove (text.Length - 1);
 
 			m_textMesh.text = string.Format("{0}..", text);

@@ -60,8 +60,8 @@ public class UIMissionCoinEffect : MonoBehaviour
         while (count > 0)
         {
             // Spawn rate is tied to frame time, about coin sprites per second. At 60 fps and 700
-            // that is 12 per frame; below 1 per frame it rounds to 0 and that frame spawns none.
-            int coinCount = Mathf.RoundToInt(coin * Time.deltaTime);
+            // that is 12 per frame; below 1 per frame it still spawns one, so small amounts finish.
+            int coinCount = Mathf.Max(1, Mathf.RoundToInt(coin * Time.deltaTime));
             coinCount = Mathf.Min(count, coinCount);
 
             while (coinCount > 0)

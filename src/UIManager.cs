@@ -85,6 +85,7 @@ public class UIManager : MonoSingleton<UIManager>
                  onCompleteFadeIn();
 
             isCompleteFadeIn = true;
+            AdManager.Instance.ShowInterstitial(() => isCloseAD = true);
          });  
          
 
@@ -374,7 +375,8 @@ public class UIManager : MonoSingleton<UIManager>
         popup.transform.SetAsLastSibling();
         AddOpenPopupList(popup);
 
-
+        SetBackRaycastTarget(true);
+        SetBackTransparent(0f);
         SetPopupBack();
 
         return popup as TPopup;

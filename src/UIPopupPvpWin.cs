@@ -103,7 +103,7 @@ public class UIPopupPvpWin : PopupBaseAnimation {
 	}
 
 	void OnClickRetry() {
-		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.CANCEL);
+		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
 		m_selectType = SELECT_BUTTON_TYPE.RETRY;
 		// Only asks for a rematch; the popup stays open until the PvP state becomes PLAY.
 		Retry();

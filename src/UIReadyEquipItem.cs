@@ -70,12 +70,13 @@ public class UIReadyEquipItem : MonoBehaviour
 	{
 		SoundManager.Instance.PlayUISound(SoundManager.SOUND_UI_TYPE.OK);
 
-		// The result action is set before the ad is shown. It grants the item whatever the value
-		// of success is.
+		// The result action is set before the ad is shown. It grants the item only when the ad
+		// rewards.
 		AdManager.Instance.SetShowResultAction(
 			(bool success) =>
 			{
-				Singleton<ControlManager>.Instance.equipment.ShowADEquipmentItem(m_eqipmentData);
+				if (success)
+					Singleton<ControlManager>.Instance.equipment.ShowADEquipmentItem(m_eqipmentData);
 			});
 		AdManager.Instance.ShowRewarded();
 	}

@@ -328,13 +328,11 @@ public class UISceneConstellation : SceneBase
             {
                 if (rateX > 0)
                 {
-                    // Uses XOR, so a second neighbour on the same side sets that side back to
-                    // free.
-                    direct ^= DIRECTION.RIGHT;
+                    direct &= ~DIRECTION.RIGHT;
                 }
                 else
                 {
-                    direct ^= DIRECTION.LEFT;
+                    direct &= ~DIRECTION.LEFT;
                 }
             }
 
@@ -342,11 +340,11 @@ public class UISceneConstellation : SceneBase
             {
                 if (rateY > 0)
                 {
-                    direct ^= DIRECTION.DOWN;
+                    direct &= ~DIRECTION.DOWN;
                 }
                 else
                 {
-                    direct ^= DIRECTION.UP;
+                    direct &= ~DIRECTION.UP;
                 }
             }
         }

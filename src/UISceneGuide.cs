@@ -216,10 +216,10 @@ public class UISceneGuide : SceneBase
             rewardScrollItem.transform.localPosition = Vector3.zero;
             rewardScrollItem.transform.localEulerAngles = Vector3.zero;
             rewardScrollItem.transform.localScale = Vector3.one;
-            // The reward entry only shows while the bonus is still unclaimed.
             rewardScrollItem.SetRewardAction(SelectGuideReward);
-            rewardScrollItem.gameObject.SetActive(!Singleton<DataManager>.Instance.guide.IsGetReward);
         }
+        // The reward entry only shows while the bonus is still unclaimed, checked at every opening.
+        rewardScrollItem.gameObject.SetActive(!Singleton<DataManager>.Instance.guide.IsGetReward);
 
     }
 

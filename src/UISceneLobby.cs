@@ -54,8 +54,8 @@ public class UISceneLobby : SceneBase
     void OnDisable()
     {
         Singleton<DataManager>.Instance.common.eventChangeLanguage.RemoveListener(SetTranslate);
-        // Listeners are removed even if the delayed bonus has not fired yet; a pending Invoke
-        // still runs later and adds them.
+        // A pending daily bonus is cancelled with the listeners; the next OnEnable schedules it again.
+        CancelInvoke("OpenDailyBonus");
         RemoveButtonEvent();
     }
 

@@ -508,6 +508,11 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
+        }
+
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToList())

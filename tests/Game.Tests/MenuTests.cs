@@ -121,6 +121,9 @@ public class MenuTests
         Assert.Equal(SystemLanguage.Japanese, Singleton<DataManager>.Instance.common.language);
         Harness.Tap("m_btnOption");
         Assert.Equal("m_spriteOff", Harness.Find<UISceneSetting>().m_toggleSound.m_imgButton.sprite.name);
+        Singleton<ControlManager>.Instance.common.SetLangueage(SystemLanguage.German);
+        Harness.Tap("m_btnLangauge");
+        Assert.Equal(SystemLanguage.Spanish, Singleton<DataManager>.Instance.common.language);
     }
 
     [Fact]

@@ -469,6 +469,18 @@ public class PveTests
         CommonData.SetSelectLevel(20);
         Singleton<ControlManager>.Instance.stage.ClearLevel();
         Assert.Equal(coins + 500, Singleton<DataManager>.Instance.common.coin);
+
+        Start(20, 5);
+        Launch();
+        coins = Singleton<DataManager>.Instance.common.coin;
+        for (int i = 0; i < 100 && !Game.missionData1.IsClear(); i++) Touch(Ball, Harness.Find<GameBossItem>());
+        Engine.Run(8f);
+        Assert.Equal(coins + 2500, Singleton<DataManager>.Instance.common.coin);
+        Assert.Equal(STAGE_STATE.CLEAR, Singleton<DataManager>.Instance.stage.GetChapterDataByIndex(5).saveData.state);
+        Harness.Tap("UIPopupStageClear(Clone)/m_btnNext");
+        Assert.Equal("x2500", Harness.Text("UIPopupChapterClear(Clone)/m_textExplainEarn"));
+        Harness.Tap("UIPopupChapterClear(Clone)/m_btnContinue");
+        Assert.Equal("100", Harness.Text("UISceneReady(Clone)/m_textLevelValue"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ScreenTests
@@ -41,6 +42,12 @@ public class ScreenTests
         Engine.Run(3f);
         Assert.Equal(coin + 50, Coin);
         Assert.False(row.m_objRedSpot.activeSelf);
+        bool landed = false;
+        UIMissionCoinEffect effect = Harness.Find<UISceneMission>().m_coinEffect;
+        effect.SetOnComplete(() => landed = true);
+        effect.SendCoin(Vector3.zero, 30);
+        Engine.Run(3f);
+        Assert.True(landed, "a small amount of coins lands too");
 
         Harness.Restart(dir);
         Harness.Tap("m_btnMission");
@@ -157,13 +164,16 @@ public class ScreenTests
         string dir = Harness.Boot();
         Harness.Tap("m_btnOK");
         OpenReady();
+        Harness.Tap("m_btnClose");
         Harness.Tap("m_btnGuide");
         Assert.Equal(Singleton<DataManager>.Instance.guide.tableGuideDatas.Length, Texts("UIGuideGameElementsItem(Clone)/m_textTitle").Length);
         Assert.NotNull(Harness.Text("UIGuideContactScrollItem(Clone)/m_textEmail"));
         int coin = Coin;
-        Harness.Tap("m_btnGetReward");
-        Harness.Tap("m_btnGetReward");
-        Engine.Run(2f);
+        Button reward = Harness.Find<UIGuideRewardScrollItem>().m_btnGetReward;
+        reward.onClick.Invoke();
+        reward.onClick.Invoke();
+        Harness.Back();
+        Harness.Tap("m_btnGuide");
         Assert.Equal(coin + 700, Coin);
         Assert.False(Harness.HasButton("m_btnGetReward"));
 

@@ -272,6 +272,11 @@ public class ServiceTests
         InterstitialAd.TestLoad();
         Assert.False(shown());
         Assert.True(shown());
+
+        bool faded = false;
+        InterstitialAd.TestLoad();
+        Assert.Contains("[AdMob] Show interstitial test-interstitial\n", Said(() => { MonoSingleton<UIManager>.Instance.ShowAdFadeInOut(0.2f, null, () => faded = true); Engine.Run(1f); }));
+        Assert.True(faded);
     }
 
     [Fact]
@@ -332,7 +337,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void ReadyEquipmentAdButtonAddsTheItemWhateverTheAdResult()
+    public void ReadyEquipmentAdButtonAddsTheItemOnlyWhenAnAdRewards()
     {
         Harness.Boot();
         Harness.Tap("m_btnOK");
@@ -343,6 +348,9 @@ public class ServiceTests
         int count = item.saveData.itemCount;
         string said = Said(() => Harness.Tap("UIReadyEquipItem(Clone)/m_btnAD"));
         Assert.Contains("[UnityAds] IsReady rewardedVideo = False", said);
+        Assert.Equal(count, item.saveData.itemCount);
+        AppLovin.TestLoad();
+        Harness.Tap("UIReadyEquipItem(Clone)/m_btnAD");
         Assert.Equal(count + 1, item.saveData.itemCount);
         Assert.Equal("x" + (count + 1), Harness.Text("UIReadyEquipItem(Clone)/m_textCount"));
     }
