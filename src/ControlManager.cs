@@ -196,9 +196,11 @@ public class ControlManager : Singleton<ControlManager> {
                     else {
                         SetLangueage(arrayLanguage[0]);
                     }
-                    break;
+                    return;
                 }
             }
+            // A language outside the cycle, such as Dutch saved by an earlier version, moves on to the first.
+            SetLangueage(arrayLanguage[0]);
         }
 
         public void SetLangueage(SystemLanguage language) {

@@ -124,6 +124,9 @@ public class MenuTests
         Singleton<ControlManager>.Instance.common.SetLangueage(SystemLanguage.German);
         Harness.Tap("m_btnLangauge");
         Assert.Equal(SystemLanguage.Spanish, Singleton<DataManager>.Instance.common.language);
+        Singleton<ControlManager>.Instance.common.SetLangueage(SystemLanguage.Dutch);
+        Harness.Tap("m_btnLangauge");
+        Assert.Equal(SystemLanguage.Korean, Singleton<DataManager>.Instance.common.language);
     }
 
     [Fact]
