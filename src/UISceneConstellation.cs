@@ -85,8 +85,8 @@ public class UISceneConstellation : SceneBase
         SoundManager.Instance.PlayBGM(SoundManager.SOUND_BGM_TYPE.CONSTELLATION);
         // Spending is offered only when the player has minerals and the latest constellation is
         // not already complete.
-        int type = Singleton<DataManager>.Instance.common.mineral == 0 || Singleton<DataManager>.Instance.constellation.lastConstellationData.saveData.isOpen ? (int)CONSTELLATION_SCENE_TYPE.DISABLE_MINERAL : (int)CONSTELLATION_SCENE_TYPE.ENABLE_MINERAL;
-        ChangeSceneState((CONSTELLATION_SCENE_TYPE)type);
+        CONSTELLATION_SCENE_TYPE type = Singleton<DataManager>.Instance.common.mineral == 0 || Singleton<DataManager>.Instance.constellation.lastConstellationData.saveData.isOpen ? CONSTELLATION_SCENE_TYPE.DISABLE_MINERAL : CONSTELLATION_SCENE_TYPE.ENABLE_MINERAL;
+        ChangeSceneState(type);
         m_constellationData = Singleton<DataManager>.Instance.constellation.lastConstellationData;
         AddButtonEvent();
         SetAction();
