@@ -304,7 +304,7 @@ public class UISceneConstellation : SceneBase
     {
         for (int i = 0, iMax = m_constellationData.arrayStarData.Length; i < iMax; ++i)
         {
-            m_listStarItem[i].SetData(m_constellationData.arrayStarData[i], GetTextDirect(m_constellationData.arrayStarData[i].x, m_constellationData.arrayStarData[i].y, i));
+            m_listStarItem[i].SetData(m_constellationData.arrayStarData[i], GetTextDirection(m_constellationData.arrayStarData[i].x, m_constellationData.arrayStarData[i].y, i));
         }
     }
 
@@ -312,52 +312,52 @@ public class UISceneConstellation : SceneBase
     /// Picks the side for a star's count label that no nearby star blocks. Neighbours within 70 x
     /// 30 block left or right, and neighbours within 30 x 50 block up or down.
     /// </summary>
-    private DIRECTION GetTextDirect(int x, int y, int index)
+    private DIRECTION GetTextDirection(int x, int y, int index)
     {
-        DIRECTION direct = DIRECTION.UP | DIRECTION.DOWN | DIRECTION.RIGHT | DIRECTION.LEFT;
+        DIRECTION direction = DIRECTION.UP | DIRECTION.DOWN | DIRECTION.RIGHT | DIRECTION.LEFT;
         for (int i = 0, iMax = m_constellationData.arrayStarData.Length; i < iMax; ++i)
         {
             if (i == index)
             {
                 continue;
             }
-            int rateX = m_constellationData.arrayStarData[i].x - x;
-            int rateY = m_constellationData.arrayStarData[i].y - y;
+            int offsetX = m_constellationData.arrayStarData[i].x - x;
+            int offsetY = m_constellationData.arrayStarData[i].y - y;
 
-            if (Mathf.Abs(rateX) < 70 && Mathf.Abs(rateY) < 30)
+            if (Mathf.Abs(offsetX) < 70 && Mathf.Abs(offsetY) < 30)
             {
-                if (rateX > 0)
+                if (offsetX > 0)
                 {
-                    direct &= ~DIRECTION.RIGHT;
+                    direction &= ~DIRECTION.RIGHT;
                 }
                 else
                 {
-                    direct &= ~DIRECTION.LEFT;
+                    direction &= ~DIRECTION.LEFT;
                 }
             }
 
-            if (Mathf.Abs(rateY) < 50 && Mathf.Abs(rateX) < 30)
+            if (Mathf.Abs(offsetY) < 50 && Mathf.Abs(offsetX) < 30)
             {
-                if (rateY > 0)
+                if (offsetY > 0)
                 {
-                    direct &= ~DIRECTION.DOWN;
+                    direction &= ~DIRECTION.DOWN;
                 }
                 else
                 {
-                    direct &= ~DIRECTION.UP;
+                    direction &= ~DIRECTION.UP;
                 }
             }
         }
 
         // Free sides are chosen in the order up, down, left, right. If every side is blocked, the
         // label goes up.
-        if ((direct & DIRECTION.UP) == DIRECTION.UP)
+        if ((direction & DIRECTION.UP) == DIRECTION.UP)
             return DIRECTION.UP;
-        if ((direct & DIRECTION.DOWN) == DIRECTION.DOWN)
+        if ((direction & DIRECTION.DOWN) == DIRECTION.DOWN)
             return DIRECTION.DOWN;
-        if ((direct & DIRECTION.LEFT) == DIRECTION.LEFT)
+        if ((direction & DIRECTION.LEFT) == DIRECTION.LEFT)
             return DIRECTION.LEFT;
-        if ((direct & DIRECTION.RIGHT) == DIRECTION.RIGHT)
+        if ((direction & DIRECTION.RIGHT) == DIRECTION.RIGHT)
             return DIRECTION.RIGHT;
 
         return DIRECTION.UP;
