@@ -81,16 +81,16 @@ public class Intro : MonoBehaviour
 
     private void PreLoad_5()
     {
-        var gdis = new System.Collections.Generic.List<GameDropItem>();
+        var gameDropItems = new System.Collections.Generic.List<GameDropItem>();
 
         for (int i = 0; i < 5; ++i)
         {
-            gdis.Add(MonoSingleton<PoolingManager>.Instance.PopItem<GameDropItem>());
+            gameDropItems.Add(MonoSingleton<PoolingManager>.Instance.PopItem<GameDropItem>());
         }
 
         for (int i = 0; i < 5; ++i)
         {
-           MonoSingleton<PoolingManager>.Instance.PushItem<GameDropItem>(gdis[i]);
+           MonoSingleton<PoolingManager>.Instance.PushItem<GameDropItem>(gameDropItems[i]);
         }
     }
 

@@ -11,8 +11,8 @@ public class TranslateManager : Singleton<TranslateManager>
 
     public void LoadData()
     {
-        var sub = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/language");
-        m_arrayLanguageData = Newtonsoft.Json.JsonConvert.DeserializeObject<TableLanguageData[]>(sub.text);
+        var textAsset = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/language");
+        m_arrayLanguageData = Newtonsoft.Json.JsonConvert.DeserializeObject<TableLanguageData[]>(textAsset.text);
     }
 
     public void SetLanguageData(SystemLanguage language)

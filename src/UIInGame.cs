@@ -330,24 +330,24 @@ public class UIInGame : MonoBehaviour
     {
         // Counts down from 30 seconds of play, rounded and clamped at 0. A playTime of 12.4 gives
         // 18, and anything past 30 gives 0.
-        int coin = Mathf.RoundToInt(30f - Singleton<DataManager>.Instance.ingame.playTime);
-        coin = Mathf.Max(0, coin);
+        int time = Mathf.RoundToInt(30f - Singleton<DataManager>.Instance.ingame.playTime);
+        time = Mathf.Max(0, time);
 
         // The text and animation are updated only when the whole-second value changes, not on
         // every play-time event.
-        if (coin != coinTime)
+        if (time != coinTime)
         {
-            coinTime = coin;
+            coinTime = time;
             m_animCoinTime.Play("CoinMapTimeAnimation", -1, 0f);
 
-            // D2 always gives at least two digits here, because coin is at most 30 and never
+            // D2 always gives at least two digits here, because time is at most 30 and never
             // negative. For example, 7 becomes "07".
-            string coinString = string.Format("{0:D2}", coin);
+            string timeString = string.Format("{0:D2}", time);
  
             // The "first" text holds the ones digit and the "second" text holds the tens digit.
             // For 18, first shows '8' and second shows '1'.
-            m_textCoinTimeFirst.text = coinString[1].ToString();
-            m_textCoinTimeSecond.text = coinString[0].ToString();
+            m_textCoinTimeFirst.text = timeString[1].ToString();
+            m_textCoinTimeSecond.text = timeString[0].ToString();
         }   
     }
 

@@ -307,10 +307,10 @@ public class UIPveGame : MonoBehaviour
 		m_textLevel.text = Singleton<TranslateManager>.Instance.GetTranslateText("Level");
 		m_textLevelValue.text = levelData.index.ToString();
 
-		float width1 = m_textLevel.GetComponent<MeshRenderer>().bounds.size.x;
-		float width2 = m_textLevelValue.GetComponent<MeshRenderer>().bounds.size.x;
-		m_textLevel.transform.localPosition = new Vector3(width2 / -2f - 0.05f, -0.2f, -1f);
-		m_textLevelValue.transform.localPosition = new Vector3(width1 / 2f + 0.05f, -0.2f, -1f);
+		float levelWidth = m_textLevel.GetComponent<MeshRenderer>().bounds.size.x;
+		float levelValueWidth = m_textLevelValue.GetComponent<MeshRenderer>().bounds.size.x;
+		m_textLevel.transform.localPosition = new Vector3(levelValueWidth / -2f - 0.05f, -0.2f, -1f);
+		m_textLevelValue.transform.localPosition = new Vector3(levelWidth / 2f + 0.05f, -0.2f, -1f);
 
 		AutoChapterFontSize();
 	}
