@@ -28,7 +28,7 @@ public class Intro : MonoBehaviour
        
         // Only players who logged in before are signed in again, with the value false passed to
         // Login.
-        if (PlayerPrefs.GetInt("GOOGLE_LOGIN") == 1)
+        if (PlayerPrefs.GetInt(PlayerPrefsString.GOOGLE_LOGIN) == 1)
         {
             GPGSManager.Instance.Login(false);
         }

@@ -330,7 +330,7 @@ public class UIInGame : MonoBehaviour
     {
         // Counts down from 30 seconds of play, rounded and clamped at 0. A playTime of 12.4 gives
         // 18, and anything past 30 gives 0.
-        int time = Mathf.RoundToInt(30f - Singleton<DataManager>.Instance.ingame.playTime);
+        int time = Mathf.RoundToInt(BaseData.coinMapMaxTime - Singleton<DataManager>.Instance.ingame.playTime);
         time = Mathf.Max(0, time);
 
         // The text and animation are updated only when the whole-second value changes, not on

@@ -331,7 +331,7 @@ public class UIPveGame : MonoBehaviour
 		if(!Singleton<ControlManager>.Instance.ingame.IsMissionEnable(LEVEL_MISSION_TYPE.COIN_BONUS))
 			return;
 
-		int time = Mathf.RoundToInt(30f - Singleton<DataManager>.Instance.ingame.playTime);
+		int time = Mathf.RoundToInt(BaseData.coinMapMaxTime - Singleton<DataManager>.Instance.ingame.playTime);
 		time = Mathf.Max(0, time);
 
 		if(time != coinTime)
