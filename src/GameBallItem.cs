@@ -342,17 +342,17 @@ public class GameBallItem : MonoBehaviour {
     /// </summary>
     private float GetBrickGap(Collision2D collision2D, bool isUp) {
         if (collision2D.collider is BoxCollider2D) {
-            BoxCollider2D m_boxCollider2D = (BoxCollider2D)collision2D.collider;
-            return m_boxCollider2D.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+            BoxCollider2D boxCollider2D = (BoxCollider2D)collision2D.collider;
+            return boxCollider2D.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
         }
 
         if (collision2D.collider is PolygonCollider2D) {
-            PolygonCollider2D m_polygonCollider2D = (PolygonCollider2D)collision2D.collider;
-            if (m_polygonCollider2D.points.Length == 6) {
+            PolygonCollider2D polygonCollider2D = (PolygonCollider2D)collision2D.collider;
+            if (polygonCollider2D.points.Length == 6) {
                 return -1f;
             }
 
-            float height = GetPolygonHeight(m_polygonCollider2D);
+            float height = GetPolygonHeight(polygonCollider2D);
             return height == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
         }
 

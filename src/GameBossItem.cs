@@ -134,18 +134,18 @@ public class GameBossItem : MonoBehaviour
 
     void CalculateMoveDirection( ContactPoint2D[] collisionPoint )
     {
-    	float l_minus_x = -1;
-    	float r_minus_x = -1;
-    	float l_plus_x 	= 1;
-    	float r_plus_x 	= 1;
+    	float minX = -1;
+    	float minY = -1;
+    	float maxX 	= 1;
+    	float maxY 	= 1;
 
 		for( int i = 0, max = collisionPoint.Length;i < max;i++ )
 		{
-			l_minus_x 	= collisionPoint[i].normal.x > 0 ? 0 : l_minus_x;
-			l_plus_x	= collisionPoint[i].normal.x < 0 ? 0 : l_plus_x;
+			minX 	= collisionPoint[i].normal.x > 0 ? 0 : minX;
+			maxX	= collisionPoint[i].normal.x < 0 ? 0 : maxX;
 
-			r_minus_x	= collisionPoint[i].normal.y > 0 ? 0 : r_minus_x;
-			r_plus_x	= collisionPoint[i].normal.y < 0 ? 0 : r_plus_x;
+			minY	= collisionPoint[i].normal.y > 0 ? 0 : minY;
+			maxY	= collisionPoint[i].normal.y < 0 ? 0 : maxY;
 		}
     }
 

@@ -21,7 +21,7 @@ public class GameHighlight : MonoBehaviour {
         // disabled.
         CalculateMaxPosition();
         CheckHighLightPosition();
-        ChangeBarSize();
+        StartMoveHighlight();
     }
 
     private void OnDisable() {
@@ -49,7 +49,7 @@ public class GameHighlight : MonoBehaviour {
         }
     }
 
-    private void ChangeBarSize() {
+    private void StartMoveHighlight() {
         if (m_coroutineMove != null) {
             StopCoroutine(m_coroutineMove);
         }
