@@ -106,18 +106,18 @@ public class TestBall2 : MonoBehaviour
     private Vector2 GetMultiCollisionDirectionSameHorizontal()
     {
         Vector2 result = rigi2d.velocity;
-        Collision2D collider1 = m_listCollision[0];
-        Collision2D collider2 = m_listCollision[1];
+        Collision2D collision1 = m_listCollision[0];
+        Collision2D collision2 = m_listCollision[1];
 
-        float height1 = GetBrickGap(collider1, (collider1.transform.position.y > collider2.transform.position.y));
-        float height2 = GetBrickGap(collider2, collider2.transform.position.y > collider1.transform.position.y);
+        float height1 = GetBrickGap(collision1, (collision1.transform.position.y > collision2.transform.position.y));
+        float height2 = GetBrickGap(collision2, collision2.transform.position.y > collision1.transform.position.y);
 
         // -1 means a shape whose height can't be judged, so the velocity is kept.
         if(height1 == -1f || height2 == -1f)
         {
             result = rigi2d.velocity;
         }
-        else if (Mathf.Abs(collider1.transform.localPosition.y - collider2.transform.localPosition.y) <= height1 + height2 + 0.1f)
+        else if (Mathf.Abs(collision1.transform.localPosition.y - collision2.transform.localPosition.y) <= height1 + height2 + 0.1f)
         {
             result = new Vector2(m_vecPrevDir.x * -1, m_vecPrevDir.y).normalized;
         }
@@ -133,9 +133,9 @@ public class TestBall2 : MonoBehaviour
     {
         if(collision2D.collider is BoxCollider2D)
         {
-            BoxCollider2D temp = (BoxCollider2D)collision2D.collider;
+            BoxCollider2D boxCollider2D = (BoxCollider2D)collision2D.collider;
             // A 0.4 tall box gives 0.2 either way; other boxes give 0.6 above and 0.2 below.
-            return temp.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+            return boxCollider2D.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
         }
         else if(collision2D.collider is PolygonCollider2D)
         {
@@ -159,11 +159,11 @@ public class TestBall2 : MonoBehaviour
     /// </summary>
     private float GetPolygonHeight(PolygonCollider2D polygonCollider2D)
     {
-        Vector2 temp = polygonCollider2D.points[0];
+        Vector2 origin = polygonCollider2D.points[0];
         float result = 0f;
-        foreach (Vector2 temp1 in polygonCollider2D.points)
+        foreach (Vector2 point in polygonCollider2D.points)
         {
-            result = Mathf.Max(result, Mathf.Abs(temp.y - temp1.y));
+            result = Mathf.Max(result, Mathf.Abs(origin.y - point.y));
         }
         return result;
     }

@@ -20,13 +20,13 @@ public class TestBlackHole : MonoBehaviour
     /// <summary>
     /// Index 1 sends the ball to hole two and index 2 to hole one; any other index does nothing.
     /// </summary>
-    void CallBack(int indeX)
+    void CallBack(int index)
     {
-        if (indeX == 1)
+        if (index == 1)
         {
             ball.transform.position = hall2.transform.position;
         }
-        else if (indeX == 2)
+        else if (index == 2)
         {
             ball.transform.position = hall1.transform.position;
         }

@@ -30,13 +30,13 @@ public class TestLinePoint : MonoBehaviour
     {
         float dis = 0;
         int j = 1;
-        float temp = 0f;
+        float previousDis = 0f;
         m_arrayTransPoint[0].position = listPosition[0];
         for(int i = 0, max = listPosition.Count-1; i < max; ++i)
         {
             // The distance carried over from the last part shifts where this part's first point
             // falls.
-            temp = dis;
+            previousDis = dis;
             Vector2 start = listPosition[i];
             Vector2 end = listPosition[i + 1];
             Vector2 direction = (end - start).normalized;
@@ -48,7 +48,7 @@ public class TestLinePoint : MonoBehaviour
             {
                 dis -= 0.2f;
                 // Step n sits at n times 0.2 along the part, pulled back by the carried distance.
-                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp ;
+                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * previousDis ;
                 n++;
                 j++;
             }
@@ -57,7 +57,7 @@ public class TestLinePoint : MonoBehaviour
             if(i == listPosition.Count-2 && Mathf.Round(dis*10) >= 2)
             {
                 dis -= 0.2f;
-                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * temp;
+                m_arrayTransPoint[j].position = start + direction * n / 5f - direction * previousDis;
                 n++;
                 j++;
             }

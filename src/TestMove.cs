@@ -22,9 +22,9 @@ public class TestMove : MonoBehaviour
     IEnumerator Test1()
     {
         Debug.Log("1");
-        IEnumerator temp = A();
+        IEnumerator inner = InnerCoroutine();
         Debug.Log("2");
-        while (temp.MoveNext())
+        while (inner.MoveNext())
         {
             Debug.Log("3");
             yield return null;
@@ -33,7 +33,7 @@ public class TestMove : MonoBehaviour
         Debug.Log("5");
     }
 
-    IEnumerator A()
+    IEnumerator InnerCoroutine()
     {
         Debug.Log("6");
         yield return false;

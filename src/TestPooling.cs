@@ -14,11 +14,11 @@ public class TestPooling : MonoBehaviour
 
         for(int i = 0; i < 100; i ++)
         {
-            GameBlockItem temp = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlockItem>();
-            temp.transform.SetParent(transform);
-            temp.gameObject.name = "A";
+            GameBlockItem blockItem = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlockItem>();
+            blockItem.transform.SetParent(transform);
+            blockItem.gameObject.name = "A";
 
-            list.Add(temp);
+            list.Add(blockItem);
         }
 
         Debug.Log(transform.childCount);
@@ -39,17 +39,17 @@ public class TestPooling : MonoBehaviour
 
         for(int i = 0; i < 100; i ++)
         {
-            GameBlockItem temp = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlockItem>();
+            GameBlockItem blockItem = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlockItem>();
 
-            if(temp.gameObject.name == "A")
+            if(blockItem.gameObject.name == "A")
             {
                 Debug.Log(" i = " + i);
             }
 
-            temp.transform.SetParent(transform);
-            temp.gameObject.name = "A";
+            blockItem.transform.SetParent(transform);
+            blockItem.gameObject.name = "A";
 
-            list.Add(temp);
+            list.Add(blockItem);
         }
 
         Debug.Log(transform.childCount);

@@ -30,21 +30,21 @@ public class TestRayCast : MonoBehaviour
 
     void ShowRaycast(Vector2 origin, Vector2 direction, float distance)
     {
-        RaycastHit2D hit1 = Physics2D.Raycast(origin, direction.normalized, distance, LayerMask.GetMask(new string[] { "block", "wall" }));
-        if (hit1.transform != null)
+        RaycastHit2D hit = Physics2D.Raycast(origin, direction.normalized, distance, LayerMask.GetMask(new string[] { "block", "wall" }));
+        if (hit.transform != null)
         {
-            Vector2 temp = direction;
+            Vector2 newDirection = direction;
 
             // Each axis with a nonzero normal part is flipped, so a slanted surface flips both
             // axes.
-            temp.x *= hit1.normal.x != 0 ? -1 : 1;
-            temp.y *= hit1.normal.y != 0 ? -1 : 1;
+            newDirection.x *= hit.normal.x != 0 ? -1 : 1;
+            newDirection.y *= hit.normal.y != 0 ? -1 : 1;
 
-            float dis = hit1.distance;
-            posi.Add(hit1.point);
+            float dis = hit.distance;
+            posi.Add(hit.point);
             // The next cast starts 0.1 along the new direction so it does not hit the same surface
             // again, and that 0.1 is taken from the budget.
-            ShowRaycast(GetStartPosi(hit1.point, temp.normalized), temp.normalized, distance - dis - .1f);
+            ShowRaycast(GetStartPosi(hit.point, newDirection.normalized), newDirection.normalized, distance - dis - .1f);
             Debug.DrawRay(origin, direction * dis, Color.red);
         }
         else
