@@ -53,11 +53,8 @@ public class BallDirectionLine : MonoBehaviour {
     }
 
     private Vector2 GetStartPosi(Vector2 startPosi, Vector2 direction) {
-        float tempX = direction.x;
-        float tempY = direction.y;
-
-        startPosi.x += tempX / 10f;
-        startPosi.y += tempY / 10f;
+        startPosi.x += direction.x / 10f;
+        startPosi.y += direction.y / 10f;
 
         return startPosi;
     }

@@ -109,8 +109,7 @@ public class GameBallItem : MonoBehaviour {
         rigi2d.simulated = true;
         SetRigidbodyType(RigidbodyType2D.Dynamic);
 
-        Vector2 dir = direction.normalized;
-        m_ballData.direction = dir;
+        m_ballData.direction = direction.normalized;
         SetBallVelocity();
     }
 
@@ -181,8 +180,7 @@ public class GameBallItem : MonoBehaviour {
 
             // Mirrors the current velocity on the axis of the wall named by the tag, then nudges
             // it away from an almost flat path.
-            Vector2 dir = GetBallDirection(OnTriggerWall(rigi2d.velocity, o.tag));
-            m_ballData.direction = dir;
+            m_ballData.direction = GetBallDirection(OnTriggerWall(rigi2d.velocity, o.tag));
 
             SetBallVelocity();
         } else if (o.gameObject.layer == LayerMask.NameToLayer("bar")) {
@@ -225,8 +223,7 @@ public class GameBallItem : MonoBehaviour {
                 m_ballData.speed = 15f;
             }
 
-            Vector2 dir = GetBallDirection(rigi2d.velocity);
-            m_ballData.direction = dir;
+            m_ballData.direction = GetBallDirection(rigi2d.velocity);
 
             SetBallVelocity();
         }
@@ -419,8 +416,7 @@ public class GameBallItem : MonoBehaviour {
         float factor = hitFactor(ballPosi, barPosi, barWidth);
         factor *= reflexPower;
 
-        Vector2 direction = new Vector2(factor, 1f).normalized;
-        return direction;
+        return new Vector2(factor, 1f).normalized;
     }
 
     //Find out where the ball hit the paddle
@@ -513,8 +509,7 @@ public class GameBallItem : MonoBehaviour {
 
                 Transform trans = listHits[UnityEngine.Random.Range(0, listHits.Count)].transform;
                 trans.tag = "lightningattack";
-                Vector3 posi = trans.position;
-                lightning.SetLightning(transform, posi);
+                lightning.SetLightning(transform, trans.position);
             }
         }
     }

@@ -51,7 +51,7 @@ public class ParticleBlockExplosion : MonoBehaviour, IEffect
 		{
 			ParticleSystem.ColorOverLifetimeModule color = m_arrayParticleSystem[i].colorOverLifetime;
 			color.enabled = true;
-			color.color = (ParticleSystem.MinMaxGradient)blockParticleData.gradients[i];
+			color.color = blockParticleData.gradients[i];
 		}
 	}
 

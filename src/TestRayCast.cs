@@ -63,10 +63,8 @@ public class TestRayCast : MonoBehaviour
 
     Vector2 GetStartPosi(Vector2 startPosi, Vector2 direction)
     {
-        float x = direction.x;
-        float y = direction.y;
-        startPosi.x += x / 10;
-        startPosi.y += y / 10;
+        startPosi.x += direction.x / 10;
+        startPosi.y += direction.y / 10;
         return startPosi;
     }
 
