@@ -173,9 +173,9 @@ public class GameBallItem : MonoBehaviour {
             } else {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_BRICK_HP_5);
             }
-            m_ballData.speed += 0.03f;
-            if (m_ballData.speed > 15f) {
-                m_ballData.speed = 15f;
+            m_ballData.speed += BaseData.ballSpeedAdd;
+            if (m_ballData.speed > BaseData.ballSpeedMax) {
+                m_ballData.speed = BaseData.ballSpeedMax;
             }
 
             // Mirrors the current velocity on the axis of the wall named by the tag, then nudges
@@ -218,9 +218,9 @@ public class GameBallItem : MonoBehaviour {
             if (Singleton<DataManager>.Instance.ingameItem.isBigBall) {
                 SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.COLLISION_BIG_BALL);
             }
-            m_ballData.speed += 0.03f;
-            if (m_ballData.speed > 15f) {
-                m_ballData.speed = 15f;
+            m_ballData.speed += BaseData.ballSpeedAdd;
+            if (m_ballData.speed > BaseData.ballSpeedMax) {
+                m_ballData.speed = BaseData.ballSpeedMax;
             }
 
             m_ballData.direction = GetBallDirection(rigi2d.velocity);
@@ -273,9 +273,9 @@ public class GameBallItem : MonoBehaviour {
     private void FixedUpdate() {
         if (m_isCollision) {
             m_isCollision = false;
-            m_ballData.speed += 0.03f;
-            if (m_ballData.speed > 15f) {
-                m_ballData.speed = 15f;
+            m_ballData.speed += BaseData.ballSpeedAdd;
+            if (m_ballData.speed > BaseData.ballSpeedMax) {
+                m_ballData.speed = BaseData.ballSpeedMax;
             }
 
             Vector2 dir = GetMultiCollisionDirection();
@@ -340,7 +340,7 @@ public class GameBallItem : MonoBehaviour {
     private float GetBrickGap(Collision2D collision2D, bool isUp) {
         if (collision2D.collider is BoxCollider2D) {
             BoxCollider2D boxCollider2D = (BoxCollider2D)collision2D.collider;
-            return boxCollider2D.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+            return boxCollider2D.size.y == BaseData.blockSizeY ? 0.2f : isUp ? 0.6f : 0.2f;
         }
 
         if (collision2D.collider is PolygonCollider2D) {
@@ -350,7 +350,7 @@ public class GameBallItem : MonoBehaviour {
             }
 
             float height = GetPolygonHeight(polygonCollider2D);
-            return height == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+            return height == BaseData.blockSizeY ? 0.2f : isUp ? 0.6f : 0.2f;
         }
 
         return -1f;
@@ -405,7 +405,7 @@ public class GameBallItem : MonoBehaviour {
     /// FAST scales the base speed by 1.3, NORMAL by 1 and any other setting by 0.7.
     /// </summary>
     private float GetBallSpeed() {
-        return m_ballData.speed * (Singleton<DataManager>.Instance.ingameItem.ballSpeed == BALL_SPEED_TYPE.FAST ? 1.3f : (Singleton<DataManager>.Instance.ingameItem.ballSpeed == BALL_SPEED_TYPE.NORMAL ? 1f : 0.7f));
+        return m_ballData.speed * (Singleton<DataManager>.Instance.ingameItem.ballSpeed == BALL_SPEED_TYPE.FAST ? BaseData.ballItemSpeedUp : (Singleton<DataManager>.Instance.ingameItem.ballSpeed == BALL_SPEED_TYPE.NORMAL ? 1f : BaseData.ballItemSpeedDown));
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public class GameBulletItem : MonoBehaviour
 
     public void ShowBullet()
     {
-        rigi2D.velocity = new Vector2(0, 1f).normalized * 8;
+        rigi2D.velocity = new Vector2(0, 1f).normalized * BaseData.bulletSpeed;
     }
 
 

@@ -86,7 +86,7 @@ public class GameMonsterGateItem : MonoBehaviour
     private void CreateMonster()
     {
         // No spawn happens once 7 monsters are alive, but the timer still resets.
-        if (Singleton<DataManager>.Instance.ingame.listMonsterData.Count < 7)
+        if (Singleton<DataManager>.Instance.ingame.listMonsterData.Count < BaseData.maxMonster)
         {
             SoundManager.Instance.PlayEffectSound(SoundManager.SOUND_EFFECT_TYPE.SPWAN_MONSTER);
             MonoSingleton<BrickGameManager>.Instance.GetGameManager().CreateMonster(m_gateData.spwanMonster, transform.position);

@@ -45,13 +45,13 @@ public class GameStartShot : MonoBehaviour
         float angle = Mathf.Abs(GetAngle(0, 0, shotPosition.x, shotPosition.y));
         angle *= shotPosition.y < 0 ? -1 : 1;
 
-        if (angle < 20 && angle >= -90)
+        if (angle < BaseData.minBallShotAngle && angle >= -90)
         {
-            return new Vector2(Mathf.Cos(GetRadianFromAngle(20)), Mathf.Sin(GetRadianFromAngle(20)));
+            return new Vector2(Mathf.Cos(GetRadianFromAngle(BaseData.minBallShotAngle)), Mathf.Sin(GetRadianFromAngle(BaseData.minBallShotAngle)));
         }
-        else if (angle > 160 || angle < -90)
+        else if (angle > BaseData.maxBallShotAngle || angle < -90)
         {
-            return new Vector2(Mathf.Cos(GetRadianFromAngle(160)), Mathf.Sin(GetRadianFromAngle(160)));
+            return new Vector2(Mathf.Cos(GetRadianFromAngle(BaseData.maxBallShotAngle)), Mathf.Sin(GetRadianFromAngle(BaseData.maxBallShotAngle)));
         }
         return shotPosition;
     }
@@ -66,8 +66,7 @@ public class GameStartShot : MonoBehaviour
 
     private float GetRadianFromAngle(float angle)
     {
-        // Degrees to radians (pi/180), the same as Mathf.Deg2Rad.
-        return 0.017453292f * angle;
+        return Mathf.Deg2Rad * angle;
     }
     #endregion
 }

@@ -135,7 +135,7 @@ public class TestBall2 : MonoBehaviour
         {
             BoxCollider2D boxCollider2D = (BoxCollider2D)collision2D.collider;
             // A 0.4 tall box gives 0.2 either way; other boxes give 0.6 above and 0.2 below.
-            return boxCollider2D.size.y == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+            return boxCollider2D.size.y == BaseData.blockSizeY ? 0.2f : isUp ? 0.6f : 0.2f;
         }
         else if(collision2D.collider is PolygonCollider2D)
         {
@@ -148,7 +148,7 @@ public class TestBall2 : MonoBehaviour
             {
                 float height = GetPolygonHeight(polygon);
                 // An exact float test, so a height that is nearly 0.4 falls to the other case.
-                return height == 0.4f ? 0.2f : isUp ? 0.6f : 0.2f;
+                return height == BaseData.blockSizeY ? 0.2f : isUp ? 0.6f : 0.2f;
             }
         }
         return -1f;
