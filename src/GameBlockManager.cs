@@ -239,12 +239,12 @@ public class GameBlockManager : MonoBehaviour
 		List<BaseTileData> listTileData = Singleton<ControlManager>.Instance.ingame.GetBoomTileData (blockData);
 		if (listTileData != null) {
 			for (int i = 0, count = listTileData.Count; i < count; i++) {
-				GameBlockData coinData = listTileData [i] as GameBlockData;
-				coinData.currentHP--;
-				if (coinData.currentHP <= 0) {
-					RemoveExplosionBlock (coinData);
+				GameBlockData nearBlockData = listTileData [i] as GameBlockData;
+				nearBlockData.currentHP--;
+				if (nearBlockData.currentHP <= 0) {
+					RemoveExplosionBlock (nearBlockData);
 				} else {
-					SendCollisionBlockMessage (coinData.x, coinData.y, coinData.currentHP);
+					SendCollisionBlockMessage (nearBlockData.x, nearBlockData.y, nearBlockData.currentHP);
 				}
 			}
 		}
@@ -349,10 +349,10 @@ public class GameBlockManager : MonoBehaviour
 		List<BaseTileData> listTileData = Singleton<ControlManager>.Instance.ingame.GetBoomTileData (blockData);
 		if (listTileData != null) {
 			for (int i = 0, count = listTileData.Count; i < count; i++) {
-				GameBlockData coinData = listTileData [i] as GameBlockData;
-				coinData.currentHP = 0;
-				ShowCollisionEffect (coinData, coinData.blockItem.transform);
-				RemoveExplosionBlock (coinData);
+				GameBlockData nearBlockData = listTileData [i] as GameBlockData;
+				nearBlockData.currentHP = 0;
+				ShowCollisionEffect (nearBlockData, nearBlockData.blockItem.transform);
+				RemoveExplosionBlock (nearBlockData);
 			}
 		}
 	}
@@ -370,7 +370,7 @@ public class GameBlockManager : MonoBehaviour
 			if (Singleton<DataManager>.Instance.stage.GetLevelData (CommonData.m_selectChapter, CommonData.m_selectLevel).saveData.state == STAGE_STATE.CLEAR) {
 				MonoSingleton<BrickGameManager>.Instance.GetGameManager ().DropItem (transItem.position, DROP_ITEM_TYPE.COIN_01);
 			} else {
-				HORIZON_POSITION HORIZON_POSITION = GetEventCoinPosition (blockData);
+				HORIZON_POSITION coinPosition = GetEventCoinPosition (blockData);
 				// Drops 5 to 15 coins' worth. For example, 13 gives two FIVE coins and three ONE
 				// coins.
 				int randomBlockCount = Random.Range (5, 16);
@@ -378,10 +378,10 @@ public class GameBlockManager : MonoBehaviour
 				int oneEventCoinBlockCount = randomBlockCount - (fiveEventCoinBlockCount * 5);
 
 				for (int i = 0; i < fiveEventCoinBlockCount; i++) {
-					MonoSingleton<BrickGameManager>.Instance.GetGameManager ().DropEventCoinItem (transItem.position, COIN_TYPE.FIVE, HORIZON_POSITION);
+					MonoSingleton<BrickGameManager>.Instance.GetGameManager ().DropEventCoinItem (transItem.position, COIN_TYPE.FIVE, coinPosition);
 				}
 				for (int i = 0; i < oneEventCoinBlockCount; i++) {
-					MonoSingleton<BrickGameManager>.Instance.GetGameManager ().DropEventCoinItem (transItem.position, COIN_TYPE.ONE, HORIZON_POSITION);
+					MonoSingleton<BrickGameManager>.Instance.GetGameManager ().DropEventCoinItem (transItem.position, COIN_TYPE.ONE, coinPosition);
 				}
 			}
 		} else {
@@ -575,12 +575,12 @@ public class GameBlockManager : MonoBehaviour
 	/// </summary>
 	/// <param name="x">The x coordinate.</param>
 	/// <param name="y">The y coordinate.</param>
-	/// <param name="decreaseHP">Decrease HP.</param>
-	private void SendCollisionBlockMessage(int x, int y, int decreaseHP)
+	/// <param name="currentHP">Current HP.</param>
+	private void SendCollisionBlockMessage(int x, int y, int currentHP)
 	{
 		if (Singleton<DataManager>.Instance.ingame.isPVP) {
 			// Message format is type/x/y/hp, and it is sent only in versus mode.
-			Singleton<ControlManager>.Instance.ingamePVP.SendMessage (string.Format ("{0}/{1}/{2}/{3}", GPGS_RTM_MESSAGE_TYPE.BLOCK, x, y, decreaseHP));
+			Singleton<ControlManager>.Instance.ingamePVP.SendMessage (string.Format ("{0}/{1}/{2}/{3}", GPGS_RTM_MESSAGE_TYPE.BLOCK, x, y, currentHP));
 		}
 	}
 
