@@ -9,7 +9,7 @@ public class GameDropManager : MonoBehaviour
     /// Floor drops spawned by this manager; each one removes itself through the RemoveItem callback
     /// it is given.
     /// </summary>
-    private List<GameDropItem> m_listItemItem = new List<GameDropItem>();
+    private List<GameDropItem> m_listDropItem = new List<GameDropItem>();
     /// <summary>
     /// Coins flung from event blocks, tracked apart from floor drops so they can be pooled by their
     /// own type.
@@ -65,9 +65,9 @@ public class GameDropManager : MonoBehaviour
     /// </summary>
     private void ResetItem()
     {
-        while (m_listItemItem.Count > 0)
+        while (m_listDropItem.Count > 0)
         {
-            RemoveItem(m_listItemItem[0]);
+            RemoveItem(m_listDropItem[0]);
         }
 
         while (m_listEventCoinItem.Count > 0)
@@ -110,7 +110,7 @@ public class GameDropManager : MonoBehaviour
         dropItem.transform.localScale = Vector3.one;
         dropItem.SetActionRemove(RemoveItem);
         dropItem.SetData(itemData);
-        m_listItemItem.Add(dropItem);
+        m_listDropItem.Add(dropItem);
     }
 
     private void AddRandomItem(Vector3 itemPosition)
@@ -124,7 +124,7 @@ public class GameDropManager : MonoBehaviour
         dropItem.transform.localScale = Vector3.one;
         dropItem.SetActionRemove(RemoveItem);
         dropItem.SetData(itemData);
-        m_listItemItem.Add(dropItem);
+        m_listDropItem.Add(dropItem);
     }
 
     /// <summary>
@@ -143,7 +143,7 @@ public class GameDropManager : MonoBehaviour
         dropItem.transform.localScale = Vector3.one;
         dropItem.SetActionRemove(RemoveItem);
         dropItem.SetData(itemData);
-        m_listItemItem.Add(dropItem);
+        m_listDropItem.Add(dropItem);
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ public class GameDropManager : MonoBehaviour
         dropItem.transform.localScale = Vector3.one;
         dropItem.SetActionRemove(RemoveItem);
         dropItem.SetData(new GameDropItemData(type));
-        m_listItemItem.Add(dropItem);
+        m_listDropItem.Add(dropItem);
     }
 
     private void AddMineralItem(Vector3 itemPosition)
@@ -318,18 +318,18 @@ public class GameDropManager : MonoBehaviour
         dropItem.transform.localScale = Vector3.one;
         dropItem.SetActionRemove(RemoveItem);
         dropItem.SetData(Singleton<DataManager>.Instance.item.dropMineralData);
-        m_listItemItem.Add(dropItem);
+        m_listDropItem.Add(dropItem);
     }
 
     /// <summary>
     /// Drop items release their own state before going back to the pool; event coins skip this
     /// step.
     /// </summary>
-    private void RemoveItem(GameDropItem itemItem)
+    private void RemoveItem(GameDropItem dropItem)
     {
-        m_listItemItem.Remove(itemItem);
-        itemItem.Release();
-        MonoSingleton<PoolingManager>.Instance.PushItem<GameDropItem>(itemItem);
+        m_listDropItem.Remove(dropItem);
+        dropItem.Release();
+        MonoSingleton<PoolingManager>.Instance.PushItem<GameDropItem>(dropItem);
     }
 
     public void AddEventCoinItem(Vector3 itemPosition, COIN_TYPE type, HORIZON_POSITION addForceDirection)
