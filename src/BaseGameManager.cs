@@ -75,8 +75,8 @@ public class BaseGameManager : MonoBehaviour {
         m_dropManager.AddEventCoinItem(position, type, positionType);
     }
 
-    public virtual void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE m_coinType) {
-        m_itemMananger.GetCoinItem(item.transform.position, m_coinType);
+    public virtual void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE coinType) {
+        m_itemMananger.GetCoinItem(item.transform.position, coinType);
     }
 
     public virtual void GetDropItem(GameDropItemData itemData) {

@@ -41,9 +41,9 @@ public class GameAIManager : MonoBehaviour {
 
                 // About 5% of the time the offset is a full half-width, letting the ball hit near
                 // the paddle edge for a steep bounce.
-                bool randomValue = Random.Range(0, 100) >= 95;
+                bool isEdgeOffset = Random.Range(0, 100) >= 95;
 
-                if (randomValue) {
+                if (isEdgeOffset) {
                     m_addTargetX = Random.Range(0, 2) == 0 ? -width : width;
                 } else {
                     m_addTargetX = Random.Range(-max, max);

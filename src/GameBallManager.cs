@@ -80,8 +80,8 @@ public class GameBallManager : MonoBehaviour {
         Singleton<DataManager>.Instance.ingame.listBallData[0].ballItem.SetDirectionLineAngle(direction);
     }
 
-    public void ShotBall(Vector2 posi) {
-        Singleton<DataManager>.Instance.ingame.listBallData[0].ballItem.ShotStartBall(posi);
+    public void ShotBall(Vector2 direction) {
+        Singleton<DataManager>.Instance.ingame.listBallData[0].ballItem.ShotStartBall(direction);
     }
 
     public void CollisionEndLine(GameBallData ballData) {

@@ -220,7 +220,7 @@ public class GameEffectManager : MonoSingleton<GameEffectManager>
 	}	
 	
 	// 이펙트 목적지로 가는 베지어 함수
-	private Vector3[][]	GetBezierPosition(Vector3 posiCoin, Transform target)
+	private Vector3[][]	GetBezierPosition(Vector3 startPosition, Transform target)
 	{	
 		// A jagged array of 3 rows with lengths 3, 2 and 1; only row 0 is then replaced with the
 		// real curve.
@@ -234,16 +234,16 @@ public class GameEffectManager : MonoSingleton<GameEffectManager>
 		// A coin flip chooses whether the control point's x lies between the start and half the
 		// target x, or between half the target x and just past the target.
 		float	rangeX = UnityEngine.Random.Range(0, 2) == 0 ? 
-			UnityEngine.Random.Range(posiCoin.x - 0.05f, target.position.x / 2f) : 
+			UnityEngine.Random.Range(startPosition.x - 0.05f, target.position.x / 2f) : 
 			UnityEngine.Random.Range(target.position.x / 2f, target.position.x + 0.05f);
 
 		// The control y is a third to two thirds of the vertical gap. Example: start y 0, target y
 		// 9 gives a y from 3 to 6.
-		float	rangeY = UnityEngine.Random.Range((target.position.y - posiCoin.y) / 3f,
-			(target.position.y - posiCoin.y) / 3f * 2f);
+		float	rangeY = UnityEngine.Random.Range((target.position.y - startPosition.y) / 3f,
+			(target.position.y - startPosition.y) / 3f * 2f);
 
 		// Quadratic curve: start, random control point with z 0, target.
-		points[0] = new Vector3[] {posiCoin, new Vector3(rangeX, rangeY, 0), target.position };
+		points[0] = new Vector3[] {startPosition, new Vector3(rangeX, rangeY, 0), target.position };
 
 		return points;
 	}
@@ -448,10 +448,10 @@ public class GameEffectManager : MonoSingleton<GameEffectManager>
 	    // Rotation and scale are reset because a pooled item may keep values from its last use.
 	    target.localEulerAngles = Vector3.zero;
 	    target.localScale      = Vector3.one;
-	    Vector3 a = target.localPosition;
+	    Vector3 localPosition = target.localPosition;
 	    // Local z is forced to 0 so every effect sits on the root's plane whatever z the caller
 	    // passed.
-	    a.z = 0f;
-	    target.localPosition = a;
+	    localPosition.z = 0f;
+	    target.localPosition = localPosition;
   	}
 }

@@ -610,13 +610,13 @@ public class GamePVEManager : BaseGameManager
     /// Coin drops and item pickups count only during PLAY, so they are ignored during effects,
     /// pause or the end of the game.
     /// </summary>
-    public override void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE m_coinType)
+    public override void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE coinType)
     {
         if (CommonData.m_pveState != PVE_GAME_STATE.PLAY)
         {
             return;
         }
-        base.ApplyEventDrop(item, m_coinType);
+        base.ApplyEventDrop(item, coinType);
     }
 
     public override void GetDropItem(GameDropItemData itemData)

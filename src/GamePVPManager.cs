@@ -447,7 +447,7 @@ public class GamePVPManager : BaseGameManager
     public override void DropEventCoinItem(Vector3 position, COIN_TYPE type, HORIZON_POSITION positionType) { }
 
     // 이벤트 코인 획득
-    public override void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE m_coinType) { }
+    public override void ApplyEventDrop(GameEventDropCoin item, COIN_TYPE coinType) { }
 
     #endregion
 
