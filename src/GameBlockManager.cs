@@ -397,11 +397,10 @@ public class GameBlockManager : MonoBehaviour
 	/// <param name="tileData">Tile data.</param>
 	private HORIZON_POSITION GetEventCoinPosition(BaseTileData tileData)
 	{
-		// Gives 0 for the two left columns. Otherwise it gives 1 while more than two columns
-		// remain on the right, and 2 near the right edge. For example, with width 9: x 0–1 gives
-		// 0, x 2–6 gives 1, and x 7–8 gives 2.
-		HORIZON_POSITION HORIZON_POSITION = (HORIZON_POSITION)(tileData.x < 2 ? 0 : (Singleton<DataManager>.Instance.ingame.mapWidth - tileData.x) > 2 ? 1 : 2);   
-		return HORIZON_POSITION;
+		// Gives LEFT for the two left columns. Otherwise it gives CENTER while more than two
+		// columns remain on the right, and RIGHT near the right edge. For example, with width 9:
+		// x 0–1 gives LEFT, x 2–6 gives CENTER, and x 7–8 gives RIGHT.
+		return tileData.x < 2 ? HORIZON_POSITION.LEFT : (Singleton<DataManager>.Instance.ingame.mapWidth - tileData.x) > 2 ? HORIZON_POSITION.CENTER : HORIZON_POSITION.RIGHT;
 	}
 
 	/// <summary>

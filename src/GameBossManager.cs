@@ -125,7 +125,7 @@ public class GameBossManager : MonoBehaviour
     float GetRadianFromAngle( float angle )
     {
     	// Degrees to radians, pi divided by 180.
-    	return 0.017453292f * angle;
+    	return Mathf.Deg2Rad * angle;
     }
 
     Vector3 GetRandomPosi( float range, float angle )

@@ -158,7 +158,7 @@ public class GameCoinData : BaseTileData {
 
 		this.type = tableData.type;
 		// ONE gives 1, FIVE gives 5, and any other type gives 10.
-		this.coin = (this.type == 0) ? 1 : (this.type == COIN_TYPE.FIVE) ? 5 : 10;
+		this.coin = (this.type == COIN_TYPE.ONE) ? 1 : (this.type == COIN_TYPE.FIVE) ? 5 : 10;
 	}
 }
 

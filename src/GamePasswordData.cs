@@ -17,9 +17,9 @@ public class GamePasswordData : BaseTileData
 		y = tableData.y;
 		tileType = TILE_TYPE.PASSWORD;
 
-		// The password number is the object type's enum value minus 9, so reordering OBJECT_TYPE
-		// changes every number.
-		number = (int)tableData.type - 9;
+		// The password number is the object type's enum value minus PASSWORD0's, so PASSWORD0 to
+		// PASSWORD9 must stay in order.
+		number = (int)tableData.type - (int)OBJECT_TYPE.PASSWORD0;
 		objectType = tableData.type;
 		this.isOrigin = isOrigin;
 		// Starts disabled; the password mission clears only once every entry is enabled.
