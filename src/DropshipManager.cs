@@ -71,8 +71,8 @@ public class DropshipManager : MonoBehaviour
 	{
 		m_isShowDropship	= false;
 		// Random time within the window, 0 to 60 seconds, matching the 60-second window length.
-		m_showDropshipTime	= Random.Range( 0f, 60f );
-		m_nextCheckTime		= 60;
+		m_showDropshipTime	= Random.Range( 0f, BaseData.dropshipAppearTime );
+		m_nextCheckTime		= BaseData.dropshipAppearTime;
 	}
 
 	void ShowDropship()

@@ -487,7 +487,7 @@ public class GameBlockManager : MonoBehaviour
 		blockItem.gameObject.name = string.Format("block({0},{1})", blockData.x, blockData.y);
 		blockItem.transform.SetParent (m_transRootBrick);
 		// Grid step is 0.8 across and 0.4 down, so rows go downward from the root as y grows.
-		blockItem.transform.localPosition = new Vector3 (blockData.x * 0.8f, blockData.y * 0.4f * -1f, 0f);
+		blockItem.transform.localPosition = new Vector3 (blockData.x * BaseData.blockSizeX, blockData.y * BaseData.blockSizeY * -1f, 0f);
 		blockItem.transform.localEulerAngles = Vector3.zero;
 		blockItem.transform.localScale = Vector3.one;
 		blockItem.SetData (blockData);
@@ -508,7 +508,7 @@ public class GameBlockManager : MonoBehaviour
 		GameCoinItem coinItem = MonoSingleton<PoolingManager>.Instance.PopItem<GameCoinItem> ();
 		coinItem.gameObject.name = string.Format("coin({0},{1})", coinData.x, coinData.y);
 		coinItem.transform.SetParent (m_transRootBrick);
-		coinItem.transform.localPosition = new Vector3 (coinData.x * 0.8f, coinData.y * 0.4f * -1f, 0f);
+		coinItem.transform.localPosition = new Vector3 (coinData.x * BaseData.blockSizeX, coinData.y * BaseData.blockSizeY * -1f, 0f);
 		coinItem.transform.localEulerAngles = Vector3.zero;
 		coinItem.transform.localScale = Vector3.one;
 		coinItem.SetData (coinData);
@@ -551,7 +551,7 @@ public class GameBlockManager : MonoBehaviour
 
 			GameMoveBlockItem moveBlockItem = MonoSingleton<PoolingManager>.Instance.PopItem<GameMoveBlockItem>();
 			moveBlockItem.transform.SetParent (m_transRootBrick);
-			moveBlockItem.transform.localPosition = new Vector3 (blockData.x * 0.8f, blockData.y * 0.4f * -1f, 0f);
+			moveBlockItem.transform.localPosition = new Vector3 (blockData.x * BaseData.blockSizeX, blockData.y * BaseData.blockSizeY * -1f, 0f);
 			moveBlockItem.transform.localEulerAngles = Vector3.zero;
 			moveBlockItem.transform.localScale = Vector3.one;
 			moveBlockItem.SetData (blockData);

@@ -107,7 +107,7 @@ public class GameBrickManager : MonoBehaviour {
         for (int x = 0; x < Singleton<DataManager>.Instance.ingame.mapWidth; x++) {
             // Only rows 0 to 24 are read, so the tile array must have at least 25 rows. Cells that
             // are null and tile types with no matching branch are skipped.
-            for (int y = 0; y < 25; y++) {
+            for (int y = 0; y < BaseData.mapBlockVerticalMaxCount; y++) {
                 if (arrayTile[x, y] == null) {
                     continue;
                 }
@@ -140,7 +140,7 @@ public class GameBrickManager : MonoBehaviour {
         GameBlockItem block = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlockItem>();
         block.gameObject.name = string.Format("block({0},{1})", blockData.x, blockData.y);
         block.transform.SetParent(m_transRootBrick);
-        block.transform.localPosition = new Vector3(blockData.x * 0.8f, blockData.y * 0.4f * -1, 0);
+        block.transform.localPosition = new Vector3(blockData.x * BaseData.blockSizeX, blockData.y * BaseData.blockSizeY * -1, 0);
         block.transform.localEulerAngles = Vector3.zero;
         block.transform.localScale = Vector3.one;
         block.SetData(blockData);
@@ -161,7 +161,7 @@ public class GameBrickManager : MonoBehaviour {
         GameObjectItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameObjectItem>();
         item.gameObject.name = string.Format("object({0},{1})", objectData.x, objectData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(objectData.x * 0.8f, objectData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(objectData.x * BaseData.blockSizeX, objectData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(objectData);
@@ -175,7 +175,7 @@ public class GameBrickManager : MonoBehaviour {
         GameObjectFireItem fireItem = MonoSingleton<PoolingManager>.Instance.PopItem<GameObjectFireItem>();
         fireItem.gameObject.name = string.Format("fire({0},{1})", objectData.x, objectData.y);
         fireItem.transform.SetParent(m_transRootBrick);
-        fireItem.transform.localPosition = new Vector3(objectData.x * 0.8f, objectData.y * 0.4f * -1, 0);
+        fireItem.transform.localPosition = new Vector3(objectData.x * BaseData.blockSizeX, objectData.y * BaseData.blockSizeY * -1, 0);
         fireItem.transform.localEulerAngles = Vector3.zero;
         fireItem.transform.localScale = Vector3.one;
         // SetData is never called on a fire item, so it keeps only the position set here.
@@ -190,7 +190,7 @@ public class GameBrickManager : MonoBehaviour {
         // the two apart in the hierarchy.
         item.gameObject.name = string.Format("block({0},{1})", mithrilData.x, mithrilData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(mithrilData.x * 0.8f, mithrilData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(mithrilData.x * BaseData.blockSizeX, mithrilData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(mithrilData);
@@ -203,7 +203,7 @@ public class GameBrickManager : MonoBehaviour {
         GamePasswordItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GamePasswordItem>();
         item.gameObject.name = string.Format("password({0},{1})", passwordData.x, passwordData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(passwordData.x * 0.8f, passwordData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(passwordData.x * BaseData.blockSizeX, passwordData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(passwordData);
@@ -216,7 +216,7 @@ public class GameBrickManager : MonoBehaviour {
         GameBlackholeItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlackholeItem>();
         item.gameObject.name = string.Format("blockhole({0},{1})", blackholeData.x, blackholeData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(blackholeData.x * 0.8f, blackholeData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(blackholeData.x * BaseData.blockSizeX, blackholeData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(blackholeData);
@@ -229,7 +229,7 @@ public class GameBrickManager : MonoBehaviour {
         GameCoinItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameCoinItem>();
         item.gameObject.name = string.Format("coin({0},{1})", coinData.x, coinData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(coinData.x * 0.8f, coinData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(coinData.x * BaseData.blockSizeX, coinData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(coinData);
@@ -242,7 +242,7 @@ public class GameBrickManager : MonoBehaviour {
         GameMonsterGateItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameMonsterGateItem>();
         item.gameObject.name = string.Format("monsterGate({0},{1})", monsterGateData.x, monsterGateData.y);
         item.transform.SetParent(m_transRootBrick);
-        item.transform.localPosition = new Vector3(monsterGateData.x * 0.8f, monsterGateData.y * 0.4f * -1, 0);
+        item.transform.localPosition = new Vector3(monsterGateData.x * BaseData.blockSizeX, monsterGateData.y * BaseData.blockSizeY * -1, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
         item.SetData(monsterGateData);
@@ -286,7 +286,7 @@ public class GameBrickManager : MonoBehaviour {
             GameMoveBlockData moveBlockData = Singleton<DataManager>.Instance.ingame.listBlockMoveData[i];
             GameMoveBlockItem block = MonoSingleton<PoolingManager>.Instance.PopItem<GameMoveBlockItem>();
             block.transform.SetParent(m_transRootBrick);
-            block.transform.localPosition = new Vector3(moveBlockData.x * 0.8f, moveBlockData.y * 0.4f * -1, 0);
+            block.transform.localPosition = new Vector3(moveBlockData.x * BaseData.blockSizeX, moveBlockData.y * BaseData.blockSizeY * -1, 0);
             block.transform.localEulerAngles = Vector3.zero;
             block.transform.localScale = Vector3.one;
             block.SetData(moveBlockData);

@@ -15,7 +15,7 @@ public class GameMissionCoinData : ILevelMissionData
 	public bool IsClear()
 	{
 		// Needs both a play time of 30 seconds or less and no coins left in the list.
-		return ingameData.playTime <= 30f && ingameData.listCoinData.Count == 0;
+		return ingameData.playTime <= BaseData.coinMapMaxTime && ingameData.listCoinData.Count == 0;
 	}
 
 	#endregion

@@ -245,7 +245,7 @@ public class GameObjectManager : MonoBehaviour
             item.transform.SetParent(m_transRootObject);
             // Each column is 0.8 units wide and each row 0.4 units tall, with y negated so row 0
             // is at the top; tile (3,5) lands at (2.4, -2.0).
-            item.transform.localPosition = new Vector3(objectData.x * 0.8f, objectData.y * 0.4f * -1f, 0);
+            item.transform.localPosition = new Vector3(objectData.x * BaseData.blockSizeX, objectData.y * BaseData.blockSizeY * -1f, 0);
             item.transform.localEulerAngles = Vector3.zero;
             item.transform.localScale = Vector3.one;
 
@@ -265,7 +265,7 @@ public class GameObjectManager : MonoBehaviour
         GameObjectFireItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameObjectFireItem>();
         item.gameObject.name = string.Format("fire({0},{1})", objectData.x, objectData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(objectData.x * 0.8f, objectData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(objectData.x * BaseData.blockSizeX, objectData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
@@ -279,7 +279,7 @@ public class GameObjectManager : MonoBehaviour
         GameMeteorItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameMeteorItem>();
         item.gameObject.name = string.Format("block({0},{1})", mithrilData.x, mithrilData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(mithrilData.x * 0.8f, mithrilData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(mithrilData.x * BaseData.blockSizeX, mithrilData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
@@ -295,7 +295,7 @@ public class GameObjectManager : MonoBehaviour
         GamePasswordItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GamePasswordItem>();
         item.gameObject.name = string.Format("password({0},{1})", passwordData.x, passwordData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(passwordData.x * 0.8f, passwordData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(passwordData.x * BaseData.blockSizeX, passwordData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
@@ -311,7 +311,7 @@ public class GameObjectManager : MonoBehaviour
         GameBlackholeItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameBlackholeItem>();
         item.gameObject.name = string.Format("blockhole({0},{1})", blackholeData.x, blackholeData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(blackholeData.x * 0.8f, blackholeData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(blackholeData.x * BaseData.blockSizeX, blackholeData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
@@ -327,7 +327,7 @@ public class GameObjectManager : MonoBehaviour
         GameMonsterGateItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameMonsterGateItem>();
         item.gameObject.name = string.Format("monsterGate({0},{1})", monsterGateData.x, monsterGateData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(monsterGateData.x * 0.8f, monsterGateData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(monsterGateData.x * BaseData.blockSizeX, monsterGateData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
@@ -343,7 +343,7 @@ public class GameObjectManager : MonoBehaviour
         GameRescueItem item = MonoSingleton<PoolingManager>.Instance.PopItem<GameRescueItem>();
         item.gameObject.name = string.Format("rescueItem({0},{1})", rescueData.x, rescueData.y);
         item.transform.SetParent(m_transRootObject);
-        item.transform.localPosition = new Vector3(rescueData.x * 0.8f, rescueData.y * 0.4f * -1f, 0);
+        item.transform.localPosition = new Vector3(rescueData.x * BaseData.blockSizeX, rescueData.y * BaseData.blockSizeY * -1f, 0);
         item.transform.localEulerAngles = Vector3.zero;
         item.transform.localScale = Vector3.one;
 
