@@ -130,8 +130,7 @@ public class GameBallManager : MonoBehaviour {
 
             Vector2[] directions = GetAddBallDirection(addBallData.direction, ballCount);
 
-            int c = 0;
-            for (int i = 0; i < ballCount; ++i, ++c) {
+            for (int i = 0; i < ballCount; ++i) {
                 // Stops creating balls once more than 30 exist; the check runs before each new
                 // ball, so the total can reach 31.
                 if (Singleton<DataManager>.Instance.ingame.listBallData.Count > 30) {
@@ -142,7 +141,7 @@ public class GameBallManager : MonoBehaviour {
                 GameBallData ballData = Singleton<ControlManager>.Instance.ingameBall.GetNewBallData();
                 ballItem.SetData(ballData);
                 ballItem.transform.position = addBallItem.transform.position;
-                ballItem.ShotItemAddBall(directions[c]);
+                ballItem.ShotItemAddBall(directions[i]);
             }
         }
     }
