@@ -194,8 +194,8 @@ public class GameDropManager : MonoBehaviour
         }
 
         // Weighted pick: with rates 10, 30 and 60 the sum is 100, and a roll of 35 skips the first
-        // two (35-10=25, 25<30 fails? no, 25<30) — so it lands on the second item, since each step
-        // subtracts the earlier rates.
+        // item (35-10=25) and, since 25<30, lands on the second; each step subtracts the earlier
+        // rates.
         int randomPick = Random.Range(0, sumRate);
         GameDropItemData pickGameDropItemData = null;
         for (int i = 0, iMax = listRateItem.Count; i < iMax; ++i)
