@@ -2582,8 +2582,8 @@ public class ControlManager : Singleton<ControlManager> {
                     CalculateResult(time);
                 }
                 else {
-                    float otherTime = ingamePVPData.endTime - ingamePVPData.startTime;
-                    if (otherTime < 0) {
+                    float myPlayTime = ingamePVPData.endTime - ingamePVPData.startTime;
+                    if (myPlayTime < 0) {
                         FailMission();
                     }
                     else {
@@ -2612,12 +2612,12 @@ public class ControlManager : Singleton<ControlManager> {
             }
             ingamePVPData.resultHostState = HOST_RESULT_STATE.SEND_RESULT;
 
-            float myRestTime = ingamePVPData.endTime - ingamePVPData.startTime;
+            float myPlayTime = ingamePVPData.endTime - ingamePVPData.startTime;
 
-            if (myRestTime < 0) {
+            if (myPlayTime < 0) {
                 ResultLose();
             }
-            else if (myRestTime < otherPlayTime) {
+            else if (myPlayTime < otherPlayTime) {
                 ResultWin();
             }
             else {
@@ -2702,12 +2702,12 @@ public class ControlManager : Singleton<ControlManager> {
             }
         }
 
-        void CallBackGetParticipant(List<GooglePlayGames.BasicApi.Multiplayer.Participant> participant, GooglePlayGames.BasicApi.Multiplayer.Participant myInfo) {
-            ingamePVPData.participants = participant;
-            ingamePVPData.myParticipant = myInfo;
-            for(int i = 0, iMax = participant.Count; i < iMax; i++) {
-                if(participant[i].Equals(myInfo) == false) {
-                    ingamePVPData.otherParticipant = participant[i];
+        void CallBackGetParticipant(List<GooglePlayGames.BasicApi.Multiplayer.Participant> participants, GooglePlayGames.BasicApi.Multiplayer.Participant myParticipant) {
+            ingamePVPData.participants = participants;
+            ingamePVPData.myParticipant = myParticipant;
+            for(int i = 0, iMax = participants.Count; i < iMax; i++) {
+                if(participants[i].Equals(myParticipant) == false) {
+                    ingamePVPData.otherParticipant = participants[i];
                     break;
                 }
             }
@@ -2849,37 +2849,37 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         public void AddCount(MISSION_DETAIL_TYPE type, int count = 1) {
-            var tableData = missionData.GetMissioinDataFromDetailType(type);
-            tableData.saveData.count += count;
-            CheckRewardState(tableData);
+            var mission = missionData.GetMissioinDataFromDetailType(type);
+            mission.saveData.count += count;
+            CheckRewardState(mission);
             CheckEnableReward();
         }
 
         public void FirstPurchase() {
-            var tableData = missionData.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.FIRST_PURCHASE);
-            if(tableData.saveData.state == MISSION_REWARD_STATE.NONE || tableData.saveData.state == MISSION_REWARD_STATE.READY) {
-                tableData.saveData.count = 1;
-                CheckRewardState(tableData);
+            var mission = missionData.GetMissioinDataFromDetailType(MISSION_DETAIL_TYPE.FIRST_PURCHASE);
+            if(mission.saveData.state == MISSION_REWARD_STATE.NONE || mission.saveData.state == MISSION_REWARD_STATE.READY) {
+                mission.saveData.count = 1;
+                CheckRewardState(mission);
                 CheckEnableReward();
             }
         }
 
         public void VisitPage(MISSION_DETAIL_TYPE type) {
-            var tableData = missionData.GetMissioinDataFromDetailType(type);
+            var mission = missionData.GetMissioinDataFromDetailType(type);
 
-            if(tableData.saveData.state != MISSION_REWARD_STATE.READY) {
+            if(mission.saveData.state != MISSION_REWARD_STATE.READY) {
                 return;
             }
 
-            tableData.saveData.count++;
-            CheckRewardState(tableData);
+            mission.saveData.count++;
+            CheckRewardState(mission);
             CheckEnableReward();
         }
 
         public void ClearChapter(int chapterIndex) {
-            var tableData = missionData.GetClearChapterMissioinDataFromChapterIndex(chapterIndex);
-            tableData.saveData.count++;
-            CheckRewardState(tableData);
+            var mission = missionData.GetClearChapterMissioinDataFromChapterIndex(chapterIndex);
+            mission.saveData.count++;
+            CheckRewardState(mission);
             CheckEnableReward();
         }
 
@@ -2929,13 +2929,13 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         public void AddMyInfo(MYINFO_TYPE type, int count = 1) {
-            var tableData = myInfoData.GetMyInfoDataByType(type);
-            tableData.saveData.count += count;
+            var infoData = myInfoData.GetMyInfoDataByType(type);
+            infoData.saveData.count += count;
         }
 
         public void AddMyInfoChapter(int chapter) {
-            var tableData = myInfoData.GetMyInfoDataByTypeChapter(chapter);
-            tableData.saveData.count = 1;
+            var infoData = myInfoData.GetMyInfoDataByTypeChapter(chapter);
+            infoData.saveData.count = 1;
         }
     }
 
@@ -3050,11 +3050,11 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         void LoadData() {
-            int level = 1;
+            int startLevelIndex = 1;
             stageData.arrayChapter = new ChapterData[Singleton<TableDataManager>.Instance.stage.m_arrayChapter.Length];
             for (int i = 0, iMax = stageData.arrayChapter.Length; i < iMax; i++) {
-                stageData.arrayChapter[i] = new ChapterData(level, Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i], Singleton<SaveDataManager>.Instance.stage.GetChapterDataByIndex(Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i].index));
-                level += Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i].levels;
+                stageData.arrayChapter[i] = new ChapterData(startLevelIndex, Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i], Singleton<SaveDataManager>.Instance.stage.GetChapterDataByIndex(Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i].index));
+                startLevelIndex += Singleton<TableDataManager>.Instance.stage.m_arrayChapter[i].levels;
             }
         }
 
