@@ -2472,7 +2472,6 @@ public class ControlManager : Singleton<ControlManager> {
         #region Message
 
         public void SendMessage(string message) {
-            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
             byte[] buffer = System.Text.Encoding.UTF8.GetBytes(message);
             GPGSManager.Instance.SendMessage(buffer);
         }
@@ -2714,7 +2713,6 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         void CallballGetMessage(byte[] recieveMessage) {
-            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
             string message = System.Text.Encoding.UTF8.GetString(recieveMessage);
 
             Debug.Log("message = " + message);
@@ -3082,7 +3080,6 @@ public class ControlManager : Singleton<ControlManager> {
 
             LevelData nextLevelData = stageData.GetLevelData(CommonData.m_selectChapter, CommonData.m_selectLevel + 1);
             ChapterData nextChapterData = stageData.GetChapterDataByIndex(CommonData.m_selectChapter + 1);
-            ChapterData chapterData = stageData.GetChapterDataByIndex(CommonData.m_selectChapter);
 
             if (nextLevelData != null) {
                 if (nextLevelData.saveData.state == STAGE_STATE.CLOSE) {
