@@ -696,7 +696,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void Init() {
             ingameData = Singleton<DataManager>.Instance.ingame;
-            ingameData.arrayTileData = new BaseTileData[15, 25];
+            ingameData.arrayTileData = new BaseTileData[BaseData.mapBlockHorizontallMaxCount, BaseData.mapBlockVerticalMaxCount];
             ingameData.listCoinData = new List<GameCoinData>();
             ingameData.listBallData = new List<GameBallData>();
             ingameData.listEffect = new List<IEffect>();
@@ -723,8 +723,8 @@ public class ControlManager : Singleton<ControlManager> {
             SetGameResult(GAME_RESULT.NONE);
             ingameData.missionData1 = null;
             ingameData.missionData2 = null;
-            for (int y = 0; y < 25; y++) {
-                for(int x = 0; x < 15; x++) {
+            for (int y = 0; y < BaseData.mapBlockVerticalMaxCount; y++) {
+                for(int x = 0; x < BaseData.mapBlockHorizontallMaxCount; x++) {
                     ingameData.arrayTileData[x, y] = null;
                 }
             }
@@ -753,7 +753,7 @@ public class ControlManager : Singleton<ControlManager> {
 
             TableMapData pvpMapData = Singleton<DataManager>.Instance.stage.GetPvpMap(Singleton<DataManager>.Instance.ingamePVP.mapIndex);
             Singleton<ControlManager>.Instance.ingamePVP.SetMinimap(pvpMapData);
-            SetMapWidth(11f);
+            SetMapWidth(BaseData.mapPVPBlockCountX);
             SetMission(1, LEVEL_MISSION_TYPE.BRICK_BREAK, 0);
             SetMission(2, LEVEL_MISSION_TYPE.NONE, 0);
             Singleton<ControlManager>.Instance.ingameBlock.SetPvpGame(pvpMapData);
@@ -877,7 +877,7 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         BaseTileData GetTileData(int x, int y) {
-            if(x < 0 || x >= ingameData.mapWidth || y < 0 || y >= 25) {
+            if(x < 0 || x >= ingameData.mapWidth || y < 0 || y >= BaseData.mapBlockVerticalMaxCount) {
                 return null;
             }
             return ingameData.arrayTileData[x, y];
@@ -917,7 +917,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public void CheckEndGame() {
             if (ingameData.missionData1.type == LEVEL_MISSION_TYPE.COIN_BONUS || ingameData.missionData2.type == LEVEL_MISSION_TYPE.COIN_BONUS) {
-                if (ingameData.playTime > 30) {
+                if (ingameData.playTime > BaseData.coinMapMaxTime) {
                     CommonData.SetChangePveState(PVE_GAME_STATE.CLEAR);
                     return;
                 }
@@ -935,7 +935,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public bool CheckEndGameBeforeRestart() {
             if(ingameData.missionData1.type == LEVEL_MISSION_TYPE.COIN_BONUS || ingameData.missionData2.type == LEVEL_MISSION_TYPE.COIN_BONUS) {
-                if (ingameData.playTime > 30) {
+                if (ingameData.playTime > BaseData.coinMapMaxTime) {
                     CommonData.SetChangePveState(PVE_GAME_STATE.CLEAR);
                     return true;
                 }
@@ -1163,7 +1163,7 @@ public class ControlManager : Singleton<ControlManager> {
                 ingameData.result = GAME_RESULT.CLEAR;
             }
             else if(IsMissionEnable(LEVEL_MISSION_TYPE.COIN_BONUS)) {
-                ingameData.result = (ingameData.playTime > 30f) ? GAME_RESULT.CLEAR : GAME_RESULT.CLEAR_COIN;
+                ingameData.result = (ingameData.playTime > BaseData.coinMapMaxTime) ? GAME_RESULT.CLEAR : GAME_RESULT.CLEAR_COIN;
             }
             else {
                 ingameData.result = GAME_RESULT.FAIL;
@@ -1192,7 +1192,7 @@ public class ControlManager : Singleton<ControlManager> {
 
         public GameBallData GetNewBallData() {
             GameBallData ballData = new GameBallData();
-            ballData.speed = 5f;
+            ballData.speed = BaseData.ballSpeedDefault;
             ingameData.listBallData.Add(ballData);
             return ballData;
         }
@@ -1973,14 +1973,14 @@ public class ControlManager : Singleton<ControlManager> {
                 ingameItemData.listTotalItemData[i].passTime += Time.deltaTime;
 
                 if (ingameItemData.listTotalItemData[i].type == ITEM_TYPE.BAR_GUN) {
-                    if (ingameItemData.listTotalItemData[i].passTime >= 0.25f) {
-                        ingameItemData.listTotalItemData[i].passTime -= 0.25f;
+                    if (ingameItemData.listTotalItemData[i].passTime >= BaseData.bulletShotTime) {
+                        ingameItemData.listTotalItemData[i].passTime -= BaseData.bulletShotTime;
                         ingameItemData.eventShotBullet.Invoke();
                     }
                 }
                 else if (ingameItemData.listTotalItemData[i].type == ITEM_TYPE.BALL_LIGHTNING) {
-                    if (ingameItemData.listTotalItemData[i].passTime >= 0.5f) {
-                        ingameItemData.listTotalItemData[i].passTime -= 0.5f;
+                    if (ingameItemData.listTotalItemData[i].passTime >= BaseData.lightningShotTime) {
+                        ingameItemData.listTotalItemData[i].passTime -= BaseData.lightningShotTime;
                         ingameItemData.eventShotLightning.Invoke();
                     }
                 }
@@ -2116,8 +2116,8 @@ public class ControlManager : Singleton<ControlManager> {
                     }
                 }
             }
-            moveData.minMovePosition = new Vector3(minMove * 0.8f, y * 0.4f * -1, 0);
-            moveData.maxMovePosition = new Vector3(maxMove * 0.8f, y * 0.4f * -1, 0);
+            moveData.minMovePosition = new Vector3(minMove * BaseData.blockSizeX, y * BaseData.blockSizeY * -1, 0);
+            moveData.maxMovePosition = new Vector3(maxMove * BaseData.blockSizeX, y * BaseData.blockSizeY * -1, 0);
             if(moveData.currentDirection == DIRECTION.NONE && moveData.minMovePosition != moveData.maxMovePosition) {
                 moveData.currentDirection = DIRECTION.RIGHT;
             }
@@ -2130,7 +2130,7 @@ public class ControlManager : Singleton<ControlManager> {
             for (int i = 1, iMax = moveData.moveDistance; i <= iMax; i++) {
                 int yPlus = y + i;
                 int yMinus = y - i;
-                if (yPlus < 25 && ingameData.arrayTileData[x, yPlus] == null) {
+                if (yPlus < BaseData.mapBlockVerticalMaxCount && ingameData.arrayTileData[x, yPlus] == null) {
                     if (maxMove == yPlus - 1) {
                         maxMove = yPlus;
                     }
@@ -2141,8 +2141,8 @@ public class ControlManager : Singleton<ControlManager> {
                     }
                 }
             }
-            moveData.minMovePosition = new Vector3(x * 0.8f, maxMove * 0.4f * -1, 0);
-            moveData.maxMovePosition = new Vector3(x * 0.8f, minMove * 0.4f * -1, 0);
+            moveData.minMovePosition = new Vector3(x * BaseData.blockSizeX, maxMove * BaseData.blockSizeY * -1, 0);
+            moveData.maxMovePosition = new Vector3(x * BaseData.blockSizeX, minMove * BaseData.blockSizeY * -1, 0);
 
             if (moveData.currentDirection == DIRECTION.NONE && moveData.minMovePosition != moveData.maxMovePosition) {
                 moveData.currentDirection = DIRECTION.UP;
@@ -2372,10 +2372,10 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         void InitMap() {
-            ingamePVPData.arrayMinimapData = new MinimapBlockData[11, 14];
+            ingamePVPData.arrayMinimapData = new MinimapBlockData[BaseData.mapPVPBlockCountX, BaseData.mapPVPBlockCountY];
 
-            for (int x = 0; x < 11; x++) {
-                for (int y = 0; y < 14; y++) {
+            for (int x = 0; x < BaseData.mapPVPBlockCountX; x++) {
+                for (int y = 0; y < BaseData.mapPVPBlockCountY; y++) {
                     ingamePVPData.arrayMinimapData[x, y] = new MinimapBlockData(x, y);
                 }
             }
@@ -2384,8 +2384,8 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetMinimap(TableMapData mapData) {
             ingamePVPData.listOtherBlock.Clear();
 
-            for (int x = 0; x < 11; x++) {
-                for (int y = 0; y < 14; y++) {
+            for (int x = 0; x < BaseData.mapPVPBlockCountX; x++) {
+                for (int y = 0; y < BaseData.mapPVPBlockCountY; y++) {
                     ingamePVPData.arrayMinimapData[x, y].type = BLOCK_TYPE.NONE;
                 }
             }
@@ -2507,7 +2507,7 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         int GetRandomMap() {
-            return Random.Range(0, 3) + 1;
+            return Random.Range(0, BaseData.pvpMapCount) + 1;
         }
 
         void WaitInfo() {
