@@ -528,9 +528,7 @@ public class DataManager : Singleton<DataManager> {
 		public TableMapData GetPvpMap(int index) {
 			// If no PVP map exists for the index, the dereference below throws.
 			TableLevelData levelData = Singleton<TableDataManager>.Instance.level.GetPvpMapData (index);
-			TableMapData mapData = levelData.mapData;
-
-			return mapData;
+			return levelData.mapData;
 		}
     }
 

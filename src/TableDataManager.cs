@@ -209,8 +209,7 @@ public class TableDataManager : Singleton<TableDataManager>
         {
             string fileName = string.Format("{0}_{1:D3}_{2:D3}", mode, chapter, level);
             var sub = UnityEngine.Resources.Load<UnityEngine.TextAsset>(string.Format("Table/Output/{0}/{1:D3}/{2}", mode, chapter, fileName));
-            TableLevelData levelData = Newtonsoft.Json.JsonConvert.DeserializeObject<TableLevelData>(sub.text);
-            return levelData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<TableLevelData>(sub.text);
         }
 
         /// <summary>
@@ -221,8 +220,7 @@ public class TableDataManager : Singleton<TableDataManager>
             MODE_TYPE mode = MODE_TYPE.NETWORK;
             string sIndex = string.Format("{0:D3}", index);
             var sub = UnityEngine.Resources.Load<UnityEngine.TextAsset>(string.Format("Table/Output/{0}/{1}", mode, sIndex));
-            TableLevelData levelData = Newtonsoft.Json.JsonConvert.DeserializeObject<TableLevelData>(sub.text);
-            return levelData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<TableLevelData>(sub.text);
         }
     }
 
