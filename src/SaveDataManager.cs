@@ -203,8 +203,8 @@ public class SaveDataManager : Singleton<SaveDataManager>
 			{
 				// With no saved info the last reward date starts at 1 January 1900, so any real
 				// current date counts as a later day.
-				System.DateTime nowDate = new System.DateTime(1900, 1, 1);
-				this.m_dailyBonusInfo = new SaveDailyBonusInfo(nowDate);
+				System.DateTime noRewardDate = new System.DateTime(1900, 1, 1);
+				this.m_dailyBonusInfo = new SaveDailyBonusInfo(noRewardDate);
 			}
 		}
 
