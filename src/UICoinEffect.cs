@@ -116,16 +116,16 @@ public class UIMissionCoinEffect : MonoBehaviour
 
         // A coin-flip picks the control point either left of the midpoint toward the target x or
         // right of it up to 50 past the target.
-        float dx = Random.Range(0, 2) == 0 ? Random.Range(minX, maxX) : Random.Range(maxX, maxX2);
+        float controlX = Random.Range(0, 2) == 0 ? Random.Range(minX, maxX) : Random.Range(maxX, maxX2);
 
         //y
         float minY = (m_tranTarget.localPosition.y - localPosi.y) / 3f;
         float maxY = (m_tranTarget.localPosition.y - localPosi.y) / 3f * 2f;
-        float dy = Random.Range(minY, maxY);
+        float controlY = Random.Range(minY, maxY);
 
         // Only the first row, a three-point curve, is filled; the jagged arrays built above it are
         // replaced.
-        array[0] = new Vector3[] { localPosi, new Vector3(dx, dy, 0f), m_tranTarget.localPosition  };
+        array[0] = new Vector3[] { localPosi, new Vector3(controlX, controlY, 0f), m_tranTarget.localPosition  };
 
         return array;
     }

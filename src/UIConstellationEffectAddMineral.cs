@@ -97,11 +97,11 @@ public class UIConstellationEffectAddMineral : MonoBehaviour {
         }
         // from.x + (to.x - from.x) equals to.x, so the control point is 100 units to either side
         // of the target, chosen at random.
-        float minusX = from.x + (to.x - from.x) + (Random.Range(0, 2) == 0 ? 100 : -100);
+        float controlX = from.x + (to.x - from.x) + (Random.Range(0, 2) == 0 ? 100 : -100);
         // The control point's height falls between one third and two thirds of the way from start
         // to target.
-        float minusY = from.y + Random.Range((to.y - from.y) / 3f, (to.y - from.y) / 3f * 2f);
-        pos[0] = new Vector3[] { from, new Vector3(minusX, minusY), to };
+        float controlY = from.y + Random.Range((to.y - from.y) / 3f, (to.y - from.y) / 3f * 2f);
+        pos[0] = new Vector3[] { from, new Vector3(controlX, controlY), to };
         return pos;
     }
     private void RemoveMineralItem(UIConstellationMineralEffectItem mineralItem) {

@@ -56,7 +56,7 @@ public class UIMyInfoConstellationItem : MonoBehaviour
 
 	void SetCoinPosition()
     {
-		float blockWidth = this.m_rectTransCoin.sizeDelta.x;
+		float coinWidth = this.m_rectTransCoin.sizeDelta.x;
 		float textWidth = this.m_textRewardCount.preferredWidth;
 
 
@@ -66,7 +66,7 @@ public class UIMyInfoConstellationItem : MonoBehaviour
 			new Vector3(((textWidth/2f)*-1f) - 1f, 0f, 0f);
 
 		this.m_textRewardCount.transform.localPosition =
-			new Vector3((blockWidth/2f) + 1, 0f, 0f);
+			new Vector3((coinWidth/2f) + 1, 0f, 0f);
     }
 
 	int GetProgressPercent()

@@ -6,13 +6,13 @@ public class UIPopupPauseTime : PopupBase {
 	public Text m_textTitle;
 	public Text m_textExplain;
 
-	int m_restTime;
+	int m_noTouchSeconds;
 
 	// Use this for initialization
 	void OnEnable () {
 		// A value no integer truncation of noTouchTime can produce, so the first SetExplain always
 		// writes the text.
-		m_restTime = 100;
+		m_noTouchSeconds = 100;
 		SetTitle();
 		SetExplain();
 	}
@@ -35,11 +35,11 @@ public class UIPopupPauseTime : PopupBase {
 
 	void SetExplain() {
 		// Rewrites the text only when the whole-second value changes, not every frame.
-		if(m_restTime == (int)DataManager.Instance.ingame.noTouchTime)
+		if(m_noTouchSeconds == (int)DataManager.Instance.ingame.noTouchTime)
 			return;
 
-		m_restTime = (int)DataManager.Instance.ingame.noTouchTime;
+		m_noTouchSeconds = (int)DataManager.Instance.ingame.noTouchTime;
 		// Shows seconds remaining out of five; at noTouchTime 3.4 it shows 2.
-		m_textExplain.text = string.Format(TranslateManager.Instance.GetTranslateText("Slow_Mode(2)"), string.Format("<color=#00CAFFFF>{0}</color>", 5 - m_restTime));
+		m_textExplain.text = string.Format(TranslateManager.Instance.GetTranslateText("Slow_Mode(2)"), string.Format("<color=#00CAFFFF>{0}</color>", 5 - m_noTouchSeconds));
 	}
 }

@@ -144,11 +144,11 @@ public class UIPopupStageFail : PopupBaseAnimation
             data.index,
             Singleton<TranslateManager>.Instance.GetTranslateText("ResultStage(4)"));
         this.m_textScore.text = string.Format("{0} {1}", Singleton<TranslateManager>.Instance.GetTranslateText("IngameUI(2)"), Singleton<DataManager>.Instance.ingame.score);
-        TimeSpan tp = TimeSpan.FromSeconds((double)Singleton<DataManager>.Instance.ingame.playTime);
+        TimeSpan playTime = TimeSpan.FromSeconds((double)Singleton<DataManager>.Instance.ingame.playTime);
         this.m_textPlayTime.text = string.Format("{0} {1}:{2:D2}", 
             Singleton<TranslateManager>.Instance.GetTranslateText("Play Time"), 
-            Mathf.FloorToInt((float)tp.TotalMinutes), 
-            tp.Seconds);
+            Mathf.FloorToInt((float)playTime.TotalMinutes), 
+            playTime.Seconds);
         this.m_textCoin.text = string.Format("x {0}", Singleton<DataManager>.Instance.ingame.coin);
         this.m_textMineral.text = string.Format("x {0}", Singleton<DataManager>.Instance.ingame.mineral);
         // The "Rerty" key is looked up exactly as written here.
