@@ -84,7 +84,7 @@ public class UIMyInfoConstellationScrollItem : MonoBehaviour
 
 
         this.m_rectTransform.sizeDelta =
-            new Vector2(100 + 0,
+            new Vector2(100,
                 totalHeight + 160f);
 
         // The title is placed at half the content height; three rows put it at y = 314.

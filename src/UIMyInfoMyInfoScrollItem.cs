@@ -62,7 +62,7 @@ public class UIMyInfoMyInfoScrollItem : MonoBehaviour
 
         // The width 100 is overridden by the layout or anchors unless the rect is stretched; only
         // the height varies here.
-        this.m_rectTransform.sizeDelta = new Vector2(100 + 0, totalHeight + 80f);
+        this.m_rectTransform.sizeDelta = new Vector2(100, totalHeight + 80f);
 
         this.m_transTitle.localPosition =
             new Vector3(0f, totalHeight / 2f, 0f);

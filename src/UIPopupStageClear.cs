@@ -183,7 +183,7 @@ public class UIPopupStageClear : PopupBaseAnimation
             data.index,
             Singleton<TranslateManager>.Instance.GetTranslateText("ResultStage(3)"));
         this.m_textScore.text = string.Format("{0} {1}", Singleton<TranslateManager>.Instance.GetTranslateText("IngameUI(2)"), Singleton<DataManager>.Instance.ingame.score);
-        TimeSpan playTime = TimeSpan.FromSeconds((double)Singleton<DataManager>.Instance.ingame.playTime);
+        TimeSpan playTime = TimeSpan.FromSeconds(Singleton<DataManager>.Instance.ingame.playTime);
         // Minutes are not wrapped at 60. For example, 3725 seconds shows as "62:05".
         this.m_textPlayTime.text = string.Format("{0}:{1:D2}", Mathf.FloorToInt((float)playTime.TotalMinutes), playTime.Seconds);
         this.m_textCoin.text = string.Format("x {0}", Singleton<DataManager>.Instance.ingame.coin);

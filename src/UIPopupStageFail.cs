@@ -144,7 +144,7 @@ public class UIPopupStageFail : PopupBaseAnimation
             data.index,
             Singleton<TranslateManager>.Instance.GetTranslateText("ResultStage(4)"));
         this.m_textScore.text = string.Format("{0} {1}", Singleton<TranslateManager>.Instance.GetTranslateText("IngameUI(2)"), Singleton<DataManager>.Instance.ingame.score);
-        TimeSpan playTime = TimeSpan.FromSeconds((double)Singleton<DataManager>.Instance.ingame.playTime);
+        TimeSpan playTime = TimeSpan.FromSeconds(Singleton<DataManager>.Instance.ingame.playTime);
         this.m_textPlayTime.text = string.Format("{0} {1}:{2:D2}", 
             Singleton<TranslateManager>.Instance.GetTranslateText("Play Time"), 
             Mathf.FloorToInt((float)playTime.TotalMinutes), 

@@ -59,8 +59,7 @@ public class UIPopupTarget : PopupBaseAnimation
 
 		for (int i = 0, max = m_arrayTarget.Length; i < max; ++i)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load<GameObject>("UITargetItem"));
-			m_arrayTarget[i] = gameObject.GetComponent<UITargetItem>();
+			m_arrayTarget[i] = Instantiate(Resources.Load<GameObject>("UITargetItem")).GetComponent<UITargetItem>();
 
 			m_arrayTarget[i].transform.SetParent(m_transRootTarget);
 			// Rows sit 70 units apart around the centre: row 0 at y=35, row 1 at y=-35.

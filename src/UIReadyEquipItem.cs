@@ -99,7 +99,7 @@ public class UIReadyEquipItem : MonoBehaviour
 
 	void SetEquipmentIconText()
 	{
-		m_imgIcon.sprite = SpriteManager.GetSprite(SpriteManager.SPRITE_TYPE.Item, m_eqipmentData.iconName); ;
+		m_imgIcon.sprite = SpriteManager.GetSprite(SpriteManager.SPRITE_TYPE.Item, m_eqipmentData.iconName);
 		m_imgIcon.SetNativeSize();
 		
 		m_objItemBack.SetActive(!(m_eqipmentData.itemType == ITEM_TYPE.LIFE_ADD));
