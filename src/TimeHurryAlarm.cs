@@ -26,7 +26,7 @@ public class TimeHurryAlarm : MonoBehaviour
     {
         // Playing time is measured against 30 seconds and clamped at zero, e.g. 26.4 seconds
         // played rounds to 4 remaining.
-        int remainTime = Mathf.RoundToInt(30 - DataManager.Instance.ingame.playTime);
+        int remainTime = Mathf.RoundToInt(BaseData.coinMapMaxTime - DataManager.Instance.ingame.playTime);
         remainTime = Mathf.Max(0, remainTime);
 
         if (remainTime != coinTime)

@@ -60,7 +60,7 @@ public class UITargetItem : MonoBehaviour
 		case LEVEL_MISSION_TYPE.COIN_BONUS:
 			m_textTarget.text = Singleton<TranslateManager>.Instance.GetTranslateText("Goal(5-1)");
 			// The coin explanation key is formatted with 30 as its only argument.
-			m_textCoinExplain.text = string.Format(Singleton<TranslateManager>.Instance.GetTranslateText("Goal(5-2)"), 30f);
+			m_textCoinExplain.text = string.Format(Singleton<TranslateManager>.Instance.GetTranslateText("Goal(5-2)"), BaseData.coinMapMaxTime);
 			break;
 		case LEVEL_MISSION_TYPE.MONSTER:
 			m_textTarget.text = Singleton<TranslateManager>.Instance.GetTranslateText("Goal(2)");
