@@ -73,18 +73,18 @@ public class UIMyInfoConstellationItem : MonoBehaviour
     {
 		// Kept as a float so the division below is not integer division; 3 of 4 stars gives 0.75 *
 		// 100 = 75.
-		float success = 0;
+		float openCount = 0;
 
 		for (int i = 0, max = m_constellationData.arrayStarData.Length; i < max; ++i)
         {
             if (m_constellationData.arrayStarData[i].saveData.isOpen == true)
             {
-				success++;
+				openCount++;
             }
         }
 
 		// An empty star array gives 0/0 = NaN here.
-		return Mathf.RoundToInt(success / m_constellationData.arrayStarData.Length * 100);
+		return Mathf.RoundToInt(openCount / m_constellationData.arrayStarData.Length * 100);
     }
 
 }
