@@ -15,11 +15,11 @@ public class AdManager
 
     private bool isRemoveAD { get { return Singleton<DataManager>.Instance.common.isRemoveAds; } }
 
-    private UnityAction<bool> isRewardSuccess;
+    private UnityAction<bool> actionShowResult;
 
     #region interstitial variables
     private float m_interShowTime = 0f;
-    private int m_requestInterTime = 0;
+    private int m_requestInterCount = 0;
     #endregion
 
     public AdManager()
@@ -173,11 +173,11 @@ public class AdManager
         {
             unityAds.ShowAd();
         }
-        else if (isRewardSuccess != null)
+        else if (actionShowResult != null)
         {
             // With no network ready, the caller hears failure at once instead of waiting for a
             // callback.
-            isRewardSuccess(false);
+            actionShowResult(false);
         }
     }
 
@@ -186,14 +186,14 @@ public class AdManager
     /// </summary>
     public void SetShowResultAction(UnityAction<bool> callBack)
     {
-        isRewardSuccess = callBack;
+        actionShowResult = callBack;
     }
 
     private void RewardedResult(bool isSuccess)
     {
-        if (isRewardSuccess != null)
+        if (actionShowResult != null)
         {
-            isRewardSuccess(isSuccess);
+            actionShowResult(isSuccess);
         }
     }
 
@@ -203,14 +203,14 @@ public class AdManager
     /// </summary>
     public void CheckInterstitial(UnityAction onComplete = null)
     {
-        m_requestInterTime++;
+        m_requestInterCount++;
         
         if (Time.realtimeSinceStartup - m_interShowTime >= 300f ||
-            m_requestInterTime >= (Singleton<DataManager>.Instance.stage.GetLevelData(2, 10).saveData.state == STAGE_STATE.CLEAR ? 2 : 3))
+            m_requestInterCount >= (Singleton<DataManager>.Instance.stage.GetLevelData(2, 10).saveData.state == STAGE_STATE.CLEAR ? 2 : 3))
         {
             // Both counters reset only when a show is attempted, even if no interstitial turns out
             // to be loaded.
-            m_requestInterTime = 0;
+            m_requestInterCount = 0;
             m_interShowTime = Time.realtimeSinceStartup;
             ShowInterstitial(onComplete);
         }

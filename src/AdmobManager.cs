@@ -87,17 +87,17 @@ public class AdmobManager
             return;
         }
 
-        topBanner.OnAdFailedToLoad += (sender, o) => { Debug.LogError("topBanner LoadFail = " + o.Message); };
-        bottomBanner.OnAdFailedToLoad += (sender, o) => { Debug.LogError("bottomBanner LoadFail = " + o.Message); };
-        bigBanner.OnAdFailedToLoad += (sender, o) => { Debug.LogError("bigBanner LoadFail = " + o.Message); };
-        interstitial.OnAdFailedToLoad += (sender, o) => { Debug.LogError("interstitial LoadFail = " + o.Message); };
-        rewardBasedVideo.OnAdFailedToLoad += (sender, o) => { Debug.LogError("Reward LoadFail = " + o.Message); };
+        topBanner.OnAdFailedToLoad += (sender, args) => { Debug.LogError("topBanner LoadFail = " + args.Message); };
+        bottomBanner.OnAdFailedToLoad += (sender, args) => { Debug.LogError("bottomBanner LoadFail = " + args.Message); };
+        bigBanner.OnAdFailedToLoad += (sender, args) => { Debug.LogError("bigBanner LoadFail = " + args.Message); };
+        interstitial.OnAdFailedToLoad += (sender, args) => { Debug.LogError("interstitial LoadFail = " + args.Message); };
+        rewardBasedVideo.OnAdFailedToLoad += (sender, args) => { Debug.LogError("Reward LoadFail = " + args.Message); };
 
-        topBanner.OnAdLoaded += (sender, o) => { Debug.Log("topBanner Load Success"); };
-        bottomBanner.OnAdLoaded += (sender, o) => { Debug.Log("bottomBanner Load Success"); };
-        bigBanner.OnAdLoaded += (sender, o) => { Debug.Log("bigBanner Load Success"); };
-        interstitial.OnAdLoaded += (sender, o) => { Debug.Log("interstitial Load Success"); };
-        rewardBasedVideo.OnAdLoaded += (sender, o) => { Debug.Log("Reward Load Success"); };
+        topBanner.OnAdLoaded += (sender, args) => { Debug.Log("topBanner Load Success"); };
+        bottomBanner.OnAdLoaded += (sender, args) => { Debug.Log("bottomBanner Load Success"); };
+        bigBanner.OnAdLoaded += (sender, args) => { Debug.Log("bigBanner Load Success"); };
+        interstitial.OnAdLoaded += (sender, args) => { Debug.Log("interstitial Load Success"); };
+        rewardBasedVideo.OnAdLoaded += (sender, args) => { Debug.Log("Reward Load Success"); };
     }
 
     public void Release()

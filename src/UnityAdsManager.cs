@@ -10,8 +10,8 @@ public class UnityAdsManager
     }
     public void Init()
     {
-        SDKSetting ets = UnityEngine.Resources.Load<SDKSetting>(nameof(SDKSetting));
-        placementID = ets.unityPlacmentID;
+        SDKSetting setting = UnityEngine.Resources.Load<SDKSetting>(nameof(SDKSetting));
+        placementID = setting.unityPlacmentID;
     }
 
     public void SetRewardCallback(UnityAction<bool> callBack)
