@@ -146,7 +146,7 @@ public class FileInOut
         Directory.Delete(dirPath, true);
     }
 
-    public static void WriteBinary(string path, object t)
+    public static void WriteBinary(string path, object data)
     {
         string[] arr = path.Split('/', '\\');
 
@@ -163,17 +163,17 @@ public class FileInOut
         // 디렉토리 있는지 체크
         CheckDirectoryEnable(dirPath);
 
-        WriteBinary(dirPath, filePath, t);
+        WriteBinary(dirPath, filePath, data);
 
     }
 
-    public static void WriteBinary(string dir, string file, object t)
+    public static void WriteBinary(string dir, string file, object data)
     {
         string path = dir + file;
         using (FileStream fs = File.Open(path, FileMode.OpenOrCreate))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
-            binaryFormatter.Serialize(fs, t);
+            binaryFormatter.Serialize(fs, data);
             fs.Close();
         }
     }
@@ -201,11 +201,11 @@ public class FileInOut
     {
         string path = dir + file;
 
-        T t = default(T);
+        T data = default(T);
         if (File.Exists(path) == false)
         {
-            t = default(T);
-            return t;
+            data = default(T);
+            return data;
         }
         using (FileStream fs = File.Open(path, FileMode.Open))
         {
@@ -213,14 +213,14 @@ public class FileInOut
 
             try
             {
-                t = (T)binaryFormatter.Deserialize(fs);
+                data = (T)binaryFormatter.Deserialize(fs);
             }
             catch
             {
             }
 
             fs.Close();
-            return t;
+            return data;
         }
     }
 } 

@@ -390,27 +390,27 @@ public class GPGSManager : RealTimeMultiplayerListener
 
     private byte[] GetBytesToSavedData()
     {
-        using (MemoryStream m = new MemoryStream())
+        using (MemoryStream memoryStream = new MemoryStream())
         {
-            BinaryFormatter br = new BinaryFormatter();
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
             Singleton<SaveDataManager>.Instance.googleSave.Save();            
-            br.Serialize(m, Singleton<SaveDataManager>.Instance.googleSave.googleCloudData);
-            return m.ToArray();
+            binaryFormatter.Serialize(memoryStream, Singleton<SaveDataManager>.Instance.googleSave.googleCloudData);
+            return memoryStream.ToArray();
         }
     }
 
 
 
-    private T GetSavedDataToBytes<T>(byte[] data)
+    private T GetSavedDataFromBytes<T>(byte[] data)
     {
         if (data == null)
             return default(T);
 
-        BinaryFormatter br = new BinaryFormatter();
+        BinaryFormatter binaryFormatter = new BinaryFormatter();
 
-        using (MemoryStream m = new MemoryStream(data))
+        using (MemoryStream memoryStream = new MemoryStream(data))
         {
-            object loadData = br.Deserialize(m);
+            object loadData = binaryFormatter.Deserialize(memoryStream);
             return (T)loadData;
         }
     }
@@ -465,7 +465,7 @@ public class GPGSManager : RealTimeMultiplayerListener
 
         if (status == SavedGameRequestStatus.Success && data.Length > 0)
         {
-            Singleton<SaveDataManager>.Instance.googleSave.googleCloudData = GetSavedDataToBytes<SaveGoogleCloudData>(data);
+            Singleton<SaveDataManager>.Instance.googleSave.googleCloudData = GetSavedDataFromBytes<SaveGoogleCloudData>(data);
             Singleton<SaveDataManager>.Instance.googleSave.Load();
 
             if (this.m_actionLoadResult != null)
@@ -505,7 +505,7 @@ public class GPGSManager : RealTimeMultiplayerListener
     //에디터 상에서 로드
     private void LoadGameDataInEditor()
     {
-        Singleton<SaveDataManager>.Instance.googleSave.googleCloudData = GetSavedDataToBytes<SaveGoogleCloudData>(m_saveGameData);
+        Singleton<SaveDataManager>.Instance.googleSave.googleCloudData = GetSavedDataFromBytes<SaveGoogleCloudData>(m_saveGameData);
         Singleton<SaveDataManager>.Instance.googleSave.Load();
 
         if (this.m_actionLoadResult != null)

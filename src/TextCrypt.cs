@@ -6,12 +6,12 @@ public class TextCrypt{
   const string Password = "PASSWORD_PLACEHOLDER"; 
   public static string AESEncrypt256(string InputText) 
     { 
-       RijndaelManaged encrypt = new RijndaelManaged(); 
+       RijndaelManaged rijndael = new RijndaelManaged(); 
        byte[] InputArray = Encoding.Unicode.GetBytes(InputText); 
        byte[] salt_array = Encoding.ASCII.GetBytes(Password.Length.ToString()); 
        PasswordDeriveBytes passwordBytes = new PasswordDeriveBytes(Password, salt_array); 
        
-       ICryptoTransform encryptor = encrypt.CreateEncryptor(passwordBytes.GetBytes(32), passwordBytes.GetBytes(16)); 
+       ICryptoTransform encryptor = rijndael.CreateEncryptor(passwordBytes.GetBytes(32), passwordBytes.GetBytes(16)); 
        
        MemoryStream memoryStream = new MemoryStream(); 
        CryptoStream cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write); 
@@ -30,14 +30,14 @@ public class TextCrypt{
     
     public static string AESDecrypt256(string InputText) 
     { 
-       RijndaelManaged encrypt = new RijndaelManaged(); 
+       RijndaelManaged rijndael = new RijndaelManaged(); 
        
        byte[] InputArray = System.Convert.FromBase64String(InputText); 
        
        byte[] salt_array = Encoding.ASCII.GetBytes(Password.Length.ToString()); 
        PasswordDeriveBytes passwordBytes = new PasswordDeriveBytes(Password, salt_array); 
        
-       ICryptoTransform decryptor = encrypt.CreateDecryptor(passwordBytes.GetBytes(32), passwordBytes.GetBytes(16)); 
+       ICryptoTransform decryptor = rijndael.CreateDecryptor(passwordBytes.GetBytes(32), passwordBytes.GetBytes(16)); 
        
        MemoryStream memoryStream = new MemoryStream(InputArray); 
        CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read); 
