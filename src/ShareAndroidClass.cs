@@ -13,9 +13,9 @@ public class ShareAndroidClass : IShare
         intentObject.Call<AndroidJavaObject>("putExtra", new object[] { intentClass.GetStatic<string>("EXTRA_TEXT"), contents });
 
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaObject uriObject = new AndroidJavaObject("java.io.File", new object[] { imagePath });
-        AndroidJavaObject uriObjectForImage = uriClass.CallStatic<AndroidJavaObject>("fromFile", new object[] { uriObject });
-        bool isFileExist = uriObject.Call<bool>("exists");
+        AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", new object[] { imagePath });
+        AndroidJavaObject uriObjectForImage = uriClass.CallStatic<AndroidJavaObject>("fromFile", new object[] { fileObject });
+        bool isFileExist = fileObject.Call<bool>("exists");
         if (isFileExist)
         {
             intentObject.Call<AndroidJavaObject>("putExtra", new object[] { intentClass.GetStatic<string>("EXTRA_STREAM"), uriObjectForImage });
