@@ -103,14 +103,14 @@ public class ControlManager : Singleton<ControlManager> {
         }
 
         void LoadData() {
-            SetBGM(PlayerPrefs.GetInt("KEY_BGM", 1) == 1);
-            SetSFX(PlayerPrefs.GetInt("KEY_SFX", 1) == 1);
-            SetAutoOn(PlayerPrefs.GetInt("KEY_AUTO", 1) == 1);
+            SetBGM(PlayerPrefs.GetInt(PlayerPrefsString.KEY_BGM, 1) == 1);
+            SetSFX(PlayerPrefs.GetInt(PlayerPrefsString.KEY_SFX, 1) == 1);
+            SetAutoOn(PlayerPrefs.GetInt(PlayerPrefsString.KEY_AUTO, 1) == 1);
             SetRemoveAds(PlayerPrefs.GetInt("KEY_REMOVEADS", 0) == 1);
             SetUICoin(Singleton<SaveDataManager>.Instance.common.m_commonData.coin);
             SetCoin(Singleton<SaveDataManager>.Instance.common.m_commonData.coin);
             SetMineral(Singleton<SaveDataManager>.Instance.common.m_commonData.mineral);
-            SetLangueage((SystemLanguage)PlayerPrefs.GetInt("KEY_GET_LANGUAGE", (int)GetDefaultLanguage()));
+            SetLangueage((SystemLanguage)PlayerPrefs.GetInt(PlayerPrefsString.KEY_GET_LANGUAGE, (int)GetDefaultLanguage()));
             arrayLanguage = new[] { SystemLanguage.Korean, SystemLanguage.English, SystemLanguage.Japanese,
                 SystemLanguage.French, SystemLanguage.Russian, SystemLanguage.Portuguese, SystemLanguage.German,
                 SystemLanguage.Spanish, SystemLanguage.Thai, SystemLanguage.Italian, SystemLanguage.Indonesian,
@@ -206,7 +206,7 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetLangueage(SystemLanguage language) {
             commonData.language = language;
             Singleton<TranslateManager>.Instance.SetLanguageData(language);
-            PlayerPrefs.SetInt("KEY_GET_LANGUAGE", (int)language);
+            PlayerPrefs.SetInt(PlayerPrefsString.KEY_GET_LANGUAGE, (int)language);
             commonData.eventChangeLanguage.Invoke();
         }
 
@@ -217,19 +217,19 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetSFX(bool isOn) {
             commonData.SFXOn = isOn;
             commonData.eventChangeSFX.Invoke();
-            PlayerPrefs.SetInt("KEY_SFX", commonData.SFXOn ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerPrefsString.KEY_SFX, commonData.SFXOn ? 1 : 0);
         }
 
         public void SetBGM(bool isOn) {
             commonData.BGMOn = isOn;
             commonData.eventChangeBGM.Invoke();
-            PlayerPrefs.SetInt("KEY_BGM", commonData.BGMOn ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerPrefsString.KEY_BGM, commonData.BGMOn ? 1 : 0);
         }
 
         public void SetAutoOn(bool isOn) {
             commonData.AutoOn = isOn;
             commonData.eventChangeAuto.Invoke();
-            PlayerPrefs.SetInt("KEY_AUTO", commonData.AutoOn ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerPrefsString.KEY_AUTO, commonData.AutoOn ? 1 : 0);
         }
         #endregion
         #region Google Login
@@ -237,7 +237,7 @@ public class ControlManager : Singleton<ControlManager> {
         public void SetGoogleLogin(bool isLogin) {
             commonData.isGoogleLogin = isLogin;
             commonData.eventChangeGoogleLogin.Invoke();
-            PlayerPrefs.SetInt("GOOGLE_LOGIN", System.Convert.ToInt32(isLogin));
+            PlayerPrefs.SetInt(PlayerPrefsString.GOOGLE_LOGIN, System.Convert.ToInt32(isLogin));
         }
 
         public void SetGoogleSaveFile(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata saveMetaData) {
@@ -679,7 +679,7 @@ public class ControlManager : Singleton<ControlManager> {
             }
 
             Singleton<ControlManager>.Instance.common.AddCoin(700);
-            PlayerPrefs.SetInt("KEY_GET_GUIDE_REWARD", 1);
+            PlayerPrefs.SetInt(PlayerPrefsString.KEY_GET_GUIDE_REWARD, 1);
             guideData.eventChangeReward.Invoke();
         }
     }

@@ -142,7 +142,7 @@ public class DataManager : Singleton<DataManager> {
 		/// </summary>
 		public bool IsGetReward {
 			get {
-				return PlayerPrefs.GetInt("KEY_GET_GUIDE_REWARD", 0) == 1;
+				return PlayerPrefs.GetInt(PlayerPrefsString.KEY_GET_GUIDE_REWARD, 0) == 1;
 			}
 		}
 
